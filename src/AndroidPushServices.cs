@@ -1,0 +1,12 @@
+using UnityEngine;
+ 
+public class AndroidPushServices : MonoBehaviour
+{                  
+	void Start ()
+    {	
+    }
+	
+	void Update()
+	{
+	}
+}

@@ -1,0 +1,9 @@
+/*
+ * Declares a MonoBehaviour with no members, so attaching it adds no behaviour.
+ */
+using UnityEngine;
+
+public class InGameChallengeMenu : MonoBehaviour 
+{
+	
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+[RequireComponent(typeof(RunGameBoardUserFunctions))]
+public class PowerUpFireBlock : MonoBehaviour
+{
+}

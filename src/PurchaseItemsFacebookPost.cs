@@ -1,0 +1,27 @@
+using UnityEngine;
+using System.Collections;
+using System.Collections.Generic;
+
+public class PurchaseItemsFacebookPost : MonoBehaviour
+{
+    private void Start()
+	{
+	}
+	
+	private void OnClick () 
+	{ 
+		StartCoroutine(ButtonClicked());
+	}
+    
+	private IEnumerator ButtonClicked()
+	{	
+        yield return null;
+	}
+
+	private IEnumerator WaitForDialogComplete()
+	{
+		yield return null;
+	}
+
+
+}

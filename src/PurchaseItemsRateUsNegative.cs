@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class PurchaseItemsRateUsNegative : MonoBehaviour
+{
+    private void OnClick () 
+	{   
+    }
+}

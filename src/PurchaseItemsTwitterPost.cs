@@ -1,0 +1,21 @@
+using UnityEngine;
+using System.Collections;
+using System.Collections.Generic;
+
+public class PurchaseItemsTwitterPost : MonoBehaviour
+{
+    private void Start()
+	{
+	}
+	
+	private void OnClick () 
+	{ 
+		StartCoroutine(ButtonClicked());
+	}
+    
+	private IEnumerator ButtonClicked()
+	{	
+        yield return null;
+	}
+
+}

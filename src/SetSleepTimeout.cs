@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class SetSleepTimeout : MonoBehaviour
+{
+	
+	// Use this for initialization
+	void Start ()
+	{
+		Screen.sleepTimeout = SleepTimeout.NeverSleep;
+	}
+}

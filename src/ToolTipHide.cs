@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class ToolTipHide : MonoBehaviour
+{
+	private void OnClick() 
+	{
+        PopupCheck.CurrentActivePopup = PopupCheck.ActivePopup.None;
+        UITooltip.ShowText(null);
+    }
+}
