@@ -29,9 +29,9 @@ public class BlockSelectionTimeout : MonoBehaviour
             _progressSlider.sliderValue = 0.0f;
         }
 
-        // Applied last, so in Puzzle selection mode releasing the mouse button empties the slider
+        // Applied last, so in Draw selection mode releasing the mouse button empties the slider
         // whatever the timer says.
-        if (GameState.ModeForSelection == GameState.GameMode.Puzzle && Input.GetMouseButton(0) == false)
+        if (GameState.ModeForSelection == GameState.SelectionAbility.Draw && Input.GetMouseButton(0) == false)
         {
             _progressSlider.sliderValue = 0.0f;
         }

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System;
 using ServiceStack;
-using ParseJsonStuff;
 
 public class ButtonGetPuzzlesFromServer : MonoBehaviour
 {
@@ -29,7 +28,7 @@ public class ButtonGetPuzzlesFromServer : MonoBehaviour
      
         yield return WebInteractions.GetPuzzlesFromServer(payload);
      
-        if (ServerInteractions.RequestPuzzlesFromServerReturn == ServerInteractions.ReturnType.OK)
+        if (ServerInteractions.RequestPuzzlesFromServerReturn == DataContracts.ErrorType.Success)
         {
             if (ServerInteractions.RequestPuzzleDataFromServerList.Count > 0)
             {

@@ -34,7 +34,7 @@ public class ButtonSubmitPuzzleToServer : MonoBehaviour {
 		);
 		
 		yield return new WaitForSeconds(1);
-		if(ServerInteractions.UploadPuzzleReturn == ServerInteractions.LogInResultType.success) {
+		if(ServerInteractions.UploadPuzzleReturn == DataContracts.ErrorType.Success) {
 			inGamePanel.Find("Panel (Submit Puzzle)/Button (CloseSubmitPanel)").GetComponent<UIButton>().isEnabled = true;	
 			inGamePanel.Find("Panel (Submit Puzzle)/Button (Submit)").GetComponent<UIButton>().isEnabled = false;
 			inGamePanel.Find("Panel (Submit Puzzle)/Label (Submit Status)").GetComponent<UILabel>().text = "Upload Successful.";

@@ -1,7 +1,7 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-public static class DataContracts
+namespace DataContracts
 {
 	public enum ErrorType
 	{

@@ -76,7 +76,7 @@ public class Purchase : MonoBehaviour
 			
 			//This is used to stop this button from reseting before an actual error has occured
 			//if the error does not occur just let it flow through and the button will reset
-			while(GameState.CurrentPurchaseState == GameState.PurchaseState.None) {
+			while(GameState.CurrentPurchaseState == GameState.PurchaseState.PurchaseProcessing) {
 				yield return null;
 			}
 			

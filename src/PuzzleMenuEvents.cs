@@ -183,7 +183,7 @@ public class PuzzleMenuEvents : MonoBehaviour {
 
         switch (GameState.ConsumePowerUp)
         {
-            case DataContracts.ConsumePowerUpState.Continue:
+            case DataContracts.ConsumePowerUpState.Consume:
                 var r = new DataContracts.RecorderPiece();
                 switch (powerUp)
                 {

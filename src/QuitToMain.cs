@@ -1,6 +1,6 @@
 /*
  * Leaves a paused game for the main menu. It restores the saved movement situation, time and
- * sound, then waits until the board is back in NormalDrop. Then it sets quitGame and runs the
+ * sound, then waits until the board is back in Down. Then it sets quitGame and runs the
  * board's game-over effects.
  */
 using UnityEngine;
@@ -39,9 +39,9 @@ public class QuitToMain : MonoBehaviour
 		}
 
         yield return null;
-        // Polls once per frame; if the situation never becomes NormalDrop, the quit never
+        // Polls once per frame; if the situation never becomes Down, the quit never
         // completes.
-        while (GameState.CurrentMovementSituation != GameState.MovementSituation.NormalDrop)
+        while (GameState.CurrentMovementSituation != GameState.MovementSituation.Down)
         {
             yield return null;
         }

@@ -93,7 +93,7 @@ public class RunGameBoardPuzzle : MonoBehaviour
 					RunGameBoardPuzzleReplay.CurrentGamePiece = null;
 				}
 				
-				else if(GameState.ModeForSelection == GameState.SelectionMode.Draw)
+				else if(GameState.ModeForSelection == GameState.SelectionAbility.Draw)
 				{
 					_runGameBoardUserFunctions.PlayerSelectionDrawMode();	
 				}
@@ -117,7 +117,7 @@ public class RunGameBoardPuzzle : MonoBehaviour
 					
 					if (GameState.CurrentPlayState == GameState.PlayState.Waiting && !_gameOver) 
 					{
-						_realGamePieces = RunGameBoardObjects.GamePieces.FindAll(g => g.LightningAnchor != null || g.TheBlock.TheBlockShape == Block.BlockShape.Blank || g.TheBlock.TheBlockShape == Block.BlockShape.Bomb);
+						_realGamePieces = RunGameBoardObjects.GamePieces.FindAll(g => g.LightningAnchor != null || g.TheBlock.TheBlockShape == Block.BlockShape.Mystery || g.TheBlock.TheBlockShape == Block.BlockShape.Bomb);
 						if(_realGamePieces.Count <= 0)
 						{
 							EndPuzzleGame();

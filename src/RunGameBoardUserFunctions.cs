@@ -310,7 +310,7 @@ public class RunGameBoardUserFunctions : MonoBehaviour
 				{
 					if (!protectAdjacentDeadBlocks)
 					{
-						if (gamePiece.TheBlock.TheBlockShape == BlockShape.Dead)
+						if (gamePiece.TheBlock.TheBlockShape == Block.BlockShape.Dead)
 						{
 							var cgp = RunGameBoardObjects.LitGamePieces.Find(
                                 g => g.SnappingBox.Row >= gamePiece.SnappingBox.Row - 1 &&

@@ -20,7 +20,7 @@ using UnityEngine;
 		{
 			var purchased = false;
 
-			if (Tutorial.level != Tutorial.TutorialLevel.NoTutorial)
+			if (Tutorial.level != Tutorial.TutorialLevel.None)
 				purchased = true;
 
 			if (SolvePuzzleSelect.SolvePurchasedList != null)

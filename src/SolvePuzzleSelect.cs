@@ -53,7 +53,7 @@ using UnityEngine;
 			yield return null;
 			yield return null;
 
-			if (Tutorial.level != Tutorial.TutorialLevel.NoTutorial)
+			if (Tutorial.level != Tutorial.TutorialLevel.None)
 			{
 				GameObject.Find("Panel (Solve)/Button (Solve)/Label").GetComponent<UILabel>().text = "Solve Puzzle FREE";
 			}

@@ -75,7 +75,7 @@ public class WebInteractions : MonoBehaviour {
 		// server call has finished.
 		yield return mInstance.StartCoroutine(mInstance._serverInteractions.SubmitPuzzle(sd));
 		
-		if(ServerInteractions.UploadPuzzleReturn == ServerInteractions.ServerError.NoError){
+		if(ServerInteractions.UploadPuzzleReturn == DataContracts.ErrorType.Success){
 			Debug.Log("SubmitPuzzle: " + ServerInteractions.UploadPuzzleReturn);
 		} else {
 			Debug.Log("SubmitPuzzle - Error. " + ServerInteractions.UploadPuzzleReturn);
@@ -92,7 +92,7 @@ public class WebInteractions : MonoBehaviour {
 
  		yield return mInstance.StartCoroutine(mInstance._serverInteractions.RequestPuzzlesFromServer(sd));
 		
-		if(ServerInteractions.UploadPuzzleReturn == ServerInteractions.ServerError.NoError){
+		if(ServerInteractions.UploadPuzzleReturn == DataContracts.ErrorType.Success){
 			Debug.Log("SubmitPuzzle: " + ServerInteractions.UploadPuzzleReturn);
 		} else {
 			Debug.Log("SubmitPuzzle - Error. " + ServerInteractions.UploadPuzzleReturn);
@@ -123,7 +123,7 @@ public class WebInteractions : MonoBehaviour {
 
 		yield return mInstance.StartCoroutine(mInstance._serverInteractions.MapPuzzle(sd));
 		
-		if(ServerInteractions.MapPuzzleReturn == ServerInteractions.ServerError.NoError){
+		if(ServerInteractions.MapPuzzleReturn == DataContracts.ErrorType.Success){
 			Debug.Log("MapPuzzle: " + ServerInteractions.MapPuzzleReturn);
 		} else {
 			Debug.Log("MapPuzzle - Error. " + ServerInteractions.MapPuzzleReturn);

@@ -1,0 +1,46 @@
+// Headless stand-in for the UnityGUIComboBox drop-down control: keeps the selected index; nothing is drawn.
+// The host picks an item with UnityGUIComboBox.Choose(x, y, index or item text): the next List call whose Rect (in its own GUI coordinates) holds (x, y) takes it.
+using System.Collections.Generic;
+using UnityEngine;
+
+public class UnityGUIComboBox
+{
+    class Choice { public Vector2 point; public int index; public string text; }
+
+    static readonly List<Choice> pending = new List<Choice>();
+
+    public int SelectedItemIndex;
+    public Rect LastRect;
+    public GUIContent[] LastItems;
+
+    public static void Choose(float x, float y, int index)
+    {
+        pending.Add(new Choice { point = new Vector2(x, y), index = index });
+    }
+
+    public static void Choose(float x, float y, string itemText)
+    {
+        pending.Add(new Choice { point = new Vector2(x, y), index = -1, text = itemText });
+    }
+
+    public int GetSelectedItemIndex()
+    {
+        return SelectedItemIndex;
+    }
+
+    public int List(Rect rect, string buttonText, GUIContent[] listContent, GUIStyle listStyle)
+    {
+        LastRect = rect;
+        LastItems = listContent;
+        Choice c = pending.Find(p => p.point.x >= rect.x && p.point.x < rect.x + rect.width && p.point.y >= rect.y && p.point.y < rect.y + rect.height);
+        if (c != null)
+        {
+            pending.Remove(c);
+            int i = c.index;
+            if (c.text != null)
+                i = System.Array.FindIndex(listContent, g => g.text == c.text);
+            if (i >= 0 && i < listContent.Length) SelectedItemIndex = i;
+        }
+        return SelectedItemIndex;
+    }
+}
