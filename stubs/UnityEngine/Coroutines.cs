@@ -99,7 +99,7 @@ namespace UnityEngine
             if (y is WaitForFixedUpdate) return p == Phase.Fixed && SceneRunner.fixedCount > c.frame;
             if (y is WaitForEndOfFrame) return p == Phase.End && SceneRunner.frame >= c.frame;
             if (p != Phase.Update || SceneRunner.frame <= c.frame) return false;
-            if (y is WaitForSeconds) return SceneRunner.time >= c.until - 1e-9;
+            if (y is WaitForSeconds) return SceneRunner.time >= c.until - 1e-5;
             if (y is WWW www) return www.isDone;
             return true;
         }
@@ -127,7 +127,7 @@ namespace UnityEngine
             timers.RemoveAll(t => Object.IsNull(t.owner));
             foreach (var t in timers.ToArray())
             {
-                if (SceneRunner.time < t.due - 1e-9 || !timers.Contains(t)) continue;
+                if (SceneRunner.time < t.due - 1e-5 || !timers.Contains(t)) continue;
                 if (t.repeat > 0) t.due += t.repeat; else timers.Remove(t);
                 var mi = SceneRunner.Methods(t.owner.GetType(), t.name).FirstOrDefault(m => m.GetParameters().Length == 0);
                 if (mi == null) Debug.LogError("Trying to Invoke method: " + t.owner.GetType().Name + "." + t.name + " couldn't be called.");

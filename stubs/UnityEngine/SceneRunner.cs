@@ -85,7 +85,7 @@ namespace UnityEngine
                 phase = Phase.End;
                 Coroutines.Resume(Phase.End);
                 foreach (var e in destroyQueue.ToList())
-                    if (e.Value <= time + 1e-9) { destroyQueue.Remove(e); if (!Object.IsNull(e.Key)) DestroyNow(e.Key); }
+                    if (e.Value <= time + 1e-5) { destroyQueue.Remove(e); if (!Object.IsNull(e.Key)) DestroyNow(e.Key); }
                 Compact();
                 if (pendingLevel != null) Load(pendingLevel);
             }

@@ -48,6 +48,7 @@ namespace UnityEngine
     {
         static readonly HttpClient _client = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };
 
+        public static int Pending;
         volatile bool _done;
         byte[] _bytes = new byte[0];
         string _error;
@@ -76,6 +77,7 @@ namespace UnityEngine
         void Start(string address, HttpMethod method, HttpContent content)
         {
             url = address;
+            System.Threading.Interlocked.Increment(ref Pending);
             Task.Run(async () =>
             {
                 try
@@ -94,7 +96,7 @@ namespace UnityEngine
                     _bytes = new byte[0];
                     _error = e is TaskCanceledException ? "Request timeout" : (e.InnerException ?? e).Message;
                 }
-                finally { _done = true; }
+                finally { _done = true; System.Threading.Interlocked.Decrement(ref Pending); }
             });
         }
 
