@@ -101,15 +101,15 @@ public class ButtonRecordPuzzle : MonoBehaviour
         //Power ups
         if (GameObject.Find("Button (Powerup 1)"))
         {          
-            setup.puzzleConsumableItems.Add(GameObject.Find("Button (Powerup 1)/Label").name);
+            setup.puzzleConsumableItems.Add(GameObject.Find("Button (Powerup 1)/Label").GetComponent<UILabel>().text);
         }
         if (GameObject.Find("Button (Powerup 2)"))
         {
-            setup.puzzleConsumableItems.Add(GameObject.Find("Button (Powerup 2)/Label").name);
+            setup.puzzleConsumableItems.Add(GameObject.Find("Button (Powerup 2)/Label").GetComponent<UILabel>().text);
         }
         if (GameObject.Find("Button (Powerup 3)"))
         {
-            setup.puzzleConsumableItems.Add(GameObject.Find("Button (Powerup 3)/Label").name);
+            setup.puzzleConsumableItems.Add(GameObject.Find("Button (Powerup 3)/Label").GetComponent<UILabel>().text);
         }
 
         GameState.CorrectStartOrientation = true;
