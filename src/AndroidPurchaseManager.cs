@@ -28,7 +28,7 @@ public class AndroidPurchaseManager : MonoBehaviour
 			string base64 = "YOUR_FULL_VERSION_BASE64_PUBLIC_KEY";
 			IABAndroid.init(base64);
 		}
-		else if ( PurchaseItems.GameVersion == "Promo" )
+		else if ( PurchaseItems.GameVersion == "Promo Full" )
 		{
 			string base64 = "YOUR_FREE_VERSION_BASE64_PUBLIC_KEY";
 			IABAndroid.init(base64);

@@ -146,10 +146,8 @@ public class ButtonEvents : MonoBehaviour {
 
 	public void UpdateColourModeToggle() {
 		if (_colourSchemeSet) {
-			// A ticked Alternate box means the normal scheme is off, hence the negation on the
-			// next line.
 			bool alternate = GameObject.Find(AlternateColourCheckbox).GetComponent<UICheckbox>().isChecked;
-			BlockColourScheme.UpdateBlockColourScheme(!alternate);
+			BlockColourScheme.UpdateBlockColourScheme(alternate);
 		}
 	}
 
@@ -206,6 +204,8 @@ public class ButtonEvents : MonoBehaviour {
 		transform.GetComponent<HUDLoad>().Play(true);
 		yield return null;
 		Tutorial.StartTutorial();
+		yield return new WaitForSeconds(0.25f);
+		MenuSetup();
 	}
 
 	/// <summary>

@@ -88,7 +88,7 @@ public class MenuFpsCounter : MonoBehaviour
 		int loopCount = 6;
 		int loop = 0;
 		float threshold = 27f;
-		int countThreshold = 10;
+		int countThreshold = 6;
 		int countBelowThreshold = 0;
 		
 		//initial timeout to give fps time to stabilize

@@ -14,7 +14,7 @@ public class RateUs : MonoBehaviour
 	{   
         if(feedBack == FeedbackType.RateUs)
         {
-            if(PurchaseItems.GameVersion == "Full" || PurchaseItems.GameVersion == "Promo")
+            if(PurchaseItems.GameVersion == "Full" || PurchaseItems.GameVersion == "Promo Full")
             {
                 Application.OpenURL("https://play.google.com/store/apps/details?id=com.zenvoro.vexpuzzles");
             }

@@ -46,14 +46,14 @@ public class VideoSettings : MonoBehaviour {
 			}
 		if(_qualitySettings == 2){ // High
 			GameObject.Find("nGUIHome/nGUI/Camera/Anchor/Panel (Parent)/Panel (Settings)/Video Settings/Checkbox (Low)").GetComponent<UICheckbox>().isChecked = false;
-			GameObject.Find("nGUIHome/nGUI/Camera/Anchor/Panel (Parent)/Panel (Settings)/Video Settings/Checkbox (High)").GetComponent<UICheckbox>().isChecked = false;
-			GameObject.Find("nGUIHome/nGUI/Camera/Anchor/Panel (Parent)/Panel (Settings)/Video Settings/Checkbox (Mid)").GetComponent<UICheckbox>().isChecked = true;
+			GameObject.Find("nGUIHome/nGUI/Camera/Anchor/Panel (Parent)/Panel (Settings)/Video Settings/Checkbox (High)").GetComponent<UICheckbox>().isChecked = true;
+			GameObject.Find("nGUIHome/nGUI/Camera/Anchor/Panel (Parent)/Panel (Settings)/Video Settings/Checkbox (Mid)").GetComponent<UICheckbox>().isChecked = false;
 			
 		}
 		if(_qualitySettings == 3){ // Mid
 			GameObject.Find("nGUIHome/nGUI/Camera/Anchor/Panel (Parent)/Panel (Settings)/Video Settings/Checkbox (Low)").GetComponent<UICheckbox>().isChecked = false;
-			GameObject.Find("nGUIHome/nGUI/Camera/Anchor/Panel (Parent)/Panel (Settings)/Video Settings/Checkbox (High)").GetComponent<UICheckbox>().isChecked = true;
-			GameObject.Find("nGUIHome/nGUI/Camera/Anchor/Panel (Parent)/Panel (Settings)/Video Settings/Checkbox (Mid)").GetComponent<UICheckbox>().isChecked = false;
+			GameObject.Find("nGUIHome/nGUI/Camera/Anchor/Panel (Parent)/Panel (Settings)/Video Settings/Checkbox (High)").GetComponent<UICheckbox>().isChecked = false;
+			GameObject.Find("nGUIHome/nGUI/Camera/Anchor/Panel (Parent)/Panel (Settings)/Video Settings/Checkbox (Mid)").GetComponent<UICheckbox>().isChecked = true;
 		}
 	}
 }
