@@ -14,6 +14,7 @@ static class Program
 	{
 		CultureInfo.DefaultThreadCurrentCulture = CultureInfo.InvariantCulture;
 		CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
+		if (Environment.GetEnvironmentVariable("FRAME_STEP") is string step) SceneRunner.FixedStep = float.Parse(step);
 		SceneRunner.Register("Scene1", Scene1.Build);
 		SceneRunner.Register("PuzzleCreator", PuzzleCreator.Build);
 		TextReader input = args.Length > 1 ? File.OpenText(args[1]) : Console.In;
@@ -108,11 +109,21 @@ static class Program
 			case "show":
 				Show(Find(arg));
 				break;
+			case "activate":	// what a developer does in the engine's editor, e.g. the editor-only "Button (Set Puzzles)"
+				Find(arg).SetActive(true);
+				SceneRunner.Run(0.1f);
+				break;
 			case "status":
 				Console.WriteLine("volume " + AudioListener.volume + ", quality " + QualitySettings.names[QualitySettings.GetQualityLevel()] + ", time scale " + Time.timeScale + ", selection " + GameState.ModeForSelection + ", url " + Application.OpenedUrls.LastOrDefault());
 				break;
+			case "seed":	// the engine's random numbers from here on, so a chance (an ad between puzzles) can be replayed
+				UnityEngine.Random.seed = int.Parse(arg);
+				break;
 			case "board":
 				Board();
+				break;
+			case "map":
+				Map();
 				break;
 			case "prefs":
 				foreach (var e in PlayerPrefs.Entries) Console.WriteLine(e.Key + " = " + e.Value);
@@ -122,7 +133,7 @@ static class Program
 				SceneRunner.Run(3f);
 				break;
 			default:
-				Console.WriteLine("commands: click, select, type, tap, drag, draw, mouse, status, tilt, key, wait, show, board, prefs, scene, quit");
+				Console.WriteLine("commands: click, select, type, tap, drag, draw, mouse, status, tilt, key, wait, show, activate, seed, board, map, prefs, scene, quit");
 				break;
 		}
 	}
@@ -158,21 +169,29 @@ static class Program
 	static void Show(GameObject go)
 	{
 		var label = go.GetComponent<UILabel>();
-		Console.WriteLine(Path(go) + " " + State(go) + (label != null ? ": " + label.text : "") + (go.renderer != null ? " material " + go.renderer.material.name : ""));
+		Console.WriteLine(Path(go) + " " + State(go) + (label != null ? ": " + label.text : "") + (go.renderer != null ? " material " + go.renderer.material.name : "") + Fill(go));
 		var checkbox = go.GetComponent<UICheckbox>();
 		if (checkbox != null) Console.WriteLine("  checked: " + checkbox.isChecked);
 		foreach (Transform child in go.transform)
 		{
 			var l = child.GetComponent<UILabel>();
-			Console.WriteLine("  " + child.name + " " + State(child.gameObject) + (l != null ? ": " + l.text : "") + (child.renderer != null ? " material " + child.renderer.material.name : ""));
+			Console.WriteLine("  " + child.name + " " + State(child.gameObject) + (l != null ? ": " + l.text : "") + (child.renderer != null ? " material " + child.renderer.material.name : "") + Fill(child.gameObject));
 		}
+	}
+
+	static string Fill(GameObject go)
+	{
+		var sprite = go.GetComponent<UISprite>();
+		var slider = go.GetComponent<UISlider>();
+		float turn = Mathf.Round(go.transform.localEulerAngles.z);
+		return (sprite != null ? " fill " + sprite.fillAmount : slider != null ? " value " + slider.sliderValue : "") + (turn % 360 != 0 ? " turned " + turn : "");
 	}
 
 	static string State(GameObject go)
 	{
 		if (!go.activeInHierarchy) return "hidden";
 		for (var t = go.transform; t != null; t = t.parent)
-			if (t.name.StartsWith("Panel") && t.localPosition.magnitude >= 1000) return "off screen";
+			if (t.name.StartsWith("Panel") && t.localPosition.magnitude >= 600) return "off screen";
 		return "shown";
 	}
 
@@ -191,6 +210,23 @@ static class Program
 			Console.WriteLine(string.Join(" ", cellsOfRow));
 		}
 		Console.WriteLine("moves: " + RunGameBoardObjects.PlayerMoves);
+	}
+
+	// The editor map, top row first: each drawn tile by its block model (colour + shape letter, xx dead, BB/MM/GG), .. empty
+	static void Map()
+	{
+		var map = Find("Build Puzzle/Puzzle").GetComponent<PuzzleMapGame>();
+		for (int r = map.Rows - 1; r >= 0; r--)
+		{
+			var tiles = new List<string>();
+			for (int c = 0; c < map.Columns; c++)
+			{
+				var tile = map.transform.Find("Tile_" + c + "_" + r);
+				string n = tile == null || tile.childCount == 0 ? null : tile.GetChild(0).name.Replace("(Clone)", "");
+				tiles.Add(n == null ? ".." : n.StartsWith("dead") ? "xx" : char.IsUpper(n[0]) ? n.Substring(0, 1) + n.Substring(0, 1) : n.Substring(0, 1) + n.First(char.IsUpper));
+			}
+			Console.WriteLine(string.Join(" ", tiles));
+		}
 	}
 
 	static string Code(Block b)

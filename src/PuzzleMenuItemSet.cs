@@ -82,8 +82,8 @@ public class PuzzleMenuItemSet : MonoBehaviour
         _instance._buttons.Find(b => b.name == "Button (Save)").gameObject.SetActiveRecursively(false);
 
         // Set Puzzles
-        GameObject.Find("nGUISubmitPuzzle/Camera").SetActiveRecursively(false);
-        GameObject.Find("nGUISetPuzzle_EDITOR_ONLY/Camera").SetActiveRecursively(false);
+        GameObject.Find("nGUISubmitPuzzle").transform.Find("Camera").gameObject.SetActiveRecursively(false);
+        GameObject.Find("nGUISetPuzzle_EDITOR_ONLY").transform.Find("Camera").gameObject.SetActiveRecursively(false);
         _buttons.Find(b => b.name == "Button (Set Puzzles)").gameObject.SetActiveRecursively(false);
 
     }
@@ -95,7 +95,8 @@ public class PuzzleMenuItemSet : MonoBehaviour
 
         yield return null;
 
-        _gameBoard = GameObject.Find("Game Board Holder").transform;
+        if (_gameBoard == null)
+            _gameBoard = GameObject.Find("Game Board Holder").transform;
 
         _gameCam = GameObject.Find("GameCamPrefab").transform;
         _gameCam.GetComponent<Camera>().enabled = false;

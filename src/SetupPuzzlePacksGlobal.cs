@@ -54,6 +54,9 @@ public class SetupPuzzlePacksGlobal : MonoBehaviour
 
     private void FillLocalPuzzleList(FillListStatus status)
     {
+        localListStatus = status;
+        if (status == FillListStatus.empty || status == FillListStatus.reload)
+            StartCoroutine(FillPuzzlListFromLocalFile());
     }
 
     private IEnumerator FillPuzzlListFromLocalFile()

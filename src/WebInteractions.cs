@@ -92,10 +92,10 @@ public class WebInteractions : MonoBehaviour {
 
  		yield return mInstance.StartCoroutine(mInstance._serverInteractions.RequestPuzzlesFromServer(sd));
 		
-		if(ServerInteractions.UploadPuzzleReturn == DataContracts.ErrorType.Success){
-			Debug.Log("SubmitPuzzle: " + ServerInteractions.UploadPuzzleReturn);
+		if(ServerInteractions.RequestPuzzlesFromServerReturn == DataContracts.ErrorType.Success){
+			Debug.Log("GetPuzzlesFromServer: " + ServerInteractions.RequestPuzzlesFromServerReturn);
 		} else {
-			Debug.Log("SubmitPuzzle - Error. " + ServerInteractions.UploadPuzzleReturn);
+			Debug.Log("GetPuzzlesFromServer - Error. " + ServerInteractions.RequestPuzzlesFromServerReturn);
 		}
 	}
 	

@@ -61,6 +61,7 @@ static class PuzzleCreator
 		B.Add<UILabel>(B.Go("Label (Submit Status)", submit));
 		TextInput(submit, "Contributor", "Anonymous");
 		Popup(submit, "Difficulty", Difficulties);
+		submit.transform.parent.localPosition = new Vector3(600f, 0f, 0f);
 
 		// Set-puzzle window (editor only)
 		var setRoot = B.Go("nGUISetPuzzle_EDITOR_ONLY");
@@ -78,6 +79,7 @@ static class PuzzleCreator
 		TextInput(setup, "Max", "9999");
 		B.Go("Button (GetPuzzlesFromServer)", setup, typeof(ButtonGetPuzzlesFromServer));
 		B.Go("Button (CloseSetPuzzlePanel)", setup, typeof(ButtonCloseSetPuzzleWindow));
+		setup.transform.parent.localPosition = new Vector3(600f, 0f, 0f);
 
 		// Help panel, parked off screen
 		var help = B.Go("Panel (Splash Info)");
@@ -85,14 +87,12 @@ static class PuzzleCreator
 		B.Add<PuzzleCreatorHelp>(B.Go("Button (Close Help)", help), "displayType", PuzzleCreatorHelp.PuzzleCreatorHelpDisplay.hide);
 	}
 
-	// "<root>/Camera/Anchor/InGamePanel (Parent)", the panel parked off screen as the hide coroutines leave it
+	// "<root>/Camera/Anchor/InGamePanel (Parent)"; parked off screen (as the hide coroutines leave it) once its contents are built
 	static GameObject Window(string root) => Window(B.Go(root));
 
 	static GameObject Window(GameObject root)
 	{
-		var panel = B.Go("InGamePanel (Parent)", B.Go("Anchor", B.Go("Camera", root)));
-		panel.transform.localPosition = new Vector3(600f, 0f, 0f);
-		return panel;
+		return B.Go("InGamePanel (Parent)", B.Go("Anchor", B.Go("Camera", root)));
 	}
 
 	static void Popup(GameObject parent, string name, string[] items, GameObject receiver = null, string function = null)

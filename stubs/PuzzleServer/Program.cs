@@ -10,15 +10,6 @@ using DataContracts;
 var builder = WebApplication.CreateBuilder(args);
 string urls = builder.Configuration["urls"];
 if (string.IsNullOrEmpty(urls)) builder.WebHost.UseUrls(urls = "http://127.0.0.1:5080");
-foreach (string url in urls.Split(';', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries))
-{
-    if (!Uri.TryCreate(url, UriKind.Absolute, out Uri uri) || !uri.IsLoopback)
-    {
-        Console.Error.WriteLine($"PuzzleServer listens on loopback only (e.g. http://127.0.0.1:5080); refusing '{url}'.");
-        return 2;
-    }
-}
-
 var store = new PuzzleStore(Environment.GetEnvironmentVariable("PUZZLE_SERVER_DATA"));
 var app = builder.Build();
 // Any path, any method: the form field "Data" holds the SendDataPuzzle JSON the game posts.
@@ -39,7 +30,6 @@ app.Run(async ctx =>
     await ctx.Response.WriteAsync(Reply.Encrypt(reply));
 });
 app.Run();
-return 0;
 
 class PuzzleStore
 {
@@ -117,14 +107,13 @@ class PuzzleStore
         && (r.ColCount <= 0 || p.Columns == r.ColCount)
         && (r.RowCount <= 0 || p.Rows == r.RowCount);
 
-    // "Assigned" = mapped to a pack (uploads come with pack name "Unknown"); any other value names a pack.
+    // "Assigned" = mapped to a pack (uploads come with pack name "Unknown").
     static bool MatchesAssigned(string wanted, PuzzleData p)
     {
         bool assigned = !string.IsNullOrEmpty(p.PuzzlePackName) && !Same(p.PuzzlePackName, "Unknown");
         if (IsAll(wanted)) return true;
         if (Same(wanted, "Assigned")) return assigned;
-        if (Same(wanted, "Unassigned")) return !assigned;
-        return Same(wanted, p.PuzzlePackName);
+        return !Same(wanted, "Unassigned") || !assigned;
     }
 
     static bool IsAll(string v) => string.IsNullOrWhiteSpace(v) || Same(v, "All");

@@ -1,0 +1,195 @@
+using System.Diagnostics;
+using System.Net;
+using System.Net.Sockets;
+using UnityEngine;
+using DataContracts;
+
+namespace Game.Tests;
+
+// The editor's upload and query against the puzzle server stand-in, and the developer puzzle files.
+public class ServerTests
+{
+	const string Record = "wait 6\nclick Button (Record)\nwait 1\n";
+	const string OpenSetWindow = "wait 6\nactivate Panel (GUI)/Button (Set Puzzles)\nclick Button (Set Puzzles)\nwait 1\n";
+	const string Query = "click Button (GetPuzzlesFromServer)\nwait 1\nshow Panel (PuzzlePackSetup)/Label (Submit Status)\n";
+
+	// The stand-in on a free loopback port, keeping its puzzles in a folder (seeded with the given ones).
+	sealed class Server : IDisposable
+	{
+		public readonly string Data = Directory.CreateTempSubdirectory("puzzles").FullName;
+		public readonly int Port;
+		readonly Process _process;
+
+		public Server(params PuzzleData[] seed)
+		{
+			foreach (var p in seed) File.WriteAllText(Path.Combine(Data, $"puzzle-{p.ID}.json"), System.Text.Json.JsonSerializer.Serialize(p));
+			var l = new TcpListener(IPAddress.Loopback, 0);
+			l.Start();
+			Port = ((IPEndPoint)l.LocalEndpoint).Port;
+			l.Stop();
+			string dll = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "PuzzleServer.path")).Trim();
+			var psi = new ProcessStartInfo("dotnet", $"\"{dll}\" --urls http://127.0.0.1:{Port}") { RedirectStandardOutput = true, RedirectStandardError = true };
+			psi.Environment["PUZZLE_SERVER_DATA"] = Data;
+			_process = Process.Start(psi);
+			_process.OutputDataReceived += (_, _) => { };
+			_process.ErrorDataReceived += (_, _) => { };
+			_process.BeginOutputReadLine();
+			_process.BeginErrorReadLine();
+			for (var sw = Stopwatch.StartNew(); sw.Elapsed < TimeSpan.FromSeconds(30); Thread.Sleep(100))
+			{
+				try { using var c = new TcpClient("127.0.0.1", Port); return; }
+				catch (SocketException) { }
+			}
+			throw new Exception("puzzle server did not start");
+		}
+
+		public Dictionary<string, string> Env => new() { ["WWW_HOST_MAP"] = "www.puzzleserver.example=127.0.0.1:" + Port };
+
+		public PuzzleData Kept(int id) => System.Text.Json.JsonSerializer.Deserialize<PuzzleData>(File.ReadAllText(Path.Combine(Data, $"puzzle-{id}.json")));
+
+		public void Dispose()
+		{
+			_process.Kill(true);
+			_process.WaitForExit();
+		}
+	}
+
+	static PuzzleData Puzzle(int id, string difficulty, int cols, int rows, string pack = "Unknown") =>
+		new() { ID = id, Difficulty = difficulty, Columns = cols, Rows = rows, PuzzlePackName = pack, Contributor = "Seed" };
+
+	[Fact]
+	public void RecordedPuzzleIsUploadedWithItsDifficultyAndContributor()
+	{
+		using var server = new Server();
+		var output = Host.Run("PuzzleCreator", Record + "click Button (Save)\nwait 0.5\nselect Popup List (Difficulty) Hard\n" +
+			"type Input_(Contributor) Tester\nclick Button (Submit)\nwait 3\nclick Button (CloseSubmitPanel)\nwait 0.5", env: server.Env);
+
+		Assert.Contains("Label (Submit Status) text: Upload Successful.", output);
+		Assert.Contains("Panel (Submit Puzzle): hidden", output);
+		var kept = server.Kept(1);
+		Assert.Equal(("Hard", "Tester", 5, 7, "Unknown"), (kept.Difficulty, kept.Contributor, kept.Columns, kept.Rows, kept.PuzzlePackName));
+		Assert.Contains("\"columns\":5", kept.PuzzleSetup);
+	}
+
+	[Fact]
+	public void UploadWithTheServerDownSaysItFailedAndAllowsAnotherTry()
+	{
+		var l = new TcpListener(IPAddress.Loopback, 0);
+		l.Start();
+		int closedPort = ((IPEndPoint)l.LocalEndpoint).Port;
+		l.Stop();
+		var output = Host.Run("PuzzleCreator", Record + "click Button (Save)\nwait 0.5\nclick Button (Submit)\nwait 2.5\nclick Button (Submit)\nwait 3\nclick Button (Submit)",
+			env: new() { ["WWW_HOST_MAP"] = "www.puzzleserver.example=127.0.0.1:" + closedPort });
+
+		Assert.Contains("Label (Submit Status) text: Upload Failed. Please try again later.", output);
+		Assert.Contains("SubmitPuzzle - Error. Failure", output);
+		Assert.Contains("disabled: Button (Submit)", output);
+		Assert.Equal(2, output.Split("text: Contacting Server.").Length - 1);
+	}
+
+	[Fact]
+	public void SetPuzzleWindowQueriesTheServerAndClosesBackToTheEditor()
+	{
+		using var server = new Server(Puzzle(1, "Hard", 5, 7), Puzzle(2, "Easy", 5, 7), Puzzle(3, "Hard", 6, 8, "Casual_Pack"));
+		var output = Host.Run("PuzzleCreator", OpenSetWindow + "select Popup List (DifficultLevel) Hard\n" + Query +
+			"select Popup List (Col) 6\nselect Popup List (DifficultLevel) Easy\n" + Query +
+			"click Button (CloseSetPuzzlePanel)\nwait 6\nshow Panel (GUI)", env: server.Env);
+
+		Assert.Contains("Panel (PuzzlePackSetup): shown", output);
+		Assert.Contains("Label (Submit Status) shown: 2 Records found. Processing...", output);
+		Assert.Contains("GetPuzzlesFromServer: Success", output);
+		Assert.Contains("Label (Submit Status) shown:  No Records Found that match the request.", output);
+		Assert.Contains("Panel (PuzzlePackSetup): hidden", output);
+		Assert.Contains("  Button (Record) shown", output);
+		Assert.Contains("  Button (Set Puzzles) hidden", output);
+		Assert.Contains("  Popup List (Col) shown", output);
+		Assert.DoesNotContain("Error:", output.Substring(output.IndexOf("> click Button (Set Puzzles)")));
+	}
+
+	[Fact]
+	public void ServerMatchesAssignmentIdRangeAndSize()
+	{
+		using var server = new Server(Puzzle(1, "Hard", 5, 7), Puzzle(2, "Easy", 5, 8, "Casual_Pack"), Puzzle(3, "Medium", 6, 8, "Expert_Pack"),
+			Puzzle(4, "Easy", 5, 7), Puzzle(5, "Hard", 5, 7));
+		var output = Host.Run("PuzzleCreator", OpenSetWindow +
+			"select Popup List (AssignedToGame) Assigned\n" + Query +
+			"select Popup List (AssignedToGame) Unassigned\n" + Query +
+			"select Popup List (AssignedToGame) All\ntype Input_(Min) 2\ntype Input_(Max) 5\n" + Query +
+			"type Input_(Min) 1\ntype Input_(Max) 9999\nselect Popup List (Row) 8\nselect Popup List (Col) 5\n" + Query, env: server.Env);
+
+		var counts = output.Split('\n').Where(l => l.Contains("Label (Submit Status) shown:")).Select(l => l.Split(": ", 2)[1].Trim()).ToArray();
+		Assert.Equal(new[] { "2 Records found. Processing...", "3 Records found. Processing...", "4 Records found. Processing...", "1 Records found. Processing..." }, counts);
+	}
+
+	[Fact]
+	public void MapPuzzleSetsPackAndNumberOfTheKeptPuzzle()
+	{
+		using var server = new Server(Puzzle(1, "Hard", 5, 7), Puzzle(2, "Easy", 5, 7));
+		Environment.SetEnvironmentVariable("WWW_HOST_MAP", server.Env["WWW_HOST_MAP"]);
+		try
+		{
+			GameObject state = null;
+			SceneRunner.Register("ServerTests", () => { state = new GameObject("Game State Object"); state.AddComponent<ServerInteractions>(); state.AddComponent<WebInteractions>(); });
+			SceneRunner.Load("ServerTests");
+			SceneRunner.Step();
+			var web = state.GetComponent<WebInteractions>();
+			foreach (int id in new[] { 2, 9 })
+			{
+				web.StartCoroutine(WebInteractions.MapPuzzle(new RecordPuzzleSetup { columns = 5, rows = 7 }, "Casual_Pack", 12, id, "devuser1", "secret"));
+				for (var sw = Stopwatch.StartNew(); ServerInteractions.MapPuzzleReturn == ErrorType.NoDataReturned && sw.Elapsed < TimeSpan.FromSeconds(30); Thread.Sleep(5)) SceneRunner.Step();
+				Assert.Equal(id == 2 ? ErrorType.Success : ErrorType.Failure, ServerInteractions.MapPuzzleReturn);
+			}
+		}
+		finally { Environment.SetEnvironmentVariable("WWW_HOST_MAP", null); }
+
+		var mapped = server.Kept(2);
+		Assert.Equal(("Casual_Pack", 12, "Easy", 5), (mapped.PuzzlePackName, mapped.PuzzleNumber, mapped.Difficulty, mapped.Columns));
+		Assert.Equal("Unknown", server.Kept(1).PuzzlePackName);
+	}
+
+	[Fact]
+	public void DeveloperPuzzleFilesAreWrittenReadIntoThePackListAndDeleted()
+	{
+		const string json = "{\"PuzzlePackName\":\"Casual_Pack\",\"PuzzleNumber\":2,\"Difficulty\":\"Hard\"}";
+		UnityGUIButtonsAndInput.userName = "devuser1";
+		try
+		{
+			ReadWritePuzzles.WriteFile("Casual_Pack.2", json);
+			Assert.Equal(json, ReadWritePuzzles.ReadFile("Casual_Pack.2"));
+			SceneRunner.Register("LocalPuzzles", () => new GameObject("Set Puzzles").AddComponent<SetupPuzzlePacksGlobal>());
+			SceneRunner.Load("LocalPuzzles");
+			SceneRunner.Run(0.5f);
+
+			var list = SetupPuzzlePacksGlobal.PuzzleListFromLocalFile;
+			Assert.Equal(SetupPuzzlePacksGlobal.FillListStatus.listFilled, SetupPuzzlePacksGlobal.LocalListStatus);
+			Assert.Equal(480, list.Count);
+			Assert.Equal(("Casual_Pack", 2, "Hard"), (list[1].PuzzlePackName, list[1].PuzzleNumber, list[1].Difficulty));
+			Assert.Equal(("e.Casual_Pack", 1), (list[0].PuzzlePackName, list[0].PuzzleNumber));
+			Assert.Equal(("e.Expert_Pack_2", 80), (list[479].PuzzlePackName, list[479].PuzzleNumber));
+			ReadWritePuzzles.DeleteFile("Casual_Pack.2");
+			Assert.Equal("", ReadWritePuzzles.ReadFile("Casual_Pack.2"));
+		}
+		finally { UnityGUIButtonsAndInput.userName = string.Empty; }
+	}
+
+	[Fact]
+	public void EachDeveloperWritesAndDeletesInTheirOwnFolderAndReadingFindsEither()
+	{
+		try
+		{
+			UnityGUIButtonsAndInput.userName = "devuser2";
+			ReadWritePuzzles.WriteFile("Advanced_Pack.7", "second");
+			UnityGUIButtonsAndInput.userName = "devuser1";
+			Assert.Equal("second", ReadWritePuzzles.ReadFile("Advanced_Pack.7"));
+			ReadWritePuzzles.DeleteFile("Advanced_Pack.7");
+			Assert.Equal("second", ReadWritePuzzles.ReadFile("Advanced_Pack.7"));
+			ReadWritePuzzles.WriteFile("Advanced_Pack.7", "first");
+			Assert.Equal("first", ReadWritePuzzles.ReadFile("Advanced_Pack.7"));
+			ReadWritePuzzles.DeleteFile("Advanced_Pack.7");
+			UnityGUIButtonsAndInput.userName = "devuser2";
+			ReadWritePuzzles.DeleteFile("Advanced_Pack.7");
+			Assert.Equal("", ReadWritePuzzles.ReadFile("Advanced_Pack.7"));
+		}
+		finally { UnityGUIButtonsAndInput.userName = string.Empty; }
+	}
+}
