@@ -59,7 +59,7 @@ public class HUDPowerUpController : MonoBehaviour {
 		// Needs LoadPowerUps to have built the slot list, since the slot is indexed directly.
 		// Clicks are ignored while pieces move, while another power-up is in progress, when the
 		// slot is empty, and in solve mode.
-		if(GameState.CurrentMovementSituation == GameState.MovementSituation.None &&
+		if(GameState.CurrentMovementSituation != GameState.MovementSituation.None &&
 		   GameState.ConsumePowerUp == DataContracts.ConsumePowerUpState.Complete &&
 		   _HUDPowerUps[0].Consumable != null &&
 		   !GameState.GameSolveMode)
@@ -71,7 +71,7 @@ public class HUDPowerUpController : MonoBehaviour {
 
 	public void Powerup2_Click()
 	{
-		if(GameState.CurrentMovementSituation == GameState.MovementSituation.None &&
+		if(GameState.CurrentMovementSituation != GameState.MovementSituation.None &&
 		   GameState.ConsumePowerUp == DataContracts.ConsumePowerUpState.Complete &&
 		   _HUDPowerUps[1].Consumable != null &&
 		   !GameState.GameSolveMode)
@@ -83,7 +83,7 @@ public class HUDPowerUpController : MonoBehaviour {
 
 	public void Powerup3_Click()
 	{
-		if(GameState.CurrentMovementSituation == GameState.MovementSituation.None &&
+		if(GameState.CurrentMovementSituation != GameState.MovementSituation.None &&
 		   GameState.ConsumePowerUp == DataContracts.ConsumePowerUpState.Complete &&
 		   _HUDPowerUps[2].Consumable != null &&
 		   !GameState.GameSolveMode)
@@ -97,7 +97,7 @@ public class HUDPowerUpController : MonoBehaviour {
 	{
 		// Consumes the named item without running its effect, since ExecutePowerUp is not called;
 		// the first slot whose item has that name is used.
-		var powerUpConsume = _instance._HUDPowerUps.Find(p => p.Consumable.Name == powerUpName);
+		var powerUpConsume = _instance._HUDPowerUps.Find(p => p.Consumable != null && p.Consumable.Name == powerUpName);
 		_instance.StartCoroutine(_instance.ConsumePowerUp(powerUpConsume));
 	}
 
@@ -265,7 +265,7 @@ public class HUDPowerUpController : MonoBehaviour {
 			}
 		}
 		
-		if (GameState.ConsumePowerUp == DataContracts.ConsumePowerUpState.Complete)
+		if (GameState.ConsumePowerUp == DataContracts.ConsumePowerUpState.Consume)
 		{
 			GameState.SelectedConsumableItems.Remove(hudPowerUp.Consumable);
 			hudPowerUp.Consumable = null;
