@@ -266,7 +266,7 @@ public class RunGameBoardUserFunctions : MonoBehaviour
 
 	public void DestroyChain(bool goodChain, bool bombExploded, bool ignoreChainCount, bool deviceRotated)
 	{
-		DestroyChain(goodChain, bombExploded, ignoreChainCount, false, false);
+		DestroyChain(goodChain, bombExploded, ignoreChainCount, deviceRotated, false);
 	}
 
 	/// <summary>
