@@ -82,24 +82,24 @@ public class PurchaseItems : MonoBehaviour
 		set {}
 	}
 	private string[] _allPuzzlePacks = new string[]{
-			@"{'PackID': 'L4', 'PackName': 'com.zenvoro.vexpuzzlesfree.easypack', 'Version': 'Free', 'Count': '0', 'EZName': 'Pack 4', 'PuzzlePackName': 'Casual_Pack_2'}",
-			@"{'PackID': 'L5', 'PackName': 'com.zenvoro.vexpuzzlesfree.advpack', 'Version': 'Free', 'Count': '0', 'EZName': 'Pack 5', 'PuzzlePackName': 'Advanced_Pack_2'}",
-			@"{'PackID': 'L6', 'PackName': 'com.zenvoro.vexpuzzlesfree.expertpack', 'Version': 'Free', 'Count': '0', 'EZName': 'Pack 6', 'PuzzlePackName': 'Expert_Pack_2'}",
-			@"{'PackID': 'F4', 'PackName': 'com.zenvoro.vexpuzzles.easypack', 'Version': 'Full', 'Count': '1', 'EZName': 'Pack 4', 'PuzzlePackName': 'Casual_Pack_2'}",
-			@"{'PackID': 'F5', 'PackName': 'com.zenvoro.vexpuzzles.advpack', 'Version': 'Full', 'Count': '1', 'EZName': 'Pack 5', 'PuzzlePackName': 'Advanced_Pack_2'}",
-			@"{'PackID': 'F6', 'PackName': 'com.zenvoro.vexpuzzles.expertpack', 'Version': 'Full', 'Count': '1', 'EZName': 'Pack 6', 'PuzzlePackName': 'Expert_Pack_2'}",
-			@"{'PackID': 'P4', 'PackName': 'com.zenvoro.vexpuzzlesfree.easypack', 'Version': 'Promo Full', 'Count': '1', 'EZName': 'Pack 4', 'PuzzlePackName': 'Casual_Pack_2'}",
-			@"{'PackID': 'P5', 'PackName': 'com.zenvoro.vexpuzzlesfree.advpack', 'Version': 'Promo Full', 'Count': '1', 'EZName': 'Pack 5', 'PuzzlePackName': 'Advanced_Pack_2'}",
-			@"{'PackID': 'P6', 'PackName': 'com.zenvoro.vexpuzzlesfree.expertpack', 'Version': 'Promo Full', 'Count': '1', 'EZName': 'Pack 6', 'PuzzlePackName': 'Expert_Pack_2'}"
+			@"{""PackID"": ""L4"", ""PackName"": ""com.zenvoro.vexpuzzlesfree.easypack"", ""Version"": ""Free"", ""Count"": ""0"", ""EZName"": ""Pack 4"", ""PuzzlePackName"": ""Casual_Pack_2""}",
+			@"{""PackID"": ""L5"", ""PackName"": ""com.zenvoro.vexpuzzlesfree.advpack"", ""Version"": ""Free"", ""Count"": ""0"", ""EZName"": ""Pack 5"", ""PuzzlePackName"": ""Advanced_Pack_2""}",
+			@"{""PackID"": ""L6"", ""PackName"": ""com.zenvoro.vexpuzzlesfree.expertpack"", ""Version"": ""Free"", ""Count"": ""0"", ""EZName"": ""Pack 6"", ""PuzzlePackName"": ""Expert_Pack_2""}",
+			@"{""PackID"": ""F4"", ""PackName"": ""com.zenvoro.vexpuzzles.easypack"", ""Version"": ""Full"", ""Count"": ""1"", ""EZName"": ""Pack 4"", ""PuzzlePackName"": ""Casual_Pack_2""}",
+			@"{""PackID"": ""F5"", ""PackName"": ""com.zenvoro.vexpuzzles.advpack"", ""Version"": ""Full"", ""Count"": ""1"", ""EZName"": ""Pack 5"", ""PuzzlePackName"": ""Advanced_Pack_2""}",
+			@"{""PackID"": ""F6"", ""PackName"": ""com.zenvoro.vexpuzzles.expertpack"", ""Version"": ""Full"", ""Count"": ""1"", ""EZName"": ""Pack 6"", ""PuzzlePackName"": ""Expert_Pack_2""}",
+			@"{""PackID"": ""P4"", ""PackName"": ""com.zenvoro.vexpuzzlesfree.easypack"", ""Version"": ""Promo Full"", ""Count"": ""1"", ""EZName"": ""Pack 4"", ""PuzzlePackName"": ""Casual_Pack_2""}",
+			@"{""PackID"": ""P5"", ""PackName"": ""com.zenvoro.vexpuzzlesfree.advpack"", ""Version"": ""Promo Full"", ""Count"": ""1"", ""EZName"": ""Pack 5"", ""PuzzlePackName"": ""Advanced_Pack_2""}",
+			@"{""PackID"": ""P6"", ""PackName"": ""com.zenvoro.vexpuzzlesfree.expertpack"", ""Version"": ""Promo Full"", ""Count"": ""1"", ""EZName"": ""Pack 6"", ""PuzzlePackName"": ""Expert_Pack_2""}"
 		};
 	
 	private string[] _allSolvePacks = new string[]{
-			@"{'PackID': 'L1', 'PackName': 'com.zenvoro.vexpuzzlesfree.5solve', 'Version': 'Free', 'Count': '5', 'EZName': '5 Solve', 'PuzzlePackName': 'Solve_5'}",
-			@"{'PackID': 'L2', 'PackName': 'com.zenvoro.vexpuzzlesfree.20solve', 'Version': 'Free', 'Count': '20', 'EZName': '20 Solve', 'PuzzlePackName': 'Solve_20'}",
-			@"{'PackID': 'F1', 'PackName': 'com.zenvoro.vexpuzzles.5solve', 'Version': 'Full', 'Count': '5', 'EZName': '5 Solve', 'PuzzlePackName': 'Solve_5'}",
-			@"{'PackID': 'F2', 'PackName': 'com.zenvoro.vexpuzzles.20solve', 'Version': 'Full', 'Count': '20', 'EZName': '20 Solve', 'PuzzlePackName': 'Solve_20'}",
-			@"{'PackID': 'P1', 'PackName': 'com.zenvoro.vexpuzzlesfree.5solve', 'Version': 'Promo Full', 'Count': '5', 'EZName': '5 Solve', 'PuzzlePackName': 'Solve_5'}",
-			@"{'PackID': 'P2', 'PackName': 'com.zenvoro.vexpuzzlesfree.20solve', 'Version': 'Promo Full', 'Count': '20', 'EZName': '20 Solve', 'PuzzlePackName': 'Solve_20'}"
+			@"{""PackID"": ""L1"", ""PackName"": ""com.zenvoro.vexpuzzlesfree.5solve"", ""Version"": ""Free"", ""Count"": ""5"", ""EZName"": ""5 Solve"", ""PuzzlePackName"": ""Solve_5""}",
+			@"{""PackID"": ""L2"", ""PackName"": ""com.zenvoro.vexpuzzlesfree.20solve"", ""Version"": ""Free"", ""Count"": ""20"", ""EZName"": ""20 Solve"", ""PuzzlePackName"": ""Solve_20""}",
+			@"{""PackID"": ""F1"", ""PackName"": ""com.zenvoro.vexpuzzles.5solve"", ""Version"": ""Full"", ""Count"": ""5"", ""EZName"": ""5 Solve"", ""PuzzlePackName"": ""Solve_5""}",
+			@"{""PackID"": ""F2"", ""PackName"": ""com.zenvoro.vexpuzzles.20solve"", ""Version"": ""Full"", ""Count"": ""20"", ""EZName"": ""20 Solve"", ""PuzzlePackName"": ""Solve_20""}",
+			@"{""PackID"": ""P1"", ""PackName"": ""com.zenvoro.vexpuzzlesfree.5solve"", ""Version"": ""Promo Full"", ""Count"": ""5"", ""EZName"": ""5 Solve"", ""PuzzlePackName"": ""Solve_5""}",
+			@"{""PackID"": ""P2"", ""PackName"": ""com.zenvoro.vexpuzzlesfree.20solve"", ""Version"": ""Promo Full"", ""Count"": ""20"", ""EZName"": ""20 Solve"", ""PuzzlePackName"": ""Solve_20""}"
 		};
 	
 	private string[,] _allConsumablesWithPrefabNames = new string[,]
@@ -209,6 +209,7 @@ public class PurchaseItems : MonoBehaviour
 				{
 					SolvePuzzleSelect.RemainingSolves += si.Count;
 				    AdFree = true;
+					break;
 				}
 			}
 		}
