@@ -7,6 +7,7 @@ using DataContracts;
 namespace Game.Tests;
 
 // The editor's upload and query against the puzzle server stand-in, and the developer puzzle files.
+[Collection("In-process host")]
 public class ServerTests
 {
 	const string Record = "wait 6\nclick Button (Record)\nwait 1\n";
