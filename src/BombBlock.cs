@@ -105,7 +105,7 @@ public class BombBlock : MonoBehaviour {
         }
 
         if (GameState.CurrentGameMode == GameState.GameMode.Puzzle && GameState.CurrentMovementSituation != GameState.MovementSituation.PuzzleModeReset) { 
-            if (gamePiece.Piece != null) {
+            if (gamePiece.Piece != null && gamePiece.TheBlock.TheBlockShape == Block.BlockShape.Bomb) {
                 if (gamePiece.Piece.GetComponentInChildren<BombTimer>().BombActive ||
                     Application.loadedLevelName == "PuzzleCreator") {
 
