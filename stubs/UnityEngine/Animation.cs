@@ -13,9 +13,7 @@ namespace UnityEngine
     public class AnimationClip : Object
     {
         public float length { get; set; } = 1f;
-        public float frameRate { get; set; } = 60f;
         public WrapMode wrapMode { get; set; }
-        public bool legacy { get; set; } = true;
     }
 
     public class AnimationState
@@ -34,9 +32,6 @@ namespace UnityEngine
         public AnimationClip clip { get; private set; }
         public float length => clip != null ? clip.length : 1f;
         public float speed { get; set; } = 1f;
-        public float weight { get; set; } = 1f;
-        public int layer { get; set; }
-        public AnimationBlendMode blendMode { get; set; }
         public bool enabled { get => playing; set { if (value) Start(); else _playing = false; } }
 
         bool Loops => _wrapMode == WrapMode.Loop || _wrapMode == WrapMode.PingPong || _wrapMode == WrapMode.ClampForever;
@@ -52,12 +47,6 @@ namespace UnityEngine
                 _wrapMode = value;
             }
         }
-        public float time
-        {
-            get => _playing ? Elapsed : 0f;
-            set { _start = Time.time - (speed != 0f ? value / speed : 0f); }
-        }
-        public float normalizedTime { get => length > 0f ? time / length : 0f; set => time = value * length; }
 
         internal void Start() { _playing = true; _start = Time.time; }
         internal void Stop() { _playing = false; }
@@ -81,7 +70,6 @@ namespace UnityEngine
 
         public AnimationClip clip { get; set; }
         public bool playAutomatically { get; set; } = true;
-        public bool animatePhysics { get; set; }
         public WrapMode wrapMode
         {
             get => _wrapMode;
@@ -100,27 +88,13 @@ namespace UnityEngine
         }
         string DefaultName => clip != null ? clip.name ?? "" : "";
 
-        public AnimationState this[string name] => State(name);
-
         public void AddClip(AnimationClip c, string newName)
         {
             _clips[newName] = c;
             States.Remove(newName);
         }
-        public void AddClip(AnimationClip c, string newName, int firstFrame, int lastFrame) => AddClip(c, newName);
-        public void AddClip(AnimationClip c, string newName, int firstFrame, int lastFrame, bool addLoopFrame) => AddClip(c, newName);
-        public void RemoveClip(string name) { _clips.Remove(name); States.Remove(name); }
-        public void RemoveClip(AnimationClip c)
-        {
-            var gone = new List<string>();
-            foreach (var kv in _clips) if (kv.Value == c) gone.Add(kv.Key);
-            foreach (var n in gone) RemoveClip(n);
-        }
-        public AnimationClip GetClip(string name) => _clips.TryGetValue(name, out AnimationClip c) ? c : (clip != null && clip.name == name ? clip : null);
-        public int GetClipCount() => _clips.Count;
 
         public bool Play() => Play(DefaultName, PlayMode.StopSameLayer);
-        public bool Play(PlayMode mode) => Play(DefaultName, mode);
         public bool Play(string name) => Play(name, PlayMode.StopSameLayer);
         public bool Play(string name, PlayMode mode)
         {
@@ -128,21 +102,6 @@ namespace UnityEngine
             State(name).Start();
             return true;
         }
-        public void CrossFade(string name) => Play(name);
-        public void CrossFade(string name, float fadeLength) => Play(name);
-        public void CrossFade(string name, float fadeLength, PlayMode mode) => Play(name, mode);
-        public void Blend(string name) => State(name).Start();
-        public void Blend(string name, float targetWeight) => Blend(name);
-        public void Blend(string name, float targetWeight, float fadeLength) => Blend(name);
-        public AnimationState PlayQueued(string name) { var s = State(name); if (!isPlaying) s.Start(); return s; }
-        public AnimationState PlayQueued(string name, QueueMode queue) => PlayQueued(name);
-        public AnimationState CrossFadeQueued(string name) => PlayQueued(name);
-        public void Stop() { foreach (var s in States.Values) s.Stop(); }
-        public void Stop(string name) { if (States.TryGetValue(name, out AnimationState s)) s.Stop(); }
-        public void Rewind() { foreach (var s in States.Values) if (s.playing) s.time = 0f; }
-        public void Rewind(string name) { if (States.TryGetValue(name, out AnimationState s) && s.playing) s.time = 0f; }
-        public void Sample() { }
-        public bool IsPlaying(string name) => States.TryGetValue(name, out AnimationState s) && s.playing;
         public bool isPlaying { get { foreach (var s in States.Values) if (s.playing) return true; return false; } }
 
         public IEnumerator GetEnumerator()

@@ -9,38 +9,14 @@ namespace UnityEngine
     {
         public static string loadedLevelName { get; internal set; } = "";
         public static int loadedLevel { get; internal set; } = -1;
-        public static bool isLoadingLevel => SceneRunner.pendingLevel != null;
-        public static RuntimePlatform platform { get; set; } = RuntimePlatform.Android;
-        public static bool isEditor => false;
-        public static bool isPlaying => true;
         public static int targetFrameRate { get; set; } = -1;
-        public static bool runInBackground { get; set; }
         public static readonly List<string> OpenedUrls = new List<string>();
         public static bool QuitCalled { get; private set; }
-
-        public static string dataPath => AppContext.BaseDirectory;
-        public static string persistentDataPath
-        {
-            get
-            {
-                string root = Environment.GetEnvironmentVariable("PREFS_DIR");
-                if (string.IsNullOrEmpty(root)) root = Path.Combine(Directory.GetCurrentDirectory(), "prefs");
-                string p = Path.Combine(root, "persistent");
-                Directory.CreateDirectory(p);
-                return p;
-            }
-        }
 
         public static void LoadLevel(string name)
         {
             if (!SceneRunner.HasScene(name)) { Debug.LogError("Level '" + name + "' couldn't be loaded because it has not been added to the build settings."); return; }
             SceneRunner.pendingLevel = name;
-        }
-        public static void LoadLevel(int index)
-        {
-            string name = SceneRunner.SceneAt(index);
-            if (name == null) Debug.LogError("Level " + index + " couldn't be loaded because it has not been added to the build settings.");
-            else SceneRunner.pendingLevel = name;
         }
 
         public static void OpenURL(string url)

@@ -8,8 +8,6 @@ namespace UnityEngine
     {
         public Type m_Type0, m_Type1, m_Type2;
         public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
-        public RequireComponent(Type requiredComponent, Type requiredComponent2) : this(requiredComponent) { m_Type1 = requiredComponent2; }
-        public RequireComponent(Type requiredComponent, Type requiredComponent2, Type requiredComponent3) : this(requiredComponent, requiredComponent2) { m_Type2 = requiredComponent3; }
     }
 
     [AttributeUsage(AttributeTargets.Field)]
@@ -25,8 +23,6 @@ namespace UnityEngine
     public sealed class AddComponentMenu : Attribute
     {
         public string componentMenu { get; }
-        public int componentOrder { get; }
         public AddComponentMenu(string menuName) { componentMenu = menuName; }
-        public AddComponentMenu(string menuName, int order) { componentMenu = menuName; componentOrder = order; }
     }
 }

@@ -12,7 +12,6 @@ namespace UnityEngine
         public float nearClipPlane { get; set; } = 0.3f;
         public float farClipPlane { get; set; } = 1000f;
         public float depth { get; set; }
-        public int cullingMask { get; set; } = -1;
         public float aspect => (float)pixelWidth / pixelHeight;
         public int pixelWidth => Math.Max(1, Screen.width);
         public int pixelHeight => Math.Max(1, Screen.height);
@@ -20,8 +19,6 @@ namespace UnityEngine
         public static Camera main => SceneRunner.Live().Where(g => g._tag == "MainCamera" && g.activeInHierarchy)
             .Select(g => g.GetComponent<Camera>()).FirstOrDefault(c => c != null && c.enabled);
         public static Camera mainCamera => main;
-        public static Camera[] allCameras => SceneRunner.Live().Where(g => g.activeInHierarchy)
-            .SelectMany(g => g.GetComponents<Camera>()).Where(c => c.enabled).ToArray();
 
         // Half extents of the view at distance z in front of the camera.
         Vector2 Half(float z)

@@ -115,12 +115,8 @@ namespace UnityEngine
             }
         }
 
-        public static void AddInvoke(MonoBehaviour owner, string name, float time, float repeat) =>
-            timers.Add(new Timer { owner = owner, name = name, due = SceneRunner.time + time, repeat = repeat });
         public static void CancelInvoke(MonoBehaviour owner, string name) =>
             timers.RemoveAll(t => ReferenceEquals(t.owner, owner) && (name == null || t.name == name));
-        public static bool IsInvoking(MonoBehaviour owner, string name) =>
-            timers.Any(t => ReferenceEquals(t.owner, owner) && (name == null || t.name == name));
 
         public static void RunInvokes()
         {

@@ -23,16 +23,10 @@ namespace UnityEngine
             AddRaw(_transform);
             SceneRunner.AddObject(this);
         }
-        public GameObject(string name, params Type[] components) : this(name)
-        {
-            foreach (var t in components) AddComponent(t);
-        }
 
         public Transform transform => _transform;
-        public GameObject gameObject => this;
         public string tag { get => _tag; set => _tag = value ?? "Untagged"; }
         public int layer { get => _layer; set => _layer = value; }
-        public bool CompareTag(string t) => _tag == t;
 
         public bool activeSelf => _activeSelf;
         public bool activeInHierarchy
@@ -81,9 +75,7 @@ namespace UnityEngine
 
         public T GetComponent<T>() { foreach (var c in _comps) if (c is T t && !c._destroyed) return t; return default; }
         public Component GetComponent(Type type) { foreach (var c in _comps) if (type.IsInstanceOfType(c) && !c._destroyed) return c; return null; }
-        public Component GetComponent(string type) { foreach (var c in _comps) if (c.GetType().Name == type && !c._destroyed) return c; return null; }
         public T[] GetComponents<T>() => _comps.Where(c => !c._destroyed).OfType<T>().ToArray();
-        public Component[] GetComponents(Type type) => _comps.Where(c => !c._destroyed && type.IsInstanceOfType(c)).ToArray();
 
         internal IEnumerable<GameObject> Tree(bool includeInactive)
         {
@@ -93,14 +85,11 @@ namespace UnityEngine
                 foreach (var g in ch.go.Tree(includeInactive)) yield return g;
         }
         public T GetComponentInChildren<T>() { foreach (var g in Tree(false)) { var c = g.GetComponent<T>(); if (c != null) return c; } return default; }
-        public Component GetComponentInChildren(Type type) => Tree(false).Select(g => g.GetComponent(type)).FirstOrDefault(c => c != null);
         public T[] GetComponentsInChildren<T>() => GetComponentsInChildren<T>(false);
         public T[] GetComponentsInChildren<T>(bool includeInactive) => Tree(includeInactive).SelectMany(g => g.GetComponents<T>()).ToArray();
-        public Component[] GetComponentsInChildren(Type type, bool includeInactive = false) => Tree(includeInactive).SelectMany(g => g.GetComponents(type)).ToArray();
 
         public Rigidbody rigidbody => GetComponent<Rigidbody>();
         public Collider collider => GetComponent<Collider>();
-        public Camera camera => GetComponent<Camera>();
         public Renderer renderer => GetComponent<Renderer>();
         public AudioSource audio => GetComponent<AudioSource>();
         public Animation animation => GetComponent<Animation>();
@@ -108,31 +97,10 @@ namespace UnityEngine
         public ParticleSystem particleSystem => GetComponent<ParticleSystem>();
 
         public void SendMessage(string methodName) => Send(methodName, null, false, SendMessageOptions.DontRequireReceiver);
-        public void SendMessage(string methodName, object value) => Send(methodName, value, true, SendMessageOptions.DontRequireReceiver);
         public void SendMessage(string methodName, SendMessageOptions options) => Send(methodName, null, false, options);
         public void SendMessage(string methodName, object value, SendMessageOptions options) => Send(methodName, value, true, options);
-        public void BroadcastMessage(string methodName) => Broadcast(methodName, null, false, SendMessageOptions.DontRequireReceiver);
-        public void BroadcastMessage(string methodName, object parameter) => Broadcast(methodName, parameter, true, SendMessageOptions.DontRequireReceiver);
-        public void BroadcastMessage(string methodName, SendMessageOptions options) => Broadcast(methodName, null, false, options);
-        public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options) => Broadcast(methodName, parameter, true, options);
-        public void SendMessageUpwards(string methodName) => Upwards(methodName, null, false, SendMessageOptions.DontRequireReceiver);
-        public void SendMessageUpwards(string methodName, object value) => Upwards(methodName, value, true, SendMessageOptions.DontRequireReceiver);
-        public void SendMessageUpwards(string methodName, SendMessageOptions options) => Upwards(methodName, null, false, options);
-        public void SendMessageUpwards(string methodName, object value, SendMessageOptions options) => Upwards(methodName, value, true, options);
 
         void Send(string name, object value, bool hasValue, SendMessageOptions o) => Report(name, Deliver(name, value, hasValue), o);
-        void Broadcast(string name, object value, bool hasValue, SendMessageOptions o)
-        {
-            bool any = false;
-            foreach (var g in Tree(false).ToList()) any |= g.Deliver(name, value, hasValue);
-            Report(name, any, o);
-        }
-        void Upwards(string name, object value, bool hasValue, SendMessageOptions o)
-        {
-            bool any = false;
-            for (var t = _transform; t != null; t = t._parent) any |= t.go.Deliver(name, value, hasValue);
-            Report(name, any, o);
-        }
         void Report(string name, bool received, SendMessageOptions o)
         {
             if (!received && o == SendMessageOptions.RequireReceiver) Debug.LogError("SendMessage " + name + " has no receiver!");
@@ -183,7 +151,5 @@ namespace UnityEngine
             return null;
         }
         public static GameObject FindWithTag(string tag) => ActiveScene().FirstOrDefault(g => g._tag == tag);
-        public static GameObject FindGameObjectWithTag(string tag) => FindWithTag(tag);
-        public static GameObject[] FindGameObjectsWithTag(string tag) => ActiveScene().Where(g => g._tag == tag).ToArray();
     }
 }

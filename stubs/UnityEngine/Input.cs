@@ -27,12 +27,7 @@ namespace UnityEngine
 
     public struct Touch
     {
-        public int fingerId { get; set; }
         public Vector2 position { get; set; }
-        public Vector2 deltaPosition { get; set; }
-        public float deltaTime { get; set; }
-        public int tapCount { get; set; }
-        public TouchPhase phase { get; set; }
     }
 
     public enum DeviceOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, FaceUp, FaceDown }
@@ -43,18 +38,11 @@ namespace UnityEngine
     {
         static readonly bool[] _held = new bool[3], _down = new bool[3], _up = new bool[3];
         static readonly HashSet<KeyCode> _keys = new HashSet<KeyCode>(), _keysDown = new HashSet<KeyCode>(), _keysUp = new HashSet<KeyCode>();
-        static readonly Dictionary<string, float> _axes = new Dictionary<string, float>();
         static Touch[] _touches = new Touch[0];
 
         public static Vector3 mousePosition { get; private set; }
         public static DeviceOrientation deviceOrientation { get; set; } = DeviceOrientation.Portrait;
-        public static Vector3 acceleration { get; set; } = new Vector3(0f, -1f, 0f);
         public static string inputString { get; set; } = "";
-        public static bool multiTouchEnabled { get; set; } = true;
-        public static bool simulateMouseWithTouches { get; set; } = true;
-        public static bool mousePresent => true;
-        public static bool touchSupported => true;
-        public static bool compensateSensors { get; set; } = true;
 
         // Host: move the mouse and press/release a button (0 left, 1 right, 2 middle).
         public static void SetMouse(Vector3 pos, bool down, int button = 0)
@@ -65,7 +53,6 @@ namespace UnityEngine
             if (!down && _held[button]) _up[button] = true;
             _held[button] = down;
         }
-        public static void SetMousePosition(Vector3 pos) { mousePosition = pos; }
 
         // Host: press or release a key.
         public static void SetKey(KeyCode key, bool down)
@@ -73,8 +60,6 @@ namespace UnityEngine
             if (down && _keys.Add(key)) _keysDown.Add(key);
             if (!down && _keys.Remove(key)) _keysUp.Add(key);
         }
-        public static void SetAxis(string name, float value) { _axes[name] = value; }
-        public static void SetTouches(params Touch[] touches) { _touches = touches ?? new Touch[0]; }
 
         internal static void EndFrame()
         {
@@ -91,35 +76,11 @@ namespace UnityEngine
 
         public static bool GetMouseButton(int b) => b >= 0 && b < 3 && _held[b];
         public static bool GetMouseButtonDown(int b) => b >= 0 && b < 3 && _down[b];
-        public static bool GetMouseButtonUp(int b) => b >= 0 && b < 3 && _up[b];
 
         static bool MouseKey(KeyCode k, bool[] state) => k >= KeyCode.Mouse0 && k <= KeyCode.Mouse2 && state[k - KeyCode.Mouse0];
         public static bool GetKey(KeyCode k) => _keys.Contains(k) || MouseKey(k, _held);
-        public static bool GetKeyDown(KeyCode k) => _keysDown.Contains(k) || MouseKey(k, _down);
-        public static bool GetKeyUp(KeyCode k) => _keysUp.Contains(k) || MouseKey(k, _up);
-        public static bool GetKey(string name) => GetKey(KeyFromName(name));
-        public static bool GetKeyDown(string name) => GetKeyDown(KeyFromName(name));
-        public static bool GetKeyUp(string name) => GetKeyUp(KeyFromName(name));
-        static KeyCode KeyFromName(string name)
-        {
-            string n = (name ?? "").Replace(" ", "");
-            if (n == "escape") return KeyCode.Escape;
-            if (n == "enter" || n == "return") return KeyCode.Return;
-            if (n.Length == 1 && char.IsDigit(n[0])) return KeyCode.Alpha0 + (n[0] - '0');
-            return Enum.TryParse(n, true, out KeyCode k) ? k : KeyCode.None;
-        }
-        public static bool anyKey => _keys.Count > 0 || _held[0] || _held[1] || _held[2];
-        public static bool anyKeyDown => _keysDown.Count > 0 || _down[0] || _down[1] || _down[2];
-
-        public static float GetAxis(string name) => _axes.TryGetValue(name, out float v) ? v : 0f;
-        public static float GetAxisRaw(string name) => GetAxis(name);
-        public static bool GetButton(string name) => false;
-        public static bool GetButtonDown(string name) => false;
-        public static bool GetButtonUp(string name) => false;
 
         public static Touch[] touches => (Touch[])_touches.Clone();
-        public static int touchCount => _touches.Length;
-        public static Touch GetTouch(int i) => _touches[i];
     }
 
     public struct Resolution
@@ -141,18 +102,7 @@ namespace UnityEngine
         public static int width { get; set; } = 480;
         public static int height { get; set; } = 800;
         public static float dpi { get; set; } = 240f;
-        public static ScreenOrientation orientation { get; set; } = ScreenOrientation.Portrait;
         public static int sleepTimeout { get; set; } = SleepTimeout.SystemSetting;
-        public static bool fullScreen { get; set; } = true;
-        public static bool showCursor { get; set; } = true;
-        public static bool lockCursor { get; set; }
-        public static bool autorotateToPortrait { get; set; } = true;
-        public static bool autorotateToPortraitUpsideDown { get; set; } = true;
-        public static bool autorotateToLandscapeLeft { get; set; } = true;
-        public static bool autorotateToLandscapeRight { get; set; } = true;
         public static Resolution currentResolution => new Resolution { width = width, height = height, refreshRate = 60 };
-        public static Resolution[] resolutions => new[] { currentResolution };
-        public static void SetResolution(int w, int h, bool full) { width = w; height = h; fullScreen = full; }
-        public static void SetResolution(int w, int h, bool full, int refreshRate) => SetResolution(w, h, full);
     }
 }

@@ -17,9 +17,7 @@ namespace UnityEngine
 
     public class UnityException : Exception
     {
-        public UnityException() { }
         public UnityException(string message) : base(message) { }
-        public UnityException(string message, Exception inner) : base(message, inner) { }
     }
 
     public enum DeviceType { Unknown, Handheld, Console, Desktop }
@@ -27,32 +25,10 @@ namespace UnityEngine
     public class TextAsset : Object
     {
         readonly byte[] _bytes;
-        public TextAsset() : this("") { }
         public TextAsset(string text) { _bytes = Encoding.UTF8.GetBytes(text ?? ""); }
         public TextAsset(byte[] bytes) { _bytes = bytes ?? new byte[0]; }
         public string text => Encoding.UTF8.GetString(_bytes);
-        public byte[] bytes => _bytes;
         public override string ToString() => text;
     }
 
-    public static class SystemInfo
-    {
-        public static string deviceUniqueIdentifier { get; set; } = "headless-device-0001";
-        public static string deviceModel { get; set; } = "Headless";
-        public static string deviceName { get; set; } = "headless";
-        public static DeviceType deviceType => DeviceType.Handheld;
-        public static string operatingSystem { get; set; } = "Android OS (headless)";
-        public static int systemMemorySize => 1024;
-        public static int graphicsMemorySize => 256;
-        public static int processorCount => Environment.ProcessorCount;
-        public static string graphicsDeviceName => "Headless";
-        public static bool supportsImageEffects => false;
-        public static bool supportsVibration => true;
-    }
-
-    public static class Handheld
-    {
-        public static int VibrateCount { get; private set; }
-        public static void Vibrate() { VibrateCount++; }
-    }
 }

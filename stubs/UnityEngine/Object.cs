@@ -21,7 +21,6 @@ namespace UnityEngine
             set { var c = this as Component; if (c != null && c.go != null) c.go._name = value; else _name = value; }
         }
 
-        public int GetInstanceID() => _id;
         internal virtual void OnDestroyed() { }
 
         internal static bool IsNull(Object o) => ReferenceEquals(o, null) || o._destroyed;
@@ -39,7 +38,6 @@ namespace UnityEngine
         public static void Destroy(Object obj) => Destroy(obj, 0f);
         public static void Destroy(Object obj, float t) { if (!IsNull(obj)) SceneRunner.QueueDestroy(obj, t); }
         public static void DestroyImmediate(Object obj) { if (!IsNull(obj)) SceneRunner.DestroyNow(obj); }
-        public static void DestroyImmediate(Object obj, bool allowDestroyingAssets) => DestroyImmediate(obj);
         public static void DontDestroyOnLoad(Object target)
         {
             GameObject g = target as GameObject ?? (target as Component)?.go;
@@ -48,21 +46,6 @@ namespace UnityEngine
 
         public static Object Instantiate(Object original) => Cloner.Clone(original, null, null);
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Cloner.Clone(original, position, rotation);
-
-        public static Object FindObjectOfType(Type type) => FindObjectsOfType(type).FirstOrDefault();
-        public static Object[] FindObjectsOfType(Type type)
-        {
-            var r = new List<Object>();
-            foreach (var g in SceneRunner.Live())
-            {
-                if (!g.activeInHierarchy) continue;
-                if (type.IsInstanceOfType(g)) r.Add(g);
-                foreach (var c in g._comps) if (type.IsInstanceOfType(c)) r.Add(c);
-            }
-            return r.ToArray();
-        }
-        public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
-        public static T[] FindObjectsOfType<T>() where T : Object => FindObjectsOfType(typeof(T)).Cast<T>().ToArray();
 
         internal Object CloneShallow() => (Object)MemberwiseClone();
     }

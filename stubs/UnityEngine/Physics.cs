@@ -10,7 +10,6 @@ namespace UnityEngine
         public Vector3 origin;
         public Vector3 direction { get => _dir; set => _dir = value.normalized; }
         public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; _dir = direction.normalized; }
-        public Vector3 GetPoint(float distance) => origin + _dir * distance;
         public override string ToString() => "Origin: " + origin + ", Dir: " + _dir;
     }
 
@@ -28,7 +27,6 @@ namespace UnityEngine
     public struct LayerMask
     {
         int _mask;
-        public int value { get => _mask; set => _mask = value; }
         public static implicit operator int(LayerMask m) => m._mask;
         public static implicit operator LayerMask(int i) => new LayerMask { _mask = i };
     }
@@ -45,28 +43,11 @@ namespace UnityEngine
     public class Rigidbody : Component
     {
         public Vector3 velocity { get; set; }
-        public Vector3 angularVelocity { get; set; }
         public bool isKinematic { get; set; }
         public bool useGravity { get; set; } = true;
         public RigidbodyConstraints constraints { get; set; }
-        public float mass { get; set; } = 1f;
         public float drag { get; set; }
-        public float angularDrag { get; set; } = 0.05f;
-        public bool freezeRotation
-        {
-            get => (constraints & RigidbodyConstraints.FreezeRotation) == RigidbodyConstraints.FreezeRotation;
-            set => constraints = value ? constraints | RigidbodyConstraints.FreezeRotation : constraints & ~RigidbodyConstraints.FreezeRotation;
-        }
-        public void AddForce(Vector3 force) { }
-        public void AddForce(Vector3 force, ForceMode mode) { }
-        public void AddRelativeForce(Vector3 force) { }
-        public void AddTorque(Vector3 torque) { }
-        public void AddExplosionForce(float explosionForce, Vector3 explosionPosition, float explosionRadius) { }
         public void AddExplosionForce(float explosionForce, Vector3 explosionPosition, float explosionRadius, float upwardsModifier) { }
-        public void AddExplosionForce(float explosionForce, Vector3 explosionPosition, float explosionRadius, float upwardsModifier, ForceMode mode) { }
-        public void Sleep() { }
-        public void WakeUp() { }
-        public bool IsSleeping() => false;
     }
 
     public class Collider : Component
@@ -113,29 +94,13 @@ namespace UnityEngine
         }
     }
 
-    public class MeshCollider : Collider
-    {
-        public bool convex { get; set; }
-        public Mesh sharedMesh { get; set; }
-    }
-
     public static class Physics
     {
-        public const int IgnoreRaycastLayer = 4, DefaultRaycastLayers = -5, AllLayers = -1;
+        public const int DefaultRaycastLayers = -5, AllLayers = -1;
         public static Vector3 gravity { get; set; } = new Vector3(0f, -9.81f, 0f);
 
-        public static bool Raycast(Vector3 origin, Vector3 direction) => Cast(origin, direction, float.PositiveInfinity, DefaultRaycastLayers, out _);
-        public static bool Raycast(Vector3 origin, Vector3 direction, float distance) => Cast(origin, direction, distance, DefaultRaycastLayers, out _);
-        public static bool Raycast(Vector3 origin, Vector3 direction, float distance, int layerMask) => Cast(origin, direction, distance, layerMask, out _);
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo) => Cast(origin, direction, float.PositiveInfinity, DefaultRaycastLayers, out hitInfo);
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float distance) => Cast(origin, direction, distance, DefaultRaycastLayers, out hitInfo);
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float distance, int layerMask) => Cast(origin, direction, distance, layerMask, out hitInfo);
-        public static bool Raycast(Ray ray) => Cast(ray.origin, ray.direction, float.PositiveInfinity, DefaultRaycastLayers, out _);
-        public static bool Raycast(Ray ray, float distance) => Cast(ray.origin, ray.direction, distance, DefaultRaycastLayers, out _);
-        public static bool Raycast(Ray ray, float distance, int layerMask) => Cast(ray.origin, ray.direction, distance, layerMask, out _);
         public static bool Raycast(Ray ray, out RaycastHit hitInfo) => Cast(ray.origin, ray.direction, float.PositiveInfinity, DefaultRaycastLayers, out hitInfo);
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance) => Cast(ray.origin, ray.direction, distance, DefaultRaycastLayers, out hitInfo);
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance, int layerMask) => Cast(ray.origin, ray.direction, distance, layerMask, out hitInfo);
 
         static IEnumerable<Collider> Colliders(int layerMask)
         {

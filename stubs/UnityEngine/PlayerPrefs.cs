@@ -8,11 +8,6 @@ using System.Text.Json.Nodes;
 
 namespace UnityEngine
 {
-    public class PlayerPrefsException : Exception
-    {
-        public PlayerPrefsException(string message) : base(message) { }
-    }
-
     public static class PlayerPrefs
     {
         static readonly object _lock = new object();
@@ -75,18 +70,12 @@ namespace UnityEngine
         static T Get<T>(string key, T def) { lock (_lock) return Values.TryGetValue(key, out object v) && v is T t ? t : def; }
 
         public static void SetInt(string key, int value) => Set(key, value);
-        public static void SetFloat(string key, float value) => Set(key, value);
         public static void SetString(string key, string value) => Set(key, value ?? "");
         public static int GetInt(string key) => Get(key, 0);
         public static int GetInt(string key, int defaultValue) => Get(key, defaultValue);
-        public static float GetFloat(string key) => Get(key, 0f);
-        public static float GetFloat(string key, float defaultValue) => Get(key, defaultValue);
         public static string GetString(string key) => Get(key, "");
         public static string GetString(string key, string defaultValue) => Get(key, defaultValue);
         public static bool HasKey(string key) { lock (_lock) return Values.ContainsKey(key); }
-        public static void DeleteKey(string key) { lock (_lock) { if (Values.Remove(key)) Write(); } }
-        public static void DeleteAll() { lock (_lock) { Values.Clear(); Write(); } }
-        public static void Save() { lock (_lock) Write(); }
 
         // Host: every key with its value (int, float or string), sorted by key.
         public static IList<KeyValuePair<string, object>> Entries

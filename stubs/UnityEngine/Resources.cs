@@ -45,22 +45,6 @@ namespace UnityEngine
             return loaded[(path, type)] = asset;
         }
 
-        public static Object[] LoadAll(string path) => LoadAll(path, typeof(Object));
-        public static Object[] LoadAll(string path, Type type)
-        {
-            path = Norm(path);
-            var r = registered.Where(kv => (kv.Key + "/").StartsWith(path == "" ? "" : path + "/") || kv.Key == path)
-                .Select(kv => kv.Value).Where(o => !Object.IsNull(o) && type.IsInstanceOfType(o)).ToList();
-            string dir = Path.Combine(Folder, path);
-            if (type.IsAssignableFrom(typeof(TextAsset)) && Directory.Exists(dir))
-                foreach (var f in Directory.GetFiles(dir).Where(f => TextExtensions.Contains(Path.GetExtension(f))).OrderBy(f => f, StringComparer.Ordinal))
-                    r.Add(Load((path == "" ? "" : path + "/") + Path.GetFileNameWithoutExtension(f), typeof(TextAsset)));
-            return r.Where(o => o != null).ToArray();
-        }
-        public static T[] LoadAll<T>(string path) where T : Object => LoadAll(path, typeof(T)).Cast<T>().ToArray();
-
-        public static void UnloadUnusedAssets() { }
-
         static string Norm(string path) => (path ?? "").Replace('\\', '/').Trim('/');
     }
 }

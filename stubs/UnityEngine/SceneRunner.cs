@@ -12,7 +12,6 @@ namespace UnityEngine
         public static float FixedStep = 0.02f;
         public static readonly List<string> Errors = new List<string>();
         public static IEnumerable<GameObject> Objects => Live().ToList();
-        public static IEnumerable<string> Scenes => order;
 
         static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
         static readonly List<string> order = new List<string>();
@@ -32,7 +31,6 @@ namespace UnityEngine
             scenes[scene] = build;
         }
         internal static bool HasScene(string scene) => scenes.ContainsKey(scene);
-        internal static string SceneAt(int index) => index >= 0 && index < order.Count ? order[index] : null;
 
         public static void Load(string scene)
         {

@@ -9,16 +9,12 @@ namespace UnityEngine
         public static float deltaTime { get; internal set; }
         public static float fixedDeltaTime { get; set; } = 0.02f;
         public static float fixedTime { get; internal set; }
-        public static float maximumDeltaTime { get; set; } = 0.3333333f;
         public static float unscaledDeltaTime { get; internal set; }
         public static float unscaledTime { get; internal set; }
         public static float realtimeSinceStartup { get; internal set; }
         public static float smoothDeltaTime { get; internal set; }
         public static int frameCount { get; internal set; }
-        public static int renderedFrameCount => frameCount;
-        public static int captureFramerate { get; set; }
         public static float timeScale { get => _timeScale; set => _timeScale = value < 0f ? 0f : value; }
-        public static float timeSinceLevelLoad { get => time - _levelLoadTime; internal set => _levelLoadTime = time - value; }
 
         // One frame of `step` unscaled seconds: scaled time, unscaled time and the frame count move on.
         internal static void Advance(float step)

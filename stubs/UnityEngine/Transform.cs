@@ -28,14 +28,12 @@ namespace UnityEngine
             get => _parent == null ? _lr : _parent.rotation * _lr;
             set => _lr = _parent == null ? value : Quaternion.Inverse(_parent.rotation) * value;
         }
-        public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
         public Vector3 lossyScale => _parent == null ? _ls : Vector3.Scale(_parent.lossyScale, _ls);
         public Vector3 forward => rotation * Vector3.forward;
         public Vector3 up => rotation * Vector3.up;
         public Vector3 right => rotation * Vector3.right;
 
         public Transform parent { get => _parent; set => SetParent(value, true); }
-        public void SetParent(Transform p) => SetParent(p, true);
         public void SetParent(Transform p, bool worldPositionStays)
         {
             if (ReferenceEquals(p, _parent)) return;
@@ -57,7 +55,6 @@ namespace UnityEngine
         public int childCount => _children.Count;
         public int GetChildCount() => _children.Count;
         public Transform GetChild(int index) => _children[index];
-        public void DetachChildren() { foreach (var c in _children.ToArray()) c.parent = null; }
         public bool IsChildOf(Transform p) { for (var t = this; t != null; t = t._parent) if (ReferenceEquals(t, p)) return true; return false; }
         public IEnumerator GetEnumerator() => _children.ToArray().GetEnumerator();
 
@@ -82,19 +79,13 @@ namespace UnityEngine
             var r = _lr * Vector3.Scale(_ls, p) + _lp;
             return _parent == null ? r : _parent.TransformPoint(r);
         }
-        public Vector3 TransformPoint(float x, float y, float z) => TransformPoint(new Vector3(x, y, z));
         public Vector3 InverseTransformPoint(Vector3 p)
         {
             var l = _parent == null ? p : _parent.InverseTransformPoint(p);
             return Div(Quaternion.Inverse(_lr) * (l - _lp), _ls);
         }
         public Vector3 TransformDirection(Vector3 d) => rotation * d;
-        public Vector3 InverseTransformDirection(Vector3 d) => Quaternion.Inverse(rotation) * d;
 
-        public void Translate(Vector3 t) => Translate(t, Space.Self);
-        public void Translate(Vector3 t, Space relativeTo) => position += relativeTo == Space.Self ? TransformDirection(t) : t;
-        public void Translate(float x, float y, float z) => Translate(new Vector3(x, y, z), Space.Self);
-        public void Translate(float x, float y, float z, Space relativeTo) => Translate(new Vector3(x, y, z), relativeTo);
         public void Rotate(Vector3 eulers) => Rotate(eulers, Space.Self);
         public void Rotate(Vector3 eulers, Space relativeTo)
         {
@@ -116,8 +107,6 @@ namespace UnityEngine
             rotation = q * rotation;
         }
         public void LookAt(Transform target) => LookAt(target.position, Vector3.up);
-        public void LookAt(Transform target, Vector3 worldUp) => LookAt(target.position, worldUp);
-        public void LookAt(Vector3 worldPosition) => LookAt(worldPosition, Vector3.up);
         public void LookAt(Vector3 worldPosition, Vector3 worldUp)
         {
             var d = worldPosition - position;

@@ -13,10 +13,6 @@ namespace UnityEngine
         internal readonly List<(string name, byte[] data, string file, string mime)> files = new List<(string, byte[], string, string)>();
 
         public void AddField(string name, string value) => fields.Add(new KeyValuePair<string, string>(name, value ?? ""));
-        public void AddField(string name, int value) => AddField(name, value.ToString());
-        public void AddBinaryData(string name, byte[] data) => AddBinaryData(name, data, "file.dat", "application/octet-stream");
-        public void AddBinaryData(string name, byte[] data, string fileName) => AddBinaryData(name, data, fileName, "application/octet-stream");
-        public void AddBinaryData(string name, byte[] data, string fileName, string mimeType) => files.Add((name, data, fileName, mimeType));
 
         internal HttpContent ToContent()
         {
@@ -30,17 +26,6 @@ namespace UnityEngine
                 m.Add(c, f.name, f.file);
             }
             return m;
-        }
-        public byte[] data => ToContent().ReadAsByteArrayAsync().GetAwaiter().GetResult();
-        public Dictionary<string, string> headers
-        {
-            get
-            {
-                var h = new Dictionary<string, string>();
-                var ct = ToContent().Headers.ContentType;
-                if (ct != null) h["Content-Type"] = ct.ToString();
-                return h;
-            }
         }
     }
 
@@ -56,23 +41,9 @@ namespace UnityEngine
 
         public string url { get; private set; }
         public bool isDone => _done;
-        public float progress => _done ? 1f : 0f;
-        public float uploadProgress => _done ? 1f : 0f;
-        public string error => _done ? _error : null;
-        public byte[] bytes => _done ? _bytes : new byte[0];
         public string text => _done ? Encoding.UTF8.GetString(_bytes) : "";
-        public Dictionary<string, string> responseHeaders => _done ? _responseHeaders : new Dictionary<string, string>();
 
-        public WWW(string url) { Start(url, HttpMethod.Get, null); }
         public WWW(string url, WWWForm form) { Start(url, HttpMethod.Post, form?.ToContent() ?? new ByteArrayContent(new byte[0])); }
-        public WWW(string url, byte[] postData) { Start(url, postData == null ? HttpMethod.Get : HttpMethod.Post, postData == null ? null : new ByteArrayContent(postData)); }
-        public WWW(string url, byte[] postData, Dictionary<string, string> headers)
-        {
-            HttpContent c = postData == null ? null : new ByteArrayContent(postData);
-            if (c != null && headers != null)
-                foreach (var h in headers) c.Headers.TryAddWithoutValidation(h.Key, h.Value);
-            Start(url, c == null ? HttpMethod.Get : HttpMethod.Post, c);
-        }
 
         void Start(string address, HttpMethod method, HttpContent content)
         {
@@ -120,8 +91,6 @@ namespace UnityEngine
             return address;
         }
 
-        public static string EscapeURL(string s) => Uri.EscapeDataString(s ?? "").Replace("%20", "+");
-        public static string UnEscapeURL(string s) => Uri.UnescapeDataString((s ?? "").Replace('+', ' '));
         public void Dispose() { }
     }
 }

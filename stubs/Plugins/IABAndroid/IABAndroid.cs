@@ -49,9 +49,4 @@ public class IABAndroidManager : MonoBehaviour
     {
         if (purchaseCancelledEvent != null) purchaseCancelledEvent(productId, payload);
     }
-
-    internal static void RaisePurchaseFailed(string productId, string payload)
-    {
-        if (purchaseFailedEvent != null) purchaseFailedEvent(productId, payload);
-    }
 }

@@ -10,8 +10,6 @@ public static class MoPubAndroid
     public static string InterstitialAdUnit;
     public static int InterstitialsShown;
 
-    public static bool BannerShown { get { return BannerAdUnit != null && !BannerHidden; } }
-
     public static void createBanner(string adUnitId, MoPubAdPlacement position)
     {
         Debug.Log("[MoPub] createBanner " + adUnitId + " " + position);

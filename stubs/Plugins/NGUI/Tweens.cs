@@ -16,8 +16,6 @@ public class IgnoreTimeScale : MonoBehaviour
     float mLastTime;
     float mTimeDelta;
 
-    public float realTimeDelta { get { return mTimeDelta; } }
-
     protected virtual void OnEnable() { mTimeStarted = false; }
 
     // Unscaled seconds since the previous call (0 on the first call after enabling), at most 1.
@@ -66,8 +64,6 @@ public abstract class UITweener : IgnoreTimeScale
             return mAmountPerDelta;
         }
     }
-
-    public float factor { get { return mFactor; } }
 
     public AnimationOrTween.Direction direction
     {

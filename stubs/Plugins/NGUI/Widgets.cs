@@ -95,8 +95,6 @@ public class UITooltip : MonoBehaviour
     public UILabel text;
     public UISprite icon;
 
-    public static bool isVisible { get { return CurrentText != null; } }
-
     void Awake()
     {
         mInstance = this;

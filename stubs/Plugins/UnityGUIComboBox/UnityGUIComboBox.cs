@@ -13,16 +13,6 @@ public class UnityGUIComboBox
     public Rect LastRect;
     public GUIContent[] LastItems;
 
-    public static void Choose(float x, float y, int index)
-    {
-        pending.Add(new Choice { point = new Vector2(x, y), index = index });
-    }
-
-    public static void Choose(float x, float y, string itemText)
-    {
-        pending.Add(new Choice { point = new Vector2(x, y), index = -1, text = itemText });
-    }
-
     public int GetSelectedItemIndex()
     {
         return SelectedItemIndex;
