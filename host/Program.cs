@@ -168,23 +168,21 @@ static class Program
 
 	static void Show(GameObject go)
 	{
-		var label = go.GetComponent<UILabel>();
-		Console.WriteLine(Path(go) + " " + State(go) + (label != null ? ": " + label.text : "") + (go.renderer != null ? " material " + go.renderer.material.name : "") + Fill(go));
+		Console.WriteLine(Path(go) + " " + Describe(go));
 		var checkbox = go.GetComponent<UICheckbox>();
 		if (checkbox != null) Console.WriteLine("  checked: " + checkbox.isChecked);
-		foreach (Transform child in go.transform)
-		{
-			var l = child.GetComponent<UILabel>();
-			Console.WriteLine("  " + child.name + " " + State(child.gameObject) + (l != null ? ": " + l.text : "") + (child.renderer != null ? " material " + child.renderer.material.name : "") + Fill(child.gameObject));
-		}
+		foreach (Transform child in go.transform) Console.WriteLine("  " + child.name + " " + Describe(child.gameObject));
 	}
 
-	static string Fill(GameObject go)
+	// State, label text, material, and a sprite's fill, a slider's value or a turn.
+	static string Describe(GameObject go)
 	{
+		var label = go.GetComponent<UILabel>();
 		var sprite = go.GetComponent<UISprite>();
 		var slider = go.GetComponent<UISlider>();
 		float turn = Mathf.Round(go.transform.localEulerAngles.z);
-		return (sprite != null ? " fill " + sprite.fillAmount : slider != null ? " value " + slider.sliderValue : "") + (turn % 360 != 0 ? " turned " + turn : "");
+		return State(go) + (label != null ? ": " + label.text : "") + (go.renderer != null ? " material " + go.renderer.material.name : "")
+			+ (sprite != null ? " fill " + sprite.fillAmount : slider != null ? " value " + slider.sliderValue : "") + (turn % 360 != 0 ? " turned " + turn : "");
 	}
 
 	static string State(GameObject go)
