@@ -251,9 +251,10 @@ public class CammeraMover : MonoBehaviour
 		}
 		
 		
-		// The outline is found by name on first use and cached for later calls.
+		// The outline is found by name once it exists and cached for later calls.
 		if (_vectorGameOutline == null)
 		{
+			if (GameObject.Find("Vector Game Outline") == null) yield break;
 			 _vectorGameOutline = GameObject.Find("Vector Game Outline").transform;
 		}
 		

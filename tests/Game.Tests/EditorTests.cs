@@ -20,6 +20,7 @@ public class EditorTests
 		Assert.Equal(".. .. .. .. .. .. rD", map[0]);
 		Assert.All(map[1..8], row => Assert.Equal(".. .. .. .. .. .. ..", row));
 		Assert.Equal("rD xx .. .. .. .. ..", map[8]);
+		Assert.DoesNotContain("Error:", output);
 		Assert.Contains("red shown", output);
 		Assert.Contains("blue hidden", output);
 	}
