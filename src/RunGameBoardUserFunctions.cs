@@ -116,7 +116,7 @@ public class RunGameBoardUserFunctions : MonoBehaviour
 			//dunno how to combine them.
 			if (Physics.Raycast(_rayStartPoint, Vector3.forward, out _hit, 20, _layerMaskGenerous))
 			{
-				RunGameBoardObjects.CurrentSelectedGamePiece = RunGameBoardObjects.GamePieces.Find(g => g.GamePieceName == _hit.transform.name);
+				RunGameBoardObjects.CurrentSelectedGamePiece = RunGameBoardObjects.GamePieces.Find(g => g.GamePieceName == _hit.transform.name) ?? RunGameBoardObjects.LastSelectedGamePiece;
 
 				if (DetectIfProperMove(false))
 				{
@@ -162,7 +162,7 @@ public class RunGameBoardUserFunctions : MonoBehaviour
 				//dunno how to combine them.
 				if (Physics.Raycast(_rayStartPoint, Vector3.forward, out _hit, 20, _layerMaskGenerous))
 				{
-					RunGameBoardObjects.CurrentSelectedGamePiece = RunGameBoardObjects.GamePieces.Find(g => g.GamePieceName == _hit.transform.name);
+					RunGameBoardObjects.CurrentSelectedGamePiece = RunGameBoardObjects.GamePieces.Find(g => g.GamePieceName == _hit.transform.name) ?? RunGameBoardObjects.LastSelectedGamePiece;
 
 					if (CheckDistance(RunGameBoardObjects.CurrentSelectedGamePiece.Piece.position))
 					{

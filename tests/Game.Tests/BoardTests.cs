@@ -128,6 +128,20 @@ public class BoardTests
 	}
 
 	[Fact]
+	public void AGlassBlockTouchedInALitChainIsPassedOverInTapAndDrawMode()
+	{
+		const string unlocked = "[{\"G\":1,\"Z\":3,\"S\":3}]";
+		var tapped = Host.Run("Scene1", Start(7) + "tap 1 4\ntap 2 4\ntap 2 3\ntap 3 3\ntap 4 3\nwait 3\nboard", Host.NewPrefs(("Casual_PackButtonData", unlocked)));
+		var dragged = Host.Run("Scene1", Start(7) + "drag 1,4 2,4 2,3 3,3 4,3\nwait 3\nboard", Host.NewPrefs(("Casual_PackButtonData", unlocked), ("SelectionModeToggle", 1)));
+
+		foreach (var output in new[] { tapped, dragged })
+		{
+			Assert.DoesNotContain("Error:", output);
+			Assert.Contains("pC GG pM GG yS\ngS .. yD .. gM\n", output);
+		}
+	}
+
+	[Fact]
 	public void APuzzleStartsOnlyInPortraitAndTurningTheDeviceTurnsGravityAndTheBackground()
 	{
 		var output = Host.Run("Scene1", ToPage + "tilt left\nclick Panel (Puzzle Starter 1)/Button2\nwait 3\ntilt portrait\nwait 1\n" + RedFour + "tilt left\nwait 3\nboard\nshow Background");
