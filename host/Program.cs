@@ -43,7 +43,7 @@ static class Program
 		{
 			case "click":
 				var go = GameObject.Find(arg);
-				if (go == null) { Console.WriteLine("not shown: " + arg); return; }
+				if (go == null || State(go) != "shown") { Console.WriteLine("not shown: " + arg); return; }
 				var button = go.GetComponent<UIButton>();
 				if ((button != null && !button.isEnabled) || (go.collider != null && !go.collider.enabled)) { Console.WriteLine("disabled: " + arg); return; }
 				go.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);

@@ -22,13 +22,14 @@ public class BoardTests
 			("Packs", "[{\"Name\":\"Pack 4\",\"Unlocked\":true},{\"Name\":\"Pack 5\",\"Unlocked\":true},{\"Name\":\"Pack 6\",\"Unlocked\":false}]"));
 		var output = Host.Run("Scene1", "wait 2\nclick Panel (Main Menu)/Button (Play)\nwait 1\nshow Panel (Puzzle Packs)/Button (Pack 6)\n"
 			+ "click Panel (Puzzle Packs)/Button (Pack 1)\nwait 1\nshow Panel (Puzzle Starter 1)/Button2\nshow Panel (Puzzle Starter 1)/Button3\n"
-			+ "click Panel (Puzzle Starter 1)/Button8\nclick Panel (Puzzle Starter 1)/Button (Next Page)\nwait 1\nclick Panel (Puzzle Starter 2)/Button1", prefs);
+			+ "click Panel (Puzzle Starter 1)/Button8\nclick Panel (HUD)/Button (Solve Puzzle)\nclick Panel (Puzzle Starter 1)/Button (Next Page)\nwait 1\nclick Panel (Puzzle Starter 2)/Button1", prefs);
 
 		Assert.Contains("Button (Pack 6) shown\n  Label shown: Expert Pack 2\n  Label Buy shown: BUY\n", output);
 		Assert.Contains("Panel (Puzzle Starter 1)/Label (Pack Title) text: Casual Pack", output);
 		Assert.Contains("Button2 shown\n  Label shown: 2\n  Sprite (star) shown fill 0.33\n", output);
 		Assert.Contains("Button3 shown\n  Label shown: 3\n  Sprite (star) shown fill 0.66\n", output);
 		Assert.Contains("disabled: Panel (Puzzle Starter 1)/Button8", output);
+		Assert.Contains("not shown: Panel (HUD)/Button (Solve Puzzle)", output);
 		Assert.Contains("Panel (Puzzle Starter 2): shown", output);
 		Assert.Contains("disabled: Panel (Puzzle Starter 2)/Button1", output);
 	}
