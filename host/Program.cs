@@ -82,6 +82,10 @@ static class Program
 				var m = arg.Split(' ');
 				Mouse(new Vector3(float.Parse(m[0]), float.Parse(m[1]), 0), m.Length < 3 || m[2] != "up", 2);
 				break;
+			case "keys":	// typed on the keyboard, a character a frame, into the GUI field last pressed
+				foreach (char c in arg) { Input.inputString = c.ToString(); SceneRunner.Step(); }
+				SceneRunner.Run(0.1f);
+				break;
 			case "tilt":
 				Input.deviceOrientation = arg switch
 				{
@@ -133,7 +137,7 @@ static class Program
 				SceneRunner.Run(3f);
 				break;
 			default:
-				Console.WriteLine("commands: click, select, type, tap, drag, draw, mouse, status, tilt, key, wait, show, activate, seed, board, map, prefs, scene, quit");
+				Console.WriteLine("commands: click, select, type, tap, drag, draw, mouse, keys, status, tilt, key, wait, show, activate, seed, board, map, prefs, scene, quit");
 				break;
 		}
 	}
@@ -251,6 +255,7 @@ static class Program
 			var label = go.GetComponent<UILabel>();
 			if (label != null && go.activeInHierarchy) now[Path(go) + " text"] = label.text;
 		}
+		foreach (var d in GUI.Drawn) now["GUI " + d.Key] = d.Value;
 		now["tooltip"] = UITooltip.CurrentText ?? "(none)";
 		foreach (var e in now)
 		{

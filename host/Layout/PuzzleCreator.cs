@@ -67,9 +67,9 @@ static class PuzzleCreator
 		var setRoot = B.Go("nGUISetPuzzle_EDITOR_ONLY");
 		B.Add<SetupPuzzlePacksGlobal>(setRoot);
 		B.Add<ReadWritePuzzles>(setRoot);
-		B.Add<UnityGUIButtonsAndInput>(setRoot);
 		var setup = B.Go("Panel (PuzzlePackSetup)", Window(setRoot));
 		B.Add<UnityGUIAssignedToGameColRow>(setup);
+		B.Add<UnityGUIButtonsAndInput>(setup);
 		B.Add<UILabel>(B.Go("Label (Submit Status)", setup));
 		Popup(setup, "DifficultLevel", new[] { "All" }.Concat(Difficulties).ToArray());
 		Popup(setup, "AssignedToGame", new[] { "All", "Assigned", "Unassigned" });

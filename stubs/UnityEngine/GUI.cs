@@ -1,5 +1,6 @@
-// Headless stand-in for the game engine's immediate-mode GUI (GUI, GUILayout, styles, Event): plain state, clicks come from Event.current.
+// Headless stand-in for the game engine's immediate-mode GUI (GUI, GUILayout, styles, Event): plain state, clicks and typed characters come from Event.current.
 using System;
+using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -28,6 +29,7 @@ namespace UnityEngine
         public int clickCount { get; set; }
         public EventModifiers modifiers { get; set; }
         public KeyCode keyCode { get; set; }
+        public char character { get; set; }
 
         public Event() { }
 
@@ -44,6 +46,7 @@ namespace UnityEngine
             else if (Input.AnyButtonUp(out b)) { e.type = EventType.MouseUp; e.button = b; e.clickCount = 1; }
             else if (Input.AnyButtonHeld(out b) && moved) { e.type = EventType.MouseDrag; e.button = b; }
             else if (Input.FirstKeyDown() != KeyCode.None) { e.type = EventType.KeyDown; e.keyCode = Input.FirstKeyDown(); }
+            else if (Input.inputString.Length > 0) { e.type = EventType.KeyDown; e.character = Input.inputString[0]; }
             else e.type = EventType.Repaint;
             e.rawType = e.type;
             if (Input.GetKey(KeyCode.LeftShift) || Input.GetKey(KeyCode.RightShift)) e.modifiers |= EventModifiers.Shift;
@@ -52,6 +55,7 @@ namespace UnityEngine
             _lastMouse = m;
             _hadMouse = true;
             current = e;
+            GUI.Drawn.Clear();
         }
     }
 
@@ -148,6 +152,31 @@ namespace UnityEngine
         public static bool changed { get; set; }
         public static string tooltip { get; set; } = "";
 
+        // Host: what this frame's OnGUI drew, "<kind> at <x> <y>" (the mouse point at its middle) to its text.
+        public static readonly Dictionary<string, string> Drawn = new Dictionary<string, string>();
+        static Rect? _focus;
+
+        static void Draw(Rect r, string kind, string text)
+        {
+            Vector3 p = matrix.MultiplyPoint3x4(new Vector3(r.x + r.width / 2, r.y + r.height / 2, 0));
+            Drawn[kind + " at " + Mathf.Round(p.x) + " " + Mathf.Round(Screen.height - p.y)] = text;
+        }
+
+        // A mouse press in the field gives it the keyboard; a typed character then adds to its text, backspace takes one off.
+        static string Field(Rect r, string text)
+        {
+            var e = Event.current;
+            if (!enabled || e == null) return text;
+            if (e.type == EventType.MouseDown && r.Contains(GUIUtility.ScreenToGUIPoint(e.mousePosition))) { _focus = r; e.Use(); }
+            else if (e.type == EventType.KeyDown && _focus == r && (e.character != 0 || e.keyCode == KeyCode.Backspace))
+            {
+                text = e.character != 0 ? text + e.character : text.Substring(0, Math.Max(0, text.Length - 1));
+                e.Use();
+                changed = true;
+            }
+            return text;
+        }
+
         // True when this frame's event is a mouse release inside the rect (in GUI coordinates).
         static bool Clicked(Rect r)
         {
@@ -159,19 +188,21 @@ namespace UnityEngine
             return true;
         }
 
-        public static void Label(Rect r, string text) { }
+        public static void Label(Rect r, string text) { Draw(r, "label", text); }
         public static void Label(Rect r, string text, GUIStyle style) { }
         public static void Label(Rect r, GUIContent content) { }
         public static void Label(Rect r, GUIContent content, GUIStyle style) { }
         public static void Label(Rect r, Texture image) { }
         public static void Box(Rect r, string text) { }
         public static void DrawTexture(Rect r, Texture image) { }
-        public static bool Button(Rect r, string text) => Clicked(r);
+        public static bool Button(Rect r, string text) { Draw(r, "button", text); return Clicked(r); }
         public static bool Button(Rect r, string text, GUIStyle style) => Clicked(r);
         public static bool Button(Rect r, GUIContent content) => Clicked(r);
         public static bool Button(Rect r, GUIContent content, GUIStyle style) => Clicked(r);
         public static bool Button(Rect r, Texture image) => Clicked(r);
         public static bool Button(Rect r, Texture image, GUIStyle style) => Clicked(r);
+        public static string TextField(Rect r, string text) { text = Field(r, text); Draw(r, "textfield", text); return text; }
+        public static string PasswordField(Rect r, string password, char maskChar) { password = Field(r, password); Draw(r, "passwordfield", new string(maskChar, password.Length)); return password; }
     }
 
     public sealed class GUILayoutOption

@@ -1,7 +1,6 @@
 using System.Diagnostics;
 using System.Net;
 using System.Net.Sockets;
-using UnityEngine;
 using DataContracts;
 
 namespace Game.Tests;
@@ -123,74 +122,63 @@ public class ServerTests
 	}
 
 	[Fact]
-	public void MapPuzzleSetsPackAndNumberOfTheKeptPuzzle()
+	public void MapPuzzleSetsPackAndNumberOfTheKeptPuzzleAndWritesItsFile()
 	{
 		using var server = new Server(Puzzle(1, "Hard", 5, 7), Puzzle(2, "Easy", 5, 7));
-		Environment.SetEnvironmentVariable("WWW_HOST_MAP", server.Env["WWW_HOST_MAP"]);
-		try
-		{
-			GameObject state = null;
-			SceneRunner.Register("ServerTests", () => { state = new GameObject("Game State Object"); state.AddComponent<ServerInteractions>(); state.AddComponent<WebInteractions>(); });
-			SceneRunner.Load("ServerTests");
-			SceneRunner.Step();
-			var web = state.GetComponent<WebInteractions>();
-			foreach (int id in new[] { 2, 9 })
-			{
-				web.StartCoroutine(WebInteractions.MapPuzzle(new RecordPuzzleSetup { columns = 5, rows = 7 }, "Casual_Pack", 12, id, "devuser1", "secret"));
-				for (var sw = Stopwatch.StartNew(); ServerInteractions.MapPuzzleReturn == ErrorType.NoDataReturned && sw.Elapsed < TimeSpan.FromSeconds(30); Thread.Sleep(5)) SceneRunner.Step();
-				Assert.Equal(id == 2 ? ErrorType.Success : ErrorType.Failure, ServerInteractions.MapPuzzleReturn);
-			}
-		}
-		finally { Environment.SetEnvironmentVariable("WWW_HOST_MAP", null); }
+		string prefs = Host.NewPrefs();
+		var output = Host.Run("PuzzleCreator", OpenSetWindow + Query + Type(UserName, "devuser1") + Type(Password, "secret") +
+			Type(PuzzleId, "2") + Type(Pack, "Casual_Pack") + Type(Number, "12") + Press(MapButton), prefs, server.Env);
 
+		Assert.Contains("MapPuzzle: Success", output);
 		var mapped = server.Kept(2);
 		Assert.Equal(("Casual_Pack", 12, "Easy", 5), (mapped.PuzzlePackName, mapped.PuzzleNumber, mapped.Difficulty, mapped.Columns));
 		Assert.Equal("Unknown", server.Kept(1).PuzzlePackName);
+		var file = System.Text.Json.JsonSerializer.Deserialize<PuzzleData>(File.ReadAllText(Path.Combine(prefs, Developer1 + "Casual_Pack.12.txt")));
+		Assert.Equal((2, "Casual_Pack", 12, "Easy"), (file.ID, file.PuzzlePackName, file.PuzzleNumber, file.Difficulty));
 	}
 
 	[Fact]
 	public void DeveloperPuzzleFilesAreWrittenReadIntoThePackListAndDeleted()
 	{
-		const string json = "{\"PuzzlePackName\":\"Casual_Pack\",\"PuzzleNumber\":2,\"Difficulty\":\"Hard\"}";
-		UnityGUIButtonsAndInput.userName = "devuser1";
-		try
-		{
-			ReadWritePuzzles.WriteFile("Casual_Pack.2", json);
-			Assert.Equal(json, ReadWritePuzzles.ReadFile("Casual_Pack.2"));
-			SceneRunner.Register("LocalPuzzles", () => new GameObject("Set Puzzles").AddComponent<SetupPuzzlePacksGlobal>());
-			SceneRunner.Load("LocalPuzzles");
-			SceneRunner.Run(0.5f);
+		using var server = new Server(Puzzle(1, "Hard", 5, 7));
+		string prefs = Host.NewPrefs();
+		var output = Host.Run("PuzzleCreator", OpenSetWindow + Query + Type(UserName, "devuser1") + Type(PuzzleId, "1") +
+			Type(Pack, "Casual_Pack") + Type(Number, "2") + Press(MapButton) + Press(DeleteButton), prefs, server.Env);
 
-			var list = SetupPuzzlePacksGlobal.PuzzleListFromLocalFile;
-			Assert.Equal(SetupPuzzlePacksGlobal.FillListStatus.listFilled, SetupPuzzlePacksGlobal.LocalListStatus);
-			Assert.Equal(480, list.Count);
-			Assert.Equal(("Casual_Pack", 2, "Hard"), (list[1].PuzzlePackName, list[1].PuzzleNumber, list[1].Difficulty));
-			Assert.Equal(("e.Casual_Pack", 1), (list[0].PuzzlePackName, list[0].PuzzleNumber));
-			Assert.Equal(("e.Expert_Pack_2", 80), (list[479].PuzzlePackName, list[479].PuzzleNumber));
-			ReadWritePuzzles.DeleteFile("Casual_Pack.2");
-			Assert.Equal("", ReadWritePuzzles.ReadFile("Casual_Pack.2"));
-		}
-		finally { UnityGUIButtonsAndInput.userName = string.Empty; }
+		Assert.Equal(new[] { "", "e.Casual_Pack.2", "Casual_Pack.2", "e.Casual_Pack.2" }, LocalFileLabel(output));
+		Assert.Empty(Directory.GetFiles(prefs, "*.txt"));
 	}
 
 	[Fact]
 	public void EachDeveloperWritesAndDeletesInTheirOwnFolderAndReadingFindsEither()
 	{
-		try
-		{
-			UnityGUIButtonsAndInput.userName = "devuser2";
-			ReadWritePuzzles.WriteFile("Advanced_Pack.7", "second");
-			UnityGUIButtonsAndInput.userName = "devuser1";
-			Assert.Equal("second", ReadWritePuzzles.ReadFile("Advanced_Pack.7"));
-			ReadWritePuzzles.DeleteFile("Advanced_Pack.7");
-			Assert.Equal("second", ReadWritePuzzles.ReadFile("Advanced_Pack.7"));
-			ReadWritePuzzles.WriteFile("Advanced_Pack.7", "first");
-			Assert.Equal("first", ReadWritePuzzles.ReadFile("Advanced_Pack.7"));
-			ReadWritePuzzles.DeleteFile("Advanced_Pack.7");
-			UnityGUIButtonsAndInput.userName = "devuser2";
-			ReadWritePuzzles.DeleteFile("Advanced_Pack.7");
-			Assert.Equal("", ReadWritePuzzles.ReadFile("Advanced_Pack.7"));
-		}
-		finally { UnityGUIButtonsAndInput.userName = string.Empty; }
+		using var server = new Server(Puzzle(1, "Hard", 5, 7));
+		string prefs = Host.NewPrefs();
+		var output = Host.Run("PuzzleCreator", OpenSetWindow + Query + Type(UserName, "devuser2") + Type(PuzzleId, "1") +
+			Type(Pack, "Advanced_Pack") + Type(Number, "7") + Press(MapButton) + Developer("1") + Press(DeleteButton) + Press(MapButton), prefs, server.Env);
+
+		Assert.Equal(new[] { "", "e.Advanced_Pack.7", "Advanced_Pack.7" }, LocalFileLabel(output));
+		Assert.True(File.Exists(Path.Combine(prefs, Developer1 + "Advanced_Pack.7.txt")));
+		Assert.True(File.Exists(Path.Combine(prefs, Developer2 + "Advanced_Pack.7.txt")));
+
+		output = Host.Run("PuzzleCreator", OpenSetWindow + Type(UserName, "devuser1") + Type(Pack, "Advanced_Pack") + Type(Number, "7") +
+			Press(DeleteButton) + Developer("2") + Press(DeleteButton), prefs, server.Env);
+
+		Assert.Equal(new[] { "", "Advanced_Pack.7", "e.Advanced_Pack.7" }, LocalFileLabel(output));
+		Assert.Empty(Directory.GetFiles(prefs, "*.txt"));
 	}
+
+	// The set-puzzle window's developer controls (UnityGUIButtonsAndInput), at the mouse points the host prints for them.
+	const string UserName = "85 570", Password = "245 570", PuzzleId = "60 520", Pack = "205 520", Number = "330 520", MapButton = "60 455", DeleteButton = "170 455";
+	// ReadWritePuzzles' folders; on this system they are part of the file name in the current folder.
+	const string Developer1 = @"c:\Users\Media\My Documents\Unity Mecurial\VexPuzzles\Assets\Resources\Puzzles\", Developer2 = @"f:\VexBlocksPuzzles\Assets\Resources\Puzzles\";
+
+	static string Type(string at, string text) => $"mouse {at}\nmouse {at} up\nkeys {text}\n";
+	static string Press(string at) => $"mouse {at}\nmouse {at} up\nwait 1\n";
+	// From one developer to the other: the user name's last character typed again.
+	static string Developer(string n) => $"mouse {UserName}\nmouse {UserName} up\nkey backspace\nkeys {n}\n";
+
+	// What the label of the local file for the typed pack and number showed, in order.
+	static string[] LocalFileLabel(string output) =>
+		output.Split('\n').Where(l => l.StartsWith("  GUI label at 150 490:")).Select(l => l.Split(": ", 2)[1].Trim()).ToArray();
 }

@@ -1,5 +1,5 @@
 // Headless stand-in for the UnityGUIComboBox drop-down control: keeps the selected index; nothing is drawn.
-// The host picks an item with UnityGUIComboBox.Choose(x, y, index or item text): the next List call whose Rect (in its own GUI coordinates) holds (x, y) takes it.
+// Nothing picks an item, so List notes its Rect and items and returns the kept index (the first item).
 using System.Collections.Generic;
 using UnityEngine;
 
