@@ -125,7 +125,7 @@ public class BoardTests
 		var output = Host.Run("Scene1", Start(7) + "board\ntap 2 4\nwait 2\nboard", Host.NewPrefs(("Casual_PackButtonData", "[{\"G\":1,\"Z\":3,\"S\":3}]")));
 
 		Assert.Contains("yT GG yD GG yS\n", output);
-		Assert.Contains("rM .. rT rC rD\nbD rS bS bT bC\npC bM pM pS pT\nyT pD yD GG yS\ngS gT gC gD gM\nrM rS rT rC rD\nbD bM bS bT bC\nmoves: 1", After(output, "board"));
+		Assert.Contains("rM .. rT rC rD\nbD rS bS bT bC\nyC bM yM yS yT\nyT yD yD GG yS\ngS gT gC gD gM\nrM rS rT rC rD\nbD bM bS bT bC\nmoves: 1", After(output, "board"));
 	}
 
 	[Fact]
@@ -138,7 +138,7 @@ public class BoardTests
 		foreach (var output in new[] { tapped, dragged })
 		{
 			Assert.DoesNotContain("Error:", output);
-			Assert.Contains("pC GG pM GG yS\ngS .. yD .. gM\n", output);
+			Assert.Contains("yC GG yM GG yS\ngS .. yD .. gM\n", output);
 		}
 	}
 

@@ -1,6 +1,6 @@
 namespace Game.Tests;
 
-// Puzzle 8 of the first pack fills the HUD slots with Clear Color, Black Hole and X Block.
+// Puzzle 8 of the first pack fills the HUD slots with Clear Color, Black Hole and X Block; puzzle 31 with Blast and Nuke.
 public class PowerUpTests
 {
 	const string Start = "wait 2\nclick Panel (Main Menu)/Button (Play)\nwait 1\nclick Panel (Puzzle Packs)/Button (Pack 1)\nwait 1\nclick Panel (Puzzle Starter 1)/Button8\nwait 3\n";
@@ -67,5 +67,20 @@ public class PowerUpTests
 		Assert.Contains("rD rM rS rT rC\nmoves: 0", LastBoard(output));
 		Assert.Contains("Button (Powerup 1)/Powerup Holder shown\n  PowerUpClearColor(Clone) shown\n>", output);
 		Assert.Contains("Button (Powerup 3)/Powerup Holder shown\n  PowerUpXBlock(Clone) shown\n", output);
+	}
+
+	[Fact]
+	public void ThePowerUpTutorialOffersBlastThenNukeAndEachClearsBlocks()
+	{
+		var pages = string.Join(",", Enumerable.Range(1, 20).Select(z => $"{{\"G\":1,\"Z\":{z},\"S\":3}}").Concat(Enumerable.Range(1, 10).Select(z => $"{{\"G\":2,\"Z\":{z},\"S\":3}}")));
+		var start = Start.Replace("Button8", "Button (Next Page)\nwait 1\nclick Panel (Puzzle Starter 2)/Button11") + "click ToolTip\nwait 1\nclick ToolTip\nwait 1\nclick ToolTip\nwait 1\n";
+		var output = Host.Run("Scene1", start + "click Panel (HUD)/Button (Powerup 1)\nwait 1\ntap 2 1\nwait 4\nboard\nclick Panel (HUD)/Button (Powerup 1)\nwait 8\nboard\n",
+			Host.NewPrefs(("Casual_PackButtonData", "[" + pages + "]")));
+
+		Assert.Contains("Label Vex text: Blast", output);
+		Assert.Contains("gD gM gS pT pC\nbD bM bS yT yC\npD pM pS rT rC\nyD yM yS gM gD\nmoves: 1", output);
+		Assert.Contains("Label Vex text: N U K E", output);
+		Assert.Contains(".. .. .. .. ..\nmoves:", LastBoard(output));
+		Assert.Contains("Panel (Game Summary): shown", output);
 	}
 }

@@ -28,6 +28,7 @@ public class SolveTests
 		Assert.Contains(".. .. .. .. ..\ngM gS gT gC gD\n", midway);
 		Assert.Contains(Cleared, Last(output, "> board"));
 		Assert.Contains("Panel (Game Summary): shown", output);
+		Assert.Contains("Summary Title text: Perfect", output);
 		Assert.Equal("4", Host.Pref(prefs, "PuzzleSolves"));
 		Assert.Equal("[2]", Host.Pref(prefs, "Casual_PackSolvePurchased"));
 	}
