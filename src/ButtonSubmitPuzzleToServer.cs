@@ -15,7 +15,7 @@ public class ButtonSubmitPuzzleToServer : MonoBehaviour {
 		inGamePanel.Find("Panel (Submit Puzzle)/Label (Submit Status)").GetComponent<UILabel>().text = "Uploading Puzzle.";
 		
 		string contributor = GameObject.Find("Panel (Submit Puzzle)/Input (Contributor)/Label").GetComponent<UILabel>().text;
-		if(contributor == null) {
+		if(string.IsNullOrEmpty(contributor)) {
 			contributor = "Anonymous";
 		}
 		

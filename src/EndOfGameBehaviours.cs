@@ -182,7 +182,7 @@ public class EndOfGameBehaviours : MonoBehaviour {
 
         switch (endType) {
             case EndType.Drop :
-                yield return StartCoroutine(BlockFlyRandom());
+                yield return StartCoroutine(BlockDrop());
                 break;
             case EndType.Flyout:
                 yield return StartCoroutine(BlockFlyout());

@@ -67,7 +67,7 @@ public class HUDLoad : MonoBehaviour {
         {
             // No tweeners found -- should we disable the object?
             if (disableWhenFinished != AnimationOrTween.DisableCondition.DoNotDisable)
-				NGUITools.SetActive(tweenTarget, false);
+				NGUITools.SetActive(go, false);
         }
         else
         {

@@ -56,7 +56,7 @@ public class MenuFpsCounter : MonoBehaviour
         timeleft -= Time.deltaTime; 
         // Each frame adds its own rate, for example 50 for a 0.02 s frame at timeScale 1. A paused
         // timeScale of 0 adds nothing, so pauses pull the average toward zero.
-        accum += Time.timeScale/Time.deltaTime; 
+        accum += Time.deltaTime > 0 ? Time.timeScale/Time.deltaTime : 0; 
         frames++; 
      
         // Interval ended - store the average and start new interval 
@@ -71,7 +71,7 @@ public class MenuFpsCounter : MonoBehaviour
      
         // Extra FPS counter for higher precision 
         timeleft2 -= Time.deltaTime; 
-        accum2 += Time.timeScale/Time.deltaTime; 
+        accum2 += Time.deltaTime > 0 ? Time.timeScale/Time.deltaTime : 0; 
         frames2++; 
      
         // Interval ended - store the average and start new interval 

@@ -277,7 +277,7 @@ public class PowerUpBlackHole : MonoBehaviour
             return -1;
         }
 
-        return 1;
+        return Vector3.Distance(_midPoint, x.SnappingBox.Position) > Vector3.Distance(_midPoint, y.SnappingBox.Position) ? 1 : 0;
 
     }
 }

@@ -143,7 +143,7 @@ public class PuzzleMapGame : MonoBehaviour
 		_selectorBoxPoints[0] = position;
 		_selectorBoxPoints[1] = position + new Vector3(TileWidth, 0, 0);
 		_selectorBoxPoints[2] = position + new Vector3(TileWidth, TileHeight, 0);
-		_selectorBoxPoints[3] = new Vector3(0, TileHeight, -1);
+		_selectorBoxPoints[3] = position + new Vector3(0, TileHeight, 0);
 		_selectorBoxPoints[4] = position;
 		_selectorBox = new VectorLine("SelectionBox", _selectorBoxPoints, Color.red, null, 2.0f, LineType.Continuous);
 		_selectorBox.depth = 1;

@@ -210,7 +210,7 @@ public class RunGameBoardFunctions : MonoBehaviour
 					gp.Piece.position = gp.SnappingBox.Position;
 				}
 
-				if (Vector3.Distance(gp.Piece.position, gp.SnappingBox.Position) >= 0)
+				if (Vector3.Distance(gp.Piece.position, gp.SnappingBox.Position) <= 0)
 				{
 					if (gp.PlayNewBlockSound)
 					{

@@ -3,8 +3,8 @@
  * cached resting scale multiplied by scaleTo, then shrinks it back. Start runs Init, which caches
  * that resting scale and reads the UIButtonScaleOnEnablePanel on parentPanel. For two buttons
  * matched by name, Update keeps this button's visible flag in step with that panel's flag.
- * ButtonEnable starts the pulse loop. ButtonDisable clears the flag, which ends the loop, and
- * snaps the button back to its resting scale.
+ * ButtonEnable starts the pulse loop, ending one still running. ButtonDisable clears the flag,
+ * which ends the loop, and snaps the button back to its resting scale.
  */
 using System.Collections;
 using UnityEngine;
@@ -98,6 +98,7 @@ public class UIButtonScaleLoop : MonoBehaviour
             if (mInitDone == false)
                 Init();
 
+            StopAllCoroutines();
             StartCoroutine(ScaleTransform());
         }
         visible = true;

@@ -49,5 +49,6 @@ namespace UnityEngine
         internal readonly List<Coroutine> _coroutines = new List<Coroutine>();
 
         public Coroutine StartCoroutine(IEnumerator routine) => Coroutines.Start(this, routine, null);
+        public void StopAllCoroutines() { foreach (var c in _coroutines.ToArray()) Coroutines.Stop(c); }
     }
 }
