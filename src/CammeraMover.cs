@@ -32,6 +32,7 @@ public class CammeraMover : MonoBehaviour
     private float goalPos;
     private GameState.GameMode _lastGameMode;
     private bool _cameraAtPosition;
+    private int _cameraMoves;
 	private Transform backgroundCamera;
 	
 	private Transform _vectorGameOutline;
@@ -83,7 +84,7 @@ public class CammeraMover : MonoBehaviour
     {
 		if (_timer > 0)
 		{
-			_timer -= Time.fixedDeltaTime;
+			_timer -= Time.deltaTime;
 		}
 
         // Acts only when the mode changes, so the switch runs once per transition; Pause leaves
@@ -113,8 +114,8 @@ public class CammeraMover : MonoBehaviour
             }
         }
 
-        // The flag is set when the coroutine starts, not when the camera arrives, so a mode change
-        // during a move starts another MoveCamera while the first is still running.
+        // The flag is set when the coroutine starts, not when the camera arrives; a mode change
+        // during a move starts another MoveCamera, which ends the one still running.
         if (!_cameraAtPosition)
         {
             StartCoroutine(MoveCamera());
@@ -192,6 +193,7 @@ public class CammeraMover : MonoBehaviour
         // exactly on the goal and ends the loop.
         float time = 0.75f;
         float originalTime = time;
+        int move = ++_cameraMoves;
 
         Vector3 startPosition = new Vector3(transform.position.x, transform.position.y, transform.position.z);
         Vector3 goalPosition = new Vector3(transform.position.x, transform.position.y, goalPos);
@@ -229,7 +231,7 @@ public class CammeraMover : MonoBehaviour
 			bgGoalPos = new Vector3(backgroundCamera.position.x, backgroundCamera.position.y, goalPos);
 		}
 
-        while (transform.position != goalPosition)
+        while (transform.position != goalPosition && move == _cameraMoves)
         {
             time -= Time.deltaTime;
             transform.position = Vector3.Lerp(goalPosition, startPosition, time / originalTime);

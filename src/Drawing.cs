@@ -16,10 +16,10 @@ public class Drawing {
         // Make some Vector2's to define screen positions:
         Vector2 pointA2 = Vector2.zero;
         pointA2.x = cam.WorldToScreenPoint(pointA).x;
-        pointA2.y = cam.WorldToScreenPoint(pointA).y;
+        pointA2.y = Screen.height - cam.WorldToScreenPoint(pointA).y;
         Vector2 pointB2 = Vector2.zero;
         pointB2.x = cam.WorldToScreenPoint(pointB).x;
-        pointB2.y = cam.WorldToScreenPoint(pointB).y;
+        pointB2.y = Screen.height - cam.WorldToScreenPoint(pointB).y;
 
         DrawLine(pointA2, pointB2, color, width);
     }
@@ -52,7 +52,7 @@ public class Drawing {
         pointB.x = (int)pointB.x;
         pointB.y = (int)pointB.y;
         // If lineTex has been garbage collected, recreate it:
-        if (!lineTex) { lineTex = new Texture2D(1, 1); }
+        if (!lineTex) { lineTex = new Texture2D(1, 1); lineTex.SetPixel(0, 0, Color.white); lineTex.Apply(); }
 
         // Save the previously selected color & matrix
         Color savedColor = GUI.color;

@@ -58,10 +58,9 @@ public class MenuFPSDisplayHUD : MonoBehaviour {
 	
 	private void OnEnable() {
 		
-		// OnEnable runs before Start, so the first Update with the flag false runs the hide
-		// branch. If the flag is already true at that point, the show branch does not run until
-		// the flag goes false and then true again.
-		_fpsLow = true;
+		// OnEnable runs before Start, so the first Update runs the branch that matches the flag:
+		// hide when it is false, show when it is already true.
+		_fpsLow = !MenuFpsCounter.FPSBelowThreshold;
 		
 	}
 	

@@ -76,7 +76,7 @@ public class MenuPowerups : MonoBehaviour
             string s = "powerup" + _powerupCount.ToString();
             PlayerPrefs.SetString(s, "clearonecolor");
 
-            _currentPowerups[_powerupCount - 1] = "clearoncolor";
+            _currentPowerups[_powerupCount - 1] = "clearonecolor";
         }
         else
         {

@@ -230,6 +230,7 @@ public class PuzzleMenuItemSet : MonoBehaviour
         _instance._buttons.Find(b => b.name == "Button (Reset)").gameObject.SetActiveRecursively(false);
         _instance._buttons.Find(b => b.name == "Button (Explode)").gameObject.SetActiveRecursively(false);
         _instance._buttons.Find(b => b.name == "Button (Explode Bomb Blocks)").gameObject.SetActiveRecursively(false);
+        HideRotateButtons();
 
         foreach (Transform go in _instance._popupLists)
             go.gameObject.SetActiveRecursively(true);

@@ -136,6 +136,7 @@ public class PuzzleRecorder : MonoBehaviour
                     _gamePiecesRecord.Remove(gamePieceToRemove);
                 }
             }
+            GamePieceRecord = JsonSerializer.SerializeToString(_gamePiecesRecord);
             // Requires an active object named "Game Board" with a RunGameBoardUserFunctions
             // component.
             GameObject.Find("Game Board").GetComponent<RunGameBoardUserFunctions>().DestroyChain(true, false, false, true);

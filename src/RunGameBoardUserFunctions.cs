@@ -150,7 +150,7 @@ public class RunGameBoardUserFunctions : MonoBehaviour
 	public void PlayerSelectionTapMode()
 	{
 		//Check if the left mouse button has been pressed
-		if (Input.GetMouseButton(0) && !_fingerStillDown)
+		if (Input.GetMouseButton(0))
 		{
 			if (!_fingerStillDown)
 			{

@@ -23,7 +23,7 @@ public class ServerInteractions : MonoBehaviour
     private const int HASH_SIZE = 32;
     private const string password = "YOUR_SHARED_PASSWORD";
 
-    private const string postPage = "http://www.puzzleserver.example/Unity/VexBlocks/VexPuzzles.aspx";
+    private const string postPage = "https://www.puzzleserver.example/Unity/VexBlocks/VexPuzzles.aspx";
     public static DataContracts.ErrorType UploadPuzzleReturn {get; set;}
     public static DataContracts.ErrorType RequestPuzzlesFromServerReturn {get; set;}
     public static DataContracts.ErrorType MapPuzzleReturn {get; set;}
@@ -142,9 +142,14 @@ public class ServerInteractions : MonoBehaviour
 	{
 		if(result.Length > 1)
 			{
-				ed = JsonSerializer.DeserializeFromString<DataContracts.EncryptedData>(result);
-				byte[] r = Decrypt(password, ed.Salt, ed.Payload);
-				return Encoding.UTF8.GetString(r);
+				// An error page or any reply that isn't the encrypted form reads as a failure below.
+				try
+				{
+					ed = JsonSerializer.DeserializeFromString<DataContracts.EncryptedData>(result);
+					byte[] r = Decrypt(password, ed.Salt, ed.Payload);
+					return Encoding.UTF8.GetString(r);
+				}
+				catch (Exception) { }
 			}
 		return JsonSerializer.SerializeToString(new DataContracts.ReturnData
 		                                        {

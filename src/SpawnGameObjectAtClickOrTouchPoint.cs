@@ -32,7 +32,7 @@ public class SpawnGameObjectAtClickOrTouchPoint : MonoBehaviour
             clickRay = raysFromCamera.ScreenPointToRay(Input.mousePosition);
         }
 
-        Physics.Raycast(clickRay, out clickSpot);
+        if (!Physics.Raycast(clickRay, out clickSpot)) return;
 
         Vector3 v = clickSpot.point;
         Quaternion q = new Quaternion(0.0f, 0.0f, 0.0f, 1.0f);

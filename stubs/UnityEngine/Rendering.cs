@@ -72,6 +72,9 @@ namespace UnityEngine
             base.width = width; base.height = height; this.format = format;
             _pixels = new Color[Math.Max(0, width * height)];
         }
+
+        public void SetPixel(int x, int y, Color color) => _pixels[y * width + x] = color;
+        public void Apply() { }
     }
 
     public class Mesh : Object

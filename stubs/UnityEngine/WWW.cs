@@ -71,7 +71,8 @@ namespace UnityEngine
             });
         }
 
-        // WWW_HOST_MAP: "name=host:port,other=host:port" sends requests for `name` to host:port.
+        // WWW_HOST_MAP: "name=host:port,other=host:port" sends requests for `name` to host:port; a name or target
+        // may carry its scheme ("https://name=http://host:port").
         internal static string MapHost(string address)
         {
             string map = Environment.GetEnvironmentVariable("WWW_HOST_MAP");
@@ -80,9 +81,12 @@ namespace UnityEngine
             {
                 int eq = pair.IndexOf('=');
                 if (eq <= 0) continue;
-                if (!string.Equals(pair.Substring(0, eq).Trim(), u.Host, StringComparison.OrdinalIgnoreCase)) continue;
+                string name = pair.Substring(0, eq).Trim();
+                if (!string.Equals(name, u.Host, StringComparison.OrdinalIgnoreCase) && !string.Equals(name, u.Scheme + "://" + u.Host, StringComparison.OrdinalIgnoreCase)) continue;
                 string target = pair.Substring(eq + 1).Trim();
                 var b = new UriBuilder(u);
+                int scheme = target.IndexOf("://");
+                if (scheme > 0) { b.Scheme = target.Substring(0, scheme); target = target.Substring(scheme + 3); }
                 int colon = target.LastIndexOf(':');
                 if (colon > 0 && int.TryParse(target.Substring(colon + 1), out int port)) { b.Host = target.Substring(0, colon); b.Port = port; }
                 else { b.Host = target; b.Port = -1; }

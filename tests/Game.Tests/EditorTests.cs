@@ -60,6 +60,7 @@ public class EditorTests
 		Assert.Contains("bC .. .. .. ..\nrD rD rD rD bC", reset);
 		Assert.Contains("Popup List (Block) shown", reset);
 		Assert.Contains("Button (Explode) hidden", reset);
+		Assert.Contains("Button (Powerup 1): hidden", reset);
 	}
 
 	[Fact]

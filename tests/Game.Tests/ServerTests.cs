@@ -43,7 +43,7 @@ public class ServerTests
 			throw new Exception("puzzle server did not start");
 		}
 
-		public Dictionary<string, string> Env => new() { ["WWW_HOST_MAP"] = "www.puzzleserver.example=127.0.0.1:" + Port };
+		public Dictionary<string, string> Env => new() { ["WWW_HOST_MAP"] = "https://www.puzzleserver.example=http://127.0.0.1:" + Port };
 
 		public PuzzleData Kept(int id) => System.Text.Json.JsonSerializer.Deserialize<PuzzleData>(File.ReadAllText(Path.Combine(Data, $"puzzle-{id}.json")));
 
@@ -71,20 +71,48 @@ public class ServerTests
 		Assert.Contains("\"columns\":5", kept.PuzzleSetup);
 	}
 
-	[Fact]
-	public void UploadWithTheServerDownSaysItFailedAndAllowsAnotherTry()
+	[Theory]
+	[InlineData(false)]
+	[InlineData(true)]
+	public void UploadWithTheServerDownOrAnsweringAnErrorPageSaysItFailedAndAllowsAnotherTry(bool errorPage)
 	{
 		var l = new TcpListener(IPAddress.Loopback, 0);
 		l.Start();
-		int closedPort = ((IPEndPoint)l.LocalEndpoint).Port;
+		int port = ((IPEndPoint)l.LocalEndpoint).Port;
 		l.Stop();
+		using var page = new HttpListener();
+		if (errorPage)
+		{
+			page.Prefixes.Add($"http://127.0.0.1:{port}/");
+			page.Start();
+			Task.Run(async () =>
+			{
+				for (var c = await page.GetContextAsync(); ; c = await page.GetContextAsync())
+				{
+					c.Response.StatusCode = 500;
+					c.Response.OutputStream.Write("<html><body>Server Error</body></html>"u8);
+					c.Response.Close();
+				}
+			});
+		}
 		var output = Host.Run("PuzzleCreator", Record + "click Button (Save)\nwait 0.5\nclick Button (Submit)\nwait 2.5\nclick Button (Submit)\nwait 3\nclick Button (Submit)",
-			env: new() { ["WWW_HOST_MAP"] = "www.puzzleserver.example=127.0.0.1:" + closedPort });
+			env: new() { ["WWW_HOST_MAP"] = "https://www.puzzleserver.example=http://127.0.0.1:" + port });
 
 		Assert.Contains("Label (Submit Status) text: Upload Failed. Please try again later.", output);
 		Assert.Contains("SubmitPuzzle - Error. Failure", output);
 		Assert.Contains("disabled: Button (Submit)", output);
 		Assert.Equal(2, output.Split("text: Contacting Server.").Length - 1);
+	}
+
+	[Fact]
+	public void AChainUndoneByARotationIsNotInTheUploadedRecord()
+	{
+		using var server = new Server();
+		var output = Host.Run("PuzzleCreator", "wait 1\nselect Popup List (Block) redDotBlock\ndraw 0 0\ndraw 1 0\nselect Popup List (PowerUp1) Nuke\n" + Record +
+			"tap 1 1\ntap 2 1\nclick Button (Rotate Flip)\nwait 2\nclick Button (Powerup 1)\nwait 8\nclick Button (Save)\nwait 0.5\nclick Button (Submit)\nwait 3", env: server.Env);
+
+		Assert.Contains("Label (Submit Status) text: Upload Successful.", output);
+		Assert.Equal("[]", server.Kept(1).GamePiecesRecord);
 	}
 
 	[Fact]
