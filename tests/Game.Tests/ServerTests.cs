@@ -23,10 +23,7 @@ public class ServerTests
 		public Server(params PuzzleData[] seed)
 		{
 			foreach (var p in seed) File.WriteAllText(Path.Combine(Data, $"puzzle-{p.ID}.json"), System.Text.Json.JsonSerializer.Serialize(p));
-			var l = new TcpListener(IPAddress.Loopback, 0);
-			l.Start();
-			Port = ((IPEndPoint)l.LocalEndpoint).Port;
-			l.Stop();
+			Port = FreePort();
 			string dll = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "PuzzleServer.path")).Trim();
 			var psi = new ProcessStartInfo("dotnet", $"\"{dll}\" --urls http://127.0.0.1:{Port}") { RedirectStandardOutput = true, RedirectStandardError = true };
 			psi.Environment["PUZZLE_SERVER_DATA"] = Data;
@@ -43,7 +40,7 @@ public class ServerTests
 			throw new Exception("puzzle server did not start");
 		}
 
-		public Dictionary<string, string> Env => new() { ["WWW_HOST_MAP"] = "https://www.puzzleserver.example=http://127.0.0.1:" + Port };
+		public Dictionary<string, string> Env => HostMap(Port);
 
 		public PuzzleData Kept(int id) => System.Text.Json.JsonSerializer.Deserialize<PuzzleData>(File.ReadAllText(Path.Combine(Data, $"puzzle-{id}.json")));
 
@@ -53,6 +50,18 @@ public class ServerTests
 			_process.WaitForExit();
 		}
 	}
+
+	static int FreePort()
+	{
+		var l = new TcpListener(IPAddress.Loopback, 0);
+		l.Start();
+		int port = ((IPEndPoint)l.LocalEndpoint).Port;
+		l.Stop();
+		return port;
+	}
+
+	// The https name the game posts to, sent to the plain-HTTP listener on this machine.
+	static Dictionary<string, string> HostMap(int port) => new() { ["WWW_HOST_MAP"] = "https://www.puzzleserver.example=http://127.0.0.1:" + port };
 
 	static PuzzleData Puzzle(int id, string difficulty, int cols, int rows, string pack = "Unknown") =>
 		new() { ID = id, Difficulty = difficulty, Columns = cols, Rows = rows, PuzzlePackName = pack, Contributor = "Seed" };
@@ -76,10 +85,7 @@ public class ServerTests
 	[InlineData(true)]
 	public void UploadWithTheServerDownOrAnsweringAnErrorPageSaysItFailedAndAllowsAnotherTry(bool errorPage)
 	{
-		var l = new TcpListener(IPAddress.Loopback, 0);
-		l.Start();
-		int port = ((IPEndPoint)l.LocalEndpoint).Port;
-		l.Stop();
+		int port = FreePort();
 		using var page = new HttpListener();
 		if (errorPage)
 		{
@@ -87,8 +93,9 @@ public class ServerTests
 			page.Start();
 			Task.Run(async () =>
 			{
-				for (var c = await page.GetContextAsync(); ; c = await page.GetContextAsync())
+				while (true)
 				{
+					var c = await page.GetContextAsync();
 					c.Response.StatusCode = 500;
 					c.Response.OutputStream.Write("<html><body>Server Error</body></html>"u8);
 					c.Response.Close();
@@ -96,7 +103,7 @@ public class ServerTests
 			});
 		}
 		var output = Host.Run("PuzzleCreator", Record + "click Button (Save)\nwait 0.5\nclick Button (Submit)\nwait 2.5\nclick Button (Submit)\nwait 3\nclick Button (Submit)",
-			env: new() { ["WWW_HOST_MAP"] = "https://www.puzzleserver.example=http://127.0.0.1:" + port });
+			env: HostMap(port));
 
 		Assert.Contains("Label (Submit Status) text: Upload Failed. Please try again later.", output);
 		Assert.Contains("SubmitPuzzle - Error. Failure", output);
