@@ -16,7 +16,7 @@ public class BombBlock : MonoBehaviour {
 	public void Start () {
         _runGameBoardUserFunctions = transform.GetComponent<RunGameBoardUserFunctions>();
         _gamePieceContainer = GameObject.Find("Game Board Holder/GamePieceContainer").transform;
-        _soundController = (GameObject.FindWithTag("MainCamera").GetComponent<Camera>()).GetComponent<SoundController>();
+        _soundController = GameObject.FindWithTag("MainCamera").GetComponent<Camera>().GetComponent<SoundController>();
     }
 
     public void ReplaceWithBombBlock2(GamePiece gp) {
@@ -113,11 +113,11 @@ public class BombBlock : MonoBehaviour {
                     _runGameBoardUserFunctions.DestroyChain(false, true, true);
                     RunGameBoardObjects.BombBlock_Explode = false;
 
-                    List<GamePiece> bombGamePieces = RunGameBoardObjects.GamePieces.FindAll(g => g.SnappingBox.Row >= gamePiece.SnappingBox.Row - 1 &&
+                    List<GamePiece> blastAreaPieces = RunGameBoardObjects.GamePieces.FindAll(g => g.SnappingBox.Row >= gamePiece.SnappingBox.Row - 1 &&
                         g.SnappingBox.Row <= gamePiece.SnappingBox.Row + 1 && g.SnappingBox.Column <= gamePiece.SnappingBox.Column + 1 &&
                         g.SnappingBox.Column >= gamePiece.SnappingBox.Column - 1);
 
-                    foreach (GamePiece g in bombGamePieces) {
+                    foreach (GamePiece g in blastAreaPieces) {
                         _runGameBoardUserFunctions.ReplaceWithDeadBlock(g, true);
                     }
                     StartCoroutine(Run_BombBlock_Explode_II(gamePiece));
@@ -144,8 +144,8 @@ public class BombBlock : MonoBehaviour {
             GameState.BombBlockExplosionOccuring = true;
             GameState.ExplosionTimer = 0.3f;
 
-            GameObject bb = ObjectPoolManager.CreatePooled(RunGameBoardObjects.bombBlockExplosionPrefab, gamePiece.SnappingBox.Position, Quaternion.identity);
-            bb.GetComponent<ForceApplication>().Explode();
+            GameObject explosion = ObjectPoolManager.CreatePooled(RunGameBoardObjects.bombBlockExplosionPrefab, gamePiece.SnappingBox.Position, Quaternion.identity);
+            explosion.GetComponent<ForceApplication>().Explode();
             yield return new WaitForSeconds(0.1f);
             _bombsRunning = false;
         }

@@ -226,7 +226,7 @@ public class EndOfGameBehaviours : MonoBehaviour {
                     break;
             }
             g.RandomizePowerupPositionReached = false;
-            g.StartPosition = new Vector3(g.Piece.position.x,g.Piece.position.y,g.Piece.position.z);
+            g.StartPosition = g.Piece.position;
             gps.Add(g);
         }
         float time = 0.2f;
@@ -244,7 +244,7 @@ public class EndOfGameBehaviours : MonoBehaviour {
                     g.RandomizePowerupPositionReached = true;
                 }
             }
-            gps.RemoveAll(g => {bool x = true; return g.RandomizePowerupPositionReached == x;});
+            gps.RemoveAll(g => g.RandomizePowerupPositionReached);
             yield return null;
         }
 
@@ -293,12 +293,12 @@ public class EndOfGameBehaviours : MonoBehaviour {
         }
         GameState.CurrentMovementSituation = GameState.MovementSituation.None;
         _soundController.SoundEffectGameOver();
-        // Process for List<gamePiece> xGamePieces 
-        List<GamePiece> xGamePieces = (RunGameBoardObjects.GamePieces.FindAll(g => g.Piece != null));
+        // Process for List<GamePiece> pieces
+        List<GamePiece> pieces = RunGameBoardObjects.GamePieces.FindAll(g => g.Piece != null);
         // Initialize with dummy info.  If there is a GamePiece in Row 5, Column 3, it will .Add(g) to it
         GamePiece hitCameraPiece = new GamePiece();
 
-        foreach (GamePiece g in xGamePieces) {
+        foreach (GamePiece g in pieces) {
             if (RunGameBoardObjects.NumberOfRows == 9) {
                 if (g.SnappingBox.Row == 5 && g.SnappingBox.Column == 3) {
                     g.RandomizePowerupPosition = new Vector3(g.Piece.position.x, g.Piece.position.y + 50, g.Piece.position.z - 50);
@@ -316,19 +316,19 @@ public class EndOfGameBehaviours : MonoBehaviour {
             }
             
             g.RandomizePowerupPositionReached = false;
-            g.StartPosition = new Vector3(g.Piece.position.x,g.Piece.position.y,g.Piece.position.z);
+            g.StartPosition = g.Piece.position;
         }
 
         float time = 1f;
         float originalTime = time;
 
-        xGamePieces.Remove(hitCameraPiece);
+        pieces.Remove(hitCameraPiece);
 
         // Perform the Randomize action - excluding the GamePiece in Row5, Column3
-        while (xGamePieces.Count > 0) {
+        while (pieces.Count > 0) {
             time -= Time.deltaTime;
 
-            foreach (GamePiece g in xGamePieces) {
+            foreach (GamePiece g in pieces) {
                 if (g.Piece.position != g.RandomizePowerupPosition) {
                     if (Vector3.Distance(g.Piece.position, g.RandomizePowerupPosition) > 0.1) {
                         g.Piece.position = Vector3.Lerp(g.RandomizePowerupPosition, g.StartPosition, time / originalTime);
@@ -337,7 +337,7 @@ public class EndOfGameBehaviours : MonoBehaviour {
                     }
                 }
             }
-            xGamePieces.RemoveAll(p => p.Piece.position == p.RandomizePowerupPosition);
+            pieces.RemoveAll(p => p.Piece.position == p.RandomizePowerupPosition);
 
             yield return null;
         }
@@ -439,7 +439,7 @@ public class EndOfGameBehaviours : MonoBehaviour {
         GamePiece gp = RunGameBoardObjects.GamePieces.Find(g => g.Piece != null);
         ObjectPoolManager.CreatePooled(RunGameBoardObjects.twoXExplosionPrefab, gp.Piece.position, Quaternion.identity);
 
-        float currentExplsionPower = gp.Piece.GetComponent<ForceApplication>().explosionPower;
+        float savedExplosionPower = gp.Piece.GetComponent<ForceApplication>().explosionPower;
         gp.Piece.GetComponent<ForceApplication>().explosionPower = 1000000;
         gp.Piece.GetComponent<ForceApplication>().Explode();
 
@@ -448,7 +448,7 @@ public class EndOfGameBehaviours : MonoBehaviour {
 
         yield return new WaitForSeconds(5);
 
-        gp.Piece.GetComponent<ForceApplication>().explosionPower = currentExplsionPower;
+        gp.Piece.GetComponent<ForceApplication>().explosionPower = savedExplosionPower;
 
         ResetGameBoard();
 
@@ -460,9 +460,9 @@ public class EndOfGameBehaviours : MonoBehaviour {
         GameState.ExplosionTimer = 0;
         GameState.BombBlockExplosionOccuring = false;
 
-        List<GamePiece> xGamePieces = (RunGameBoardObjects.GamePieces.FindAll(g => g.Piece != null));
+        List<GamePiece> pieces = RunGameBoardObjects.GamePieces.FindAll(g => g.Piece != null);
 
-        foreach (GamePiece gp in xGamePieces) {
+        foreach (GamePiece gp in pieces) {
             if (gp.LightningAnchor) {
                 gp.LightningAnchor.GetComponent<SimpleLightningBoltMaster>().Target = null;
             }
@@ -487,8 +487,7 @@ public class EndOfGameBehaviours : MonoBehaviour {
         GameState.CurrentMovementSituation = GameState.MovementSituation.PreGame;
         GameState.CurrentGameMode = GameState.GameMode.MainMenu;
 
-        if (gameMode == 1) {
-        } else {
+        if (gameMode != 1) {
             _runGameBoardPuzzle.ClearMetalBlocks();
         }
 
@@ -500,8 +499,6 @@ public class EndOfGameBehaviours : MonoBehaviour {
     // Puzzle
     private IEnumerator DisplayStatsScreen(int gameMode) {
         GameState.CurrentGameMode = GameState.GameMode.MainMenu;
-        if (gameMode == 1) {
-        }
         yield return new WaitForSeconds(0.50f);
     }
 

@@ -60,7 +60,7 @@ public class GlassBlock : MonoBehaviour
 		/////First Float Blocks For Cool Animation
 		gamePiece.RandomizePowerupPosition = new Vector3(gamePiece.Piece.position.x, gamePiece.Piece.position.y, gamePiece.Piece.position.z - 4f);
 		gamePiece.RandomizePowerupPositionReached = false;
-		gamePiece.StartPosition = new Vector3(gamePiece.Piece.position.x, gamePiece.Piece.position.y,gamePiece.Piece.position.z);
+		gamePiece.StartPosition = gamePiece.Piece.position;
 		gamePiece.InChain = true;
 		
 		float time = .2f;

@@ -8,11 +8,9 @@
  */
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 using UnityEngine;
 using DataContracts;
 using ServiceStack.Text;
-using Debug = UnityEngine.Debug;
 // ServiceStack.Text json serialization is used instead of UnityEngine json serialization
 
 /// <summary>
@@ -95,8 +93,7 @@ public class PuzzleRecorder : MonoBehaviour
             RecorderSetupPiece setupPiece = new RecorderSetupPiece();
             // Unity appends "(Clone)" to instantiated object names, so stripping it records the
             // plain block name.
-            string cloneReplaced = puzzlePiece.Block.name.Replace("(Clone)", string.Empty);
-            setupPiece.Name = cloneReplaced;
+            setupPiece.Name = puzzlePiece.Block.name.Replace("(Clone)", string.Empty);
             setupPiece.Row = puzzlePiece.Row;
             setupPiece.Column = puzzlePiece.Column;
             recordPuzzleSetup.puzzlePieces.Add(setupPiece);

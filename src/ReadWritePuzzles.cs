@@ -38,9 +38,7 @@ public class ReadWritePuzzles : MonoBehaviour {
     public static string ReadFile(string fileName)
     {
         string JSONData = string.Empty;
-        string path = string.Empty;
-
-        path = "c:\\Users\\Media\\My Documents\\Unity Mecurial\\VexPuzzles\\Assets\\Resources\\Puzzles\\" + fileName + ".txt";
+        string path = "c:\\Users\\Media\\My Documents\\Unity Mecurial\\VexPuzzles\\Assets\\Resources\\Puzzles\\" + fileName + ".txt";
         
 
         if (File.Exists(path))

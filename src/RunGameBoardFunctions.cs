@@ -13,9 +13,9 @@ public class RunGameBoardFunctions : MonoBehaviour
 	private SoundController _soundController;
 	private BombBlock _bombBlock;
 	private int _gamePieceNumber = 1;
-	private int _levelBombMultiplier;
-	private int _levelDeadMultiplier;
-	private int _levelMysMultiplier;
+	private int _bombRoll;
+	private int _deadBlockRoll;
+	private int _mysteryBlockRoll;
 	private Vector3 _boardSize = new Vector3(20, 32, 2);
 	private Vector3 _boxColliderSize;
 	private SnappingBoxCollider _emptySnappingBoxCollider;
@@ -25,7 +25,7 @@ public class RunGameBoardFunctions : MonoBehaviour
 	private static RunGameBoardFunctions _instance;
 	private VectorLine _outline;
 	private Vector3[] _outlinePoints = new Vector3[5];
-	private Transform _boundriesBameBoard;
+	private Transform _boundriesGameBoard;
 
 	#endregion
 
@@ -111,15 +111,15 @@ public class RunGameBoardFunctions : MonoBehaviour
 	public void InstantiateGamePiece(SnappingBoxCollider s, Vector3 spawnPosition, bool waitForSnappingBox, bool playNewBlockSound)
 	{
 		GamePieceSelection();
-		GameObject go = (GameObject)ObjectPoolManager.CreatePooled(_gamePieceToCreate, spawnPosition, Quaternion.identity);
-		go.name = "gp" + _gamePieceNumber;
+		GameObject newPiece = ObjectPoolManager.CreatePooled(_gamePieceToCreate, spawnPosition, Quaternion.identity);
+		newPiece.name = "gp" + _gamePieceNumber;
 		_gamePieceNumber++;
-		go.transform.parent = RunGameBoardObjects.GamePieceContainer;
+		newPiece.transform.parent = RunGameBoardObjects.GamePieceContainer;
 
 		GamePiece gp = new GamePiece();
 		gp.AssignedToSnappingBox = true;
-		gp.GamePieceName = go.name;
-		gp.Piece = go.transform;
+		gp.GamePieceName = newPiece.name;
+		gp.Piece = newPiece.transform;
 		gp.SnappingBox = s;
 		if (waitForSnappingBox)
 		{
@@ -245,12 +245,12 @@ public class RunGameBoardFunctions : MonoBehaviour
 
 			foreach(SnappingBoxCollider s in RunGameBoardObjects.EmptyBoxColliders)
 			{
-				GamePieceSnappingBoxRealignment gpsbr = new GamePieceSnappingBoxRealignment();
-				gpsbr.GP = gp;
-				gpsbr.SB = s;				
-				gpsbr.Distance = Vector3.Distance(gp.Piece.position, s.Position);
+				GamePieceSnappingBoxRealignment candidate = new GamePieceSnappingBoxRealignment();
+				candidate.GP = gp;
+				candidate.SB = s;				
+				candidate.Distance = Vector3.Distance(gp.Piece.position, s.Position);
 
-				distances.Add(gpsbr);
+				distances.Add(candidate);
 			}
 
 			distances.Sort(CompareGamePieceSnappingboxRealignmentByDistance);
@@ -272,8 +272,8 @@ public class RunGameBoardFunctions : MonoBehaviour
 		RunGameBoardObjects.NumberOfRows = Rows;
 		
 		RunGameBoardObjects.SnappingBoxColliders.Clear();		
-		GameObject sbc = GameObject.Find("SnappingBoxContainer");
-		foreach (Transform child in sbc.transform)
+		GameObject snappingBoxContainer = GameObject.Find("SnappingBoxContainer");
+		foreach (Transform child in snappingBoxContainer.transform)
 		{
 			Destroy(child.gameObject);
 		}
@@ -326,18 +326,18 @@ public class RunGameBoardFunctions : MonoBehaviour
 				//find the lower left position			
 				float xPosition = _snappingBoxContainer.position.x - (RunGameBoardObjects.NumberOfColumns * _boxColliderSize.x / 2) + ((c - 1) * _boxColliderSize.x) + (0.5f * _boxColliderSize.x); 
 				float yPosition = _snappingBoxContainer.position.y - (RunGameBoardObjects.NumberOfRows * _boxColliderSize.y / 2) + ((r - 1) * _boxColliderSize.y) + (0.5f * _boxColliderSize.y);
-				GameObject go = (GameObject)Instantiate(RunGameBoardObjects.snappingBoxCollider, new Vector3(xPosition, yPosition, _snappingBoxContainer.position.z), Quaternion.identity);
-				go.transform.localScale = _boxColliderSize;
-				go.tag = "Snapping Object";
-				go.name = "Column " + c + " and Row " + r;
-				go.transform.parent = _snappingBoxContainer;
+				GameObject snappingBox = (GameObject)Instantiate(RunGameBoardObjects.snappingBoxCollider, new Vector3(xPosition, yPosition, _snappingBoxContainer.position.z), Quaternion.identity);
+				snappingBox.transform.localScale = _boxColliderSize;
+				snappingBox.tag = "Snapping Object";
+				snappingBox.name = "Column " + c + " and Row " + r;
+				snappingBox.transform.parent = _snappingBoxContainer;
 
 				SnappingBoxCollider s = new SnappingBoxCollider();
 				s.Row = r;
 				s.Column = c;
-				s.Name = go.transform.name;
-				s.Position = go.transform.position;
-				s.SnappingBox = go.transform;
+				s.Name = snappingBox.transform.name;
+				s.Position = snappingBox.transform.position;
+				s.SnappingBox = snappingBox.transform;
 				s.HoldingGamePiece = false;
 				RunGameBoardObjects.SnappingBoxColliders.Add(s);
 
@@ -391,15 +391,15 @@ public class RunGameBoardFunctions : MonoBehaviour
 	private void ResizeBoundries(Vector3 bottomLeft, Vector3 topRight, float blockWidth)
 	{
 		//calc a new mid position, used for top and bottom boundry boxes
-		if (_boundriesBameBoard == null)
+		if (_boundriesGameBoard == null)
 		{
-			_boundriesBameBoard = GameObject.Find("Game Board Holder/BoundriesGameBoard").transform;
+			_boundriesGameBoard = GameObject.Find("Game Board Holder/BoundriesGameBoard").transform;
 		}
 
-		Transform topBoundry 	= _boundriesBameBoard.Find("Boundary Top");		
-		Transform bottomBoundry = _boundriesBameBoard.Find("Boundary Bottom");
-		Transform leftBoundry 	= _boundriesBameBoard.Find("Boundary Left");
-		Transform rightBoundry 	= _boundriesBameBoard.Find("Boundary Right");
+		Transform topBoundry 	= _boundriesGameBoard.Find("Boundary Top");		
+		Transform bottomBoundry = _boundriesGameBoard.Find("Boundary Bottom");
+		Transform leftBoundry 	= _boundriesGameBoard.Find("Boundary Left");
+		Transform rightBoundry 	= _boundriesGameBoard.Find("Boundary Right");
 
 		Vector3 topPos 		= new Vector3(bottomLeft.x - ((bottomLeft.x - topRight.x) / 2), topRight.y, topRight.z);
 		Vector3 bottomPos 	= new Vector3(topPos.x, bottomLeft.y, topRight.z);
@@ -423,28 +423,28 @@ public class RunGameBoardFunctions : MonoBehaviour
 		rightBoundry.position 	= rightPos;
 
 		//calc the new height
-		Vector3 s = leftBoundry.localScale;
-		s.y = (topRight.y - bottomLeft.y) + 1;
-		leftBoundry.localScale = s;
-		rightBoundry.localScale = s;
+		Vector3 sideScale = leftBoundry.localScale;
+		sideScale.y = (topRight.y - bottomLeft.y) + 1;
+		leftBoundry.localScale = sideScale;
+		rightBoundry.localScale = sideScale;
 	}
 
 	//used by AddGamePiece
 	private void GamePieceSelection()
 	{
-		_levelBombMultiplier = ChanceToCreateBomb();
-		_levelDeadMultiplier = ChanceToCreateDeadBlock();
-		_levelMysMultiplier = ChanceToMysteryBlock();	
+		_bombRoll = ChanceToCreateBomb();
+		_deadBlockRoll = ChanceToCreateDeadBlock();
+		_mysteryBlockRoll = ChanceToMysteryBlock();	
 		
-		if (_levelBombMultiplier == 5)
+		if (_bombRoll == 5)
 		{
 			_gamePieceToCreate = RunGameBoardObjects.bombGamePiecePrefab1; 
 		}
-		else if (_levelDeadMultiplier == 5)
+		else if (_deadBlockRoll == 5)
 		{
 			_gamePieceToCreate = RunGameBoardObjects.deadGamePiecePrefab;
 		}
-		else if (_levelMysMultiplier == 5)
+		else if (_mysteryBlockRoll == 5)
 		{
 			_gamePieceToCreate = RunGameBoardObjects.mysteryGamePiecePrefab;
 		}

@@ -259,23 +259,23 @@ public class RunGameBoardPuzzle : MonoBehaviour
 			_puzzleSetupComplex = PuzzleSetupGameObject.GetComponentInChildren<ComplexPuzzleSetup>();
 		}
 		
-		Transform _currentBlock = null;
+		Transform currentBlock = null;
 		
 		foreach (SnappingBoxCollider s in RunGameBoardObjects.SnappingBoxColliders)
 		{
 			s.HoldingGamePiece = false;
 			
-			_currentBlock = _puzzleSetupComplex.puzzlePieces.Find(p => p.Row == s.Row && p.Column == s.Column).Block;
+			currentBlock = _puzzleSetupComplex.puzzlePieces.Find(p => p.Row == s.Row && p.Column == s.Column).Block;
             
-			if(_currentBlock != null)
+			if(currentBlock != null)
 			{
-                if(String.Compare(_currentBlock.name, "PuzzleNoBlock") == 0)
+                if(String.Compare(currentBlock.name, "PuzzleNoBlock") == 0)
 				{
 					RunGameBoardObjects.EmptyBoxColliders.Add(s);
 				}
 				else
 				{				
-					InstantiateGamePiecePuzzle(s, s.SnappingBox.position, _currentBlock);
+					InstantiateGamePiecePuzzle(s, s.SnappingBox.position, currentBlock);
 				}
 			}
 			else{
@@ -383,7 +383,7 @@ public class RunGameBoardPuzzle : MonoBehaviour
 			_gamePieceToCreate = gamePiecePrefabPuzzle;
 		}
 		
-		GameObject newBlock = ObjectPoolManager.CreatePooled (_gamePieceToCreate, spawnPosition, Quaternion.identity) as GameObject;
+		GameObject newBlock = ObjectPoolManager.CreatePooled (_gamePieceToCreate, spawnPosition, Quaternion.identity);
 		
 		if(blockType.name.StartsWith("Bomb"))
 		{
@@ -392,8 +392,8 @@ public class RunGameBoardPuzzle : MonoBehaviour
 		}
 		else if(blockType.name.StartsWith("deadBlock"))
 		{
-			newBlock.name = "deadBlock" + this.transform.gameObject.GetComponent<RunGameBoardUserFunctions>().DeadBlockCount;
-			this.transform.gameObject.GetComponent<RunGameBoardUserFunctions>().DeadBlockCount++;
+			newBlock.name = "deadBlock" + GetComponent<RunGameBoardUserFunctions>().DeadBlockCount;
+			GetComponent<RunGameBoardUserFunctions>().DeadBlockCount++;
 		}
 		else if(blockType.name.StartsWith("MetalBlock"))
 		{

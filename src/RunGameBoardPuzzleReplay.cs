@@ -9,7 +9,7 @@ public class RunGameBoardPuzzleReplay : MonoBehaviour
 	public Transform replaySelectionPiece;
 	
 	private static RunGameBoardPuzzleReplay _instance;
-	private GameObject _go;
+	private GameObject _puzzleSetupObject;
 	private ComplexPuzzleSetup _complexPuzzleSetup;
 
 	public static bool ContinuePlayback { get; set; }
@@ -110,7 +110,6 @@ public class RunGameBoardPuzzleReplay : MonoBehaviour
 			
 			hud.transform.localPosition = new Vector3(0f, 0f, 0f);
 			hud.transform.localRotation = Quaternion.FromToRotation(transform.localRotation.eulerAngles, new Vector3(0f, 0f, 0f));
-			hud.transform.localPosition = new Vector3(0f, 0f, 0f); 
 			hud.transform.localScale = new Vector3(1f, 1f, 1f);
 		}
 
@@ -338,21 +337,20 @@ public class RunGameBoardPuzzleReplay : MonoBehaviour
 
 				yield return StartCoroutine(EscapableWait(1f));
 				
-				BombBlock bb = GameObject.Find("Game Board").GetComponent<BombBlock>();
+				BombBlock bombBlock = GameObject.Find("Game Board").GetComponent<BombBlock>();
 				
-				while(bb.BombsRunning)
+				while(bombBlock.BombsRunning)
 				{
 					yield return null;
 				}
 
 				if(Application.loadedLevelName == "PuzzleCreator")
 				{
-					List<GamePiece> bombs = new List<GamePiece>();
-					bombs = RunGameBoardObjects.GamePieces.FindAll(g => g.TheBlock.TheBlockColor == Block.BlockColor.Bomb);
+					List<GamePiece> bombs = RunGameBoardObjects.GamePieces.FindAll(g => g.TheBlock.TheBlockColor == Block.BlockColor.Bomb);
 					
 					foreach(GamePiece p in bombs)
 					{
-						bb.Run_BombBlock_Explode(p);
+						bombBlock.Run_BombBlock_Explode(p);
 					}
 				}
 				
@@ -382,7 +380,7 @@ public class RunGameBoardPuzzleReplay : MonoBehaviour
 		
 		if(scene == Scene.PuzzleCreator)
 		{
-			Destroy(_go);
+			Destroy(_puzzleSetupObject);
 
 			if(ContinuePlayback)
 			{			
@@ -411,32 +409,31 @@ public class RunGameBoardPuzzleReplay : MonoBehaviour
 	private IEnumerator LoadPuzzle(bool recordedPuzzle)
 	{
 		//have a puzzle loaded so load from running game - not recorded puzzle.
-		RecordPuzzleSetup _recordPuzzleSetup = new RecordPuzzleSetup();
+		RecordPuzzleSetup recordPuzzleSetup;
 		if(recordedPuzzle)
 		{
-			_recordPuzzleSetup = JsonSerializer.DeserializeFromString<RecordPuzzleSetup>(PuzzleRecorder.PuzzleSetup);
+			recordPuzzleSetup = JsonSerializer.DeserializeFromString<RecordPuzzleSetup>(PuzzleRecorder.PuzzleSetup);
 		}
 		else
 		{		
-			_recordPuzzleSetup = JsonSerializer.DeserializeFromString<RecordPuzzleSetup>(ReplayPuzzleSetup.PuzzleSetup);			
+			recordPuzzleSetup = JsonSerializer.DeserializeFromString<RecordPuzzleSetup>(ReplayPuzzleSetup.PuzzleSetup);			
 		}
 
-		_go = new GameObject();
-		_go.AddComponent<ComplexPuzzleSetup>();
-		_go.name = "complexPuzzleSetup";
-		_complexPuzzleSetup = _go.GetComponent<ComplexPuzzleSetup>();
+		_puzzleSetupObject = new GameObject();
+		_puzzleSetupObject.AddComponent<ComplexPuzzleSetup>();
+		_puzzleSetupObject.name = "complexPuzzleSetup";
+		_complexPuzzleSetup = _puzzleSetupObject.GetComponent<ComplexPuzzleSetup>();
 
-		_complexPuzzleSetup.numberOfMoves = _recordPuzzleSetup.numberOfMoves;
+		_complexPuzzleSetup.numberOfMoves = recordPuzzleSetup.numberOfMoves;
 		_complexPuzzleSetup.puzzlePieces = new List<PuzzlePiece>();
-		_complexPuzzleSetup.rows = _recordPuzzleSetup.rows;
-		_complexPuzzleSetup.columns = _recordPuzzleSetup.columns;
-		_complexPuzzleSetup.puzzleName = _recordPuzzleSetup.puzzleName;
-		_complexPuzzleSetup.numberOfMoves = _recordPuzzleSetup.numberOfMoves;
-		_complexPuzzleSetup.blocksFall = _recordPuzzleSetup.blocksFall;
-		_complexPuzzleSetup.blocksCanBeReassigned = _recordPuzzleSetup.blocksCanBeReassigned;
+		_complexPuzzleSetup.rows = recordPuzzleSetup.rows;
+		_complexPuzzleSetup.columns = recordPuzzleSetup.columns;
+		_complexPuzzleSetup.puzzleName = recordPuzzleSetup.puzzleName;
+		_complexPuzzleSetup.blocksFall = recordPuzzleSetup.blocksFall;
+		_complexPuzzleSetup.blocksCanBeReassigned = recordPuzzleSetup.blocksCanBeReassigned;
 				
 		Transform[] blockPrefabs = GameObject.Find("Build Puzzle/Puzzle").GetComponent<PuzzleMapGame>().BlockPrefabs;
-		foreach(RecorderSetupPiece piece in _recordPuzzleSetup.puzzlePieces)
+		foreach(RecorderSetupPiece piece in recordPuzzleSetup.puzzlePieces)
 		{
 			Transform block = null;
 
@@ -444,9 +441,8 @@ public class RunGameBoardPuzzleReplay : MonoBehaviour
 			{
 				if(b.name == piece.Name) 
 				{
-					GameObject prefab = b.gameObject;
-					block = ObjectPoolManager.CreatePooled(prefab, Vector3.zero, Quaternion.identity).transform;															
-					block.transform.parent = GameObject.Find("Record Puzzle/TempBlockHolder").transform;									
+					block = ObjectPoolManager.CreatePooled(b.gameObject, Vector3.zero, Quaternion.identity).transform;															
+					block.parent = GameObject.Find("Record Puzzle/TempBlockHolder").transform;									
 				}
 			}
 			
@@ -463,9 +459,9 @@ public class RunGameBoardPuzzleReplay : MonoBehaviour
 			_complexPuzzleSetup.puzzlePieces.Add(pp);
 		}
 		
-		_complexPuzzleSetup.puzzleConsumableItems = _recordPuzzleSetup.puzzleConsumableItems;
+		_complexPuzzleSetup.puzzleConsumableItems = recordPuzzleSetup.puzzleConsumableItems;
 		
-		RunGameBoardPuzzle.PuzzleSetupGameObject = _go;
+		RunGameBoardPuzzle.PuzzleSetupGameObject = _puzzleSetupObject;
 		
 		RunGameBoardFunctions.ReCreateSnappingBoxes(_complexPuzzleSetup.rows, _complexPuzzleSetup.columns);
 		
@@ -486,9 +482,9 @@ public class RunGameBoardPuzzleReplay : MonoBehaviour
 			//Plays click block animation
 			if(GameState.CurrentPlayState == GameState.PlayState.Waiting)
 			{
-				Vector3 v = CurrentGamePiece.Piece.position;
-				v.z -= 10f;
-				RayStartPoint = v;
+				Vector3 rayStart = CurrentGamePiece.Piece.position;
+				rayStart.z -= 10f;
+				RayStartPoint = rayStart;
 				
 				CurrentGamePiece = null;
 			}	
@@ -643,18 +639,18 @@ public class RunGameBoardPuzzleReplay : MonoBehaviour
 			Vector3 clickSpot = gp.Piece.position;
 			clickSpot.z -= gp.Piece.localScale.z/2f;
 			
-			GameObject go = ObjectPoolManager.CreatePooled(replaySelectionPiece.gameObject, clickSpot, Quaternion.identity);
+			GameObject selectionMarker = ObjectPoolManager.CreatePooled(replaySelectionPiece.gameObject, clickSpot, Quaternion.identity);
 			
 			Vector3 scale = gp.Piece.localScale;
 			scale.x = scale.x/2f;
 			scale.y = scale.y/2f;
 			scale.z = scale.z/2f;
 			
-			go.transform.localScale = scale;
+			selectionMarker.transform.localScale = scale;
 			
 			yield return new WaitForSeconds(1.5f);
 			
-			ObjectPoolManager.DestroyPooled(go);
+			ObjectPoolManager.DestroyPooled(selectionMarker);
 		}
 	}
 	

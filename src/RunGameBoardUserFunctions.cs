@@ -2,8 +2,6 @@ using System.Linq;
 using UnityEngine;
 using System;
 
-#region Public Functions
-
 public class RunGameBoardUserFunctions : MonoBehaviour
 {
 	private Camera _camera;
@@ -312,12 +310,12 @@ public class RunGameBoardUserFunctions : MonoBehaviour
 					{
 						if (gamePiece.TheBlock.TheBlockShape == Block.BlockShape.Dead)
 						{
-							var cgp = RunGameBoardObjects.LitGamePieces.Find(
+							var adjacentLitPiece = RunGameBoardObjects.LitGamePieces.Find(
                                 g => g.SnappingBox.Row >= gamePiece.SnappingBox.Row - 1 &&
                                      g.SnappingBox.Row <= gamePiece.SnappingBox.Row + 1 &&
                                      g.SnappingBox.Column <= gamePiece.SnappingBox.Column + 1 &&
                                      g.SnappingBox.Column >= gamePiece.SnappingBox.Column - 1);
-							if (cgp != null && !cgp.InSurround)
+							if (adjacentLitPiece != null && !adjacentLitPiece.InSurround)
 							{
 								gamePiece.InChain = true;
 								addedDeadBlocks = true;
@@ -524,9 +522,7 @@ public class RunGameBoardUserFunctions : MonoBehaviour
 		if (_hit.transform.name.Contains("glass"))
 		{
 
-			var gameboard = GameObject.Find("Game Board").transform;
-
-			gameboard.GetComponent<GlassBlock>().DestroyGlassBlock(_hit.transform);
+			GameObject.Find("Game Board").GetComponent<GlassBlock>().DestroyGlassBlock(_hit.transform);
 
 			RunGameBoardObjects.PlayerMoves++;
 
@@ -700,4 +696,3 @@ public class RunGameBoardUserFunctions : MonoBehaviour
 		}
 	}
 }
-#endregion

@@ -43,10 +43,10 @@ public class SurroundedBlocks : MonoBehaviour
 			foreach(GamePiece g in RunGameBoardObjects.LitGamePieces)
 			{
 				int checkedRow = g.SnappingBox.Row;
-				int isRowFound = rowNumbers.Find(delegate(int r) {
+				int foundRow = rowNumbers.Find(delegate(int r) {
 					return r == checkedRow;
 				});
-				if(isRowFound == 0)
+				if(foundRow == 0)
 				{
 					rowNumbers.Add(checkedRow);
 				}
@@ -74,8 +74,7 @@ public class SurroundedBlocks : MonoBehaviour
 				if(rowGamePieces.Count > 1)
 				{
 					rowGamePieces.Sort(SortGamePiecesByColumnPosition);
-					List<GamePiece> NotLit = new List<GamePiece>();
-					NotLit = RunGameBoardObjects.GamePieces.FindAll
+					List<GamePiece> innerRowPieces = RunGameBoardObjects.GamePieces.FindAll
 					(delegate(GamePiece g) {
 						// Bounds are exclusive: with chain pieces at columns 2 and 6 in this row,
 						// only pieces in columns 3 to 5 are tested.
@@ -84,7 +83,7 @@ public class SurroundedBlocks : MonoBehaviour
 						&& g.SnappingBox.Column < rowGamePieces[rowGamePieces.Count-1].SnappingBox.Column;
 					});
 					
-					foreach(GamePiece gp in NotLit)
+					foreach(GamePiece gp in innerRowPieces)
 					{
 						GamePiece gpAdd = gp;//to prevent tons of accesses side effects
 						columnGamePieces = chainGamePieces.FindAll
@@ -231,16 +230,16 @@ public class SurroundedBlocks : MonoBehaviour
 	
 	void FindSurroundedBombBlocks()
 	{
-		List<GamePiece> gp = RunGameBoardObjects.GamePieces.FindAll
+		List<GamePiece> chainBombs = RunGameBoardObjects.GamePieces.FindAll
 		(delegate(GamePiece g) {
 			return g.InChain == true
 			&& g.TheBlock.TheBlockColor == Block.BlockColor.Bomb;
 		});
 		
-		if(gp.Count > 0)
+		if(chainBombs.Count > 0)
 		{
 			//for each of these bomb blocks, create a hud powerup and add it to surrounded mysteryblocks
-			foreach(GamePiece g in gp)
+			foreach(GamePiece g in chainBombs)
 			{
 				// Cleared so the bomb no longer matches InChain searches once it has become a
 				// power-up.
@@ -249,29 +248,29 @@ public class SurroundedBlocks : MonoBehaviour
 				
 				// The power-up starts at the bomb's lifted position and is queued on
 				// MysteryBlocksSurrounded with AtSpot false.
-				DataContracts.HUDPowerUp h = new DataContracts.HUDPowerUp();
-				h.AtSpot = false;
-				h.StartPosition = g.Piece.position;
-				h.PowerUpName = "bombblock";
+				DataContracts.HUDPowerUp powerUp = new DataContracts.HUDPowerUp();
+				powerUp.AtSpot = false;
+				powerUp.StartPosition = g.Piece.position;
+				powerUp.PowerUpName = "bombblock";
 				
-				GameState.MysteryBlocksSurrounded.Add(h);
+				GameState.MysteryBlocksSurrounded.Add(powerUp);
 				_runGameBoardUserFunctions.DestroyGamePiece(g);
 			}
-			gp.Clear();
+			chainBombs.Clear();
 		}
 	}
 	
 	void FindSurroundedDeadBlocks()
 	{
-		List<GamePiece> gp = RunGameBoardObjects.GamePieces.FindAll
+		List<GamePiece> chainDeadBlocks = RunGameBoardObjects.GamePieces.FindAll
 		(delegate(GamePiece g) {
 			return g.InChain == true
 			&& g.TheBlock.TheBlockColor == Block.BlockColor.Dead;
 		});
 		
-		if(gp.Count > 0)
+		if(chainDeadBlocks.Count > 0)
 		{
-			gp.Clear();
+			chainDeadBlocks.Clear();
 		}
 	}
 }
