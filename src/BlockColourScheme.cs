@@ -60,7 +60,6 @@ public class BlockColourScheme : MonoBehaviour
         {
             _currentTexture1 = alternateTexture1;
             _currentTexture5 = alternateTexture5;
-            _currentTextureName = "alternate";
         }
     }
     

@@ -18,10 +18,8 @@ public class ButtonExplodeBombBlocks : MonoBehaviour
         if (_bombBlock == null)
             _bombBlock = GameObject.Find("Game Board").GetComponent<BombBlock>();
 
-        List<GamePiece> bombs = new List<GamePiece>();
-
         //Find all bomb blocks
-        bombs = RunGameBoardObjects.GamePieces.FindAll(g => g.TheBlock.TheBlockColor == Block.BlockColor.Bomb);
+        List<GamePiece> bombs = RunGameBoardObjects.GamePieces.FindAll(g => g.TheBlock.TheBlockColor == Block.BlockColor.Bomb);
         if (bombs.Count > 0)
         {
             GameObject.Find("Button (Explode)").GetComponent<ButtonExplodeSelectedBlocks>().ExplodeSelectedBlocks();

@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class ButtonExplodeSelectedBlocks : MonoBehaviour
 {
-    private RunGameBoardUserFunctions _rgb;
+    private RunGameBoardUserFunctions _runGameBoardUserFunctions;
 
     private void OnClick()
     {
@@ -12,14 +12,14 @@ public class ButtonExplodeSelectedBlocks : MonoBehaviour
 
     public void ExplodeSelectedBlocks()
     {
-        if (_rgb == null)
-            _rgb = GameObject.Find("Game Board").GetComponent<RunGameBoardUserFunctions>();
+        if (_runGameBoardUserFunctions == null)
+            _runGameBoardUserFunctions = GameObject.Find("Game Board").GetComponent<RunGameBoardUserFunctions>();
 
         RunGameBoardObjects.LitGamePieces = RunGameBoardObjects.GamePieces.FindAll(g => g.InChain == true);
 
         if (RunGameBoardObjects.LitGamePieces.Count >= RunGameBoardObjects.ConnectionsBeforeChainDestroys)
         {
-            _rgb.DestroyChain(true, false);
+            _runGameBoardUserFunctions.DestroyChain(true, false);
             PuzzleRecorder.AddExplodeSelectedBlocks();
         }
     }

@@ -19,7 +19,7 @@ public class ButtonPowerUp : MonoBehaviour
 
     private IEnumerator RunPowerup()
     {
-        if ((_gameBoard == null))
+        if (_gameBoard == null)
         {
             _gameBoard = GameObject.Find("Game Board").transform;       
         }

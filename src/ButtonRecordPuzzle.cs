@@ -30,19 +30,19 @@ public class ButtonRecordPuzzle : MonoBehaviour
         go.name = "complexPuzzleSetup";
         ComplexPuzzleSetup setup = go.GetComponent<ComplexPuzzleSetup>();
 
-        int bgEnum = 0;//Default is normal
+        int bgIndex = 0;//Default is blue
         string[] bgNames = Enum.GetNames(typeof(BackgroundController.BackgroundColors));
         for (int i = 0; i < bgNames.Length; i++)
         {
             if (bgNames[i].Equals(bgName))
             {
-                bgEnum = i;
+                bgIndex = i;
             }
         }
       
 
       
-        setup.numberOfMoves = bgEnum;
+        setup.numberOfMoves = bgIndex;
         setup.puzzlePieces = new List<DataContracts.PuzzlePiece>();
 
         PuzzleMapGame puzzleMapGame = GameObject.Find("Puzzle").GetComponent<PuzzleMapGame>();      
@@ -73,9 +73,8 @@ public class ButtonRecordPuzzle : MonoBehaviour
                             {
                                 if (b.name == name)
                                 {
-                                    GameObject prefab = b.gameObject;
-                                    block = ObjectPoolManager.CreatePooled(prefab, Vector3.zero, Quaternion.identity).transform;
-                                    block.transform.parent = GameObject.Find("Record Puzzle/TempBlockHolder").transform;
+                                    block = ObjectPoolManager.CreatePooled(b.gameObject, Vector3.zero, Quaternion.identity).transform;
+                                    block.parent = GameObject.Find("Record Puzzle/TempBlockHolder").transform;
 
                                 }
                             }

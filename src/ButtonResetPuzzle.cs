@@ -9,8 +9,8 @@ public class ButtonResetPuzzle : MonoBehaviour {
 	}
 	
 	private IEnumerator Reset() {
-		RunGameBoardUserFunctions rb = GameObject.Find("Game Board").GetComponent<RunGameBoardUserFunctions>();
-		rb.DestroyChain(false, true);
+		RunGameBoardUserFunctions runGameBoardUserFunctions = GameObject.Find("Game Board").GetComponent<RunGameBoardUserFunctions>();
+		runGameBoardUserFunctions.DestroyChain(false, true);
 
 		yield return StartCoroutine(GameObject.Find("Game State Object").GetComponent<GameState>().ResetGameOrientationToPortrait());
 

@@ -195,7 +195,7 @@ public class CammeraMover : MonoBehaviour
         float originalTime = time;
         int move = ++_cameraMoves;
 
-        Vector3 startPosition = new Vector3(transform.position.x, transform.position.y, transform.position.z);
+        Vector3 startPosition = transform.position;
         Vector3 goalPosition = new Vector3(transform.position.x, transform.position.y, goalPos);
 		
 		// On aspects above 0.63 the play view also sits 0.9 higher in y, and a return to the menu
@@ -227,7 +227,7 @@ public class CammeraMover : MonoBehaviour
 		
 		if (backgroundCamera != null)
 		{
-			bgStartPos = new Vector3(backgroundCamera.position.x, backgroundCamera.position.y, backgroundCamera.position.z);
+			bgStartPos = backgroundCamera.position;
 			bgGoalPos = new Vector3(backgroundCamera.position.x, backgroundCamera.position.y, goalPos);
 		}
 

@@ -87,7 +87,7 @@ public class ChangeMusic : MonoBehaviour {
 			else {
 				// The clips are equal when the new color maps to the track already playing, so no
 				// crossfade is started.
-				if ((_instance.tempCurrentMusic.clip) != (_instance.gameLevelMusic.clip)) {
+				if (_instance.tempCurrentMusic.clip != _instance.gameLevelMusic.clip) {
 					_instance.StartCoroutine(_instance.ChangePuzzleMusic(_instance.tempCurrentMusic, _instance.gameLevelMusic));
 				}
 			}
@@ -218,7 +218,7 @@ public class ChangeMusic : MonoBehaviour {
 			musicToFadeIn.audio.volume = .5f;
 		}
 		// Don't keep multiple temp musics playing:
-		else if ((musicToFadeIn.name.Equals("TempMusicLoop")) || (musicToFadeIn.name.Equals("TempCurrentMusic"))) {
+		else if (musicToFadeIn.name.Equals("TempMusicLoop") || musicToFadeIn.name.Equals("TempCurrentMusic")) {
 			musicToFadeIn.audio.volume = .0f;
 		}
 		_fadingIn = false;

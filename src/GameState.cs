@@ -489,16 +489,16 @@ public class GameState : MonoBehaviour
     	switch(Input.deviceOrientation)
 		{
     		
-		case UnityEngine.DeviceOrientation.Portrait:
+		case DeviceOrientation.Portrait:
             _orientation = GameOrientation.Portrait;
 			break;
-		case UnityEngine.DeviceOrientation.PortraitUpsideDown:
+		case DeviceOrientation.PortraitUpsideDown:
 			_orientation = GameOrientation.PortraitUpsideDown;
 			break;
-		case UnityEngine.DeviceOrientation.LandscapeRight:
+		case DeviceOrientation.LandscapeRight:
 			_orientation = GameOrientation.LandscapeRight;
 			break;
-		case UnityEngine.DeviceOrientation.LandscapeLeft:
+		case DeviceOrientation.LandscapeLeft:
 			_orientation = GameOrientation.LandscapeLeft;
 			break;
 		}

@@ -168,7 +168,6 @@ public class GameSummaryLoad : MonoBehaviour {
     }
 
 	void VexTweenComplete() {
-		return;
 	}
 	
 	void FillSummaryScreen() {
@@ -180,28 +179,28 @@ public class GameSummaryLoad : MonoBehaviour {
 			GameObject.Find("Panel (Game Summary)/Button (Puzzle Pack)").SetActiveRecursively(false);
 		}
 		
-		int min = GameState.PuzzleMinMoves;
-		int player = GameState.PlayerMoves;
-		Transform uiroot = GameObject.Find("Panel (Game Summary)").transform;
+		int minMoves = GameState.PuzzleMinMoves;
+		int playerMoves = GameState.PlayerMoves;
+		Transform summaryPanel = GameObject.Find("Panel (Game Summary)").transform;
 		// With min 10: 10 or fewer moves gives 3 stars, up to 12 (10 plus 20%) gives 2, and 13 or
 		// more gives 1.
-		if (player <= min) {
-			uiroot.Find("Summary Title").GetComponent<UILabel>().text = "Perfect";
-			uiroot.Find("Subtitle").GetComponent<UILabel>().text = "Excellent job";
+		if (playerMoves <= minMoves) {
+			summaryPanel.Find("Summary Title").GetComponent<UILabel>().text = "Perfect";
+			summaryPanel.Find("Subtitle").GetComponent<UILabel>().text = "Excellent job";
 			starCount = 3;
-		} else if (player <= min + min*0.2f) {
-			uiroot.Find("Summary Title").GetComponent<UILabel>().text = "Good";
-			uiroot.Find("Subtitle").GetComponent<UILabel>().text = "but not quite perfect";
+		} else if (playerMoves <= minMoves + minMoves*0.2f) {
+			summaryPanel.Find("Summary Title").GetComponent<UILabel>().text = "Good";
+			summaryPanel.Find("Subtitle").GetComponent<UILabel>().text = "but not quite perfect";
 			starCount = 2;
 		} else {
-			uiroot.Find("Summary Title").GetComponent<UILabel>().text = "Complete";
-			uiroot.Find("Subtitle").GetComponent<UILabel>().text = "but you can complete it in fewer moves";
+			summaryPanel.Find("Summary Title").GetComponent<UILabel>().text = "Complete";
+			summaryPanel.Find("Subtitle").GetComponent<UILabel>().text = "but you can complete it in fewer moves";
 			starCount = 1;
 		}
 		
 		// fillAmount crops the three-star sprite down to one or two stars. The sprite is also
 		// shifted right from the saved base, by 36 for one star and 18 for two.
-		Transform stars = uiroot.Find("Sprite (3star)");
+		Transform stars = summaryPanel.Find("Sprite (3star)");
 		switch (starCount) {
 		case 1:
 			stars.GetComponent<UISprite>().fillAmount = 0.33f;

@@ -19,8 +19,7 @@ public class HUDPowerUpController : MonoBehaviour {
 	public GameObject[] powerUpSpots;
 	public GameObject[] powerUpPrefabs;
 
-	private List<DataContracts.HUDPowerUp> _HUDPowerUps = new List<DataContracts.HUDPowerUp>();
-	static Dictionary<string, int> hq;
+	private List<HUDPowerUp> _HUDPowerUps = new List<HUDPowerUp>();
 
 	private Transform _gameBoard;
 
@@ -60,7 +59,7 @@ public class HUDPowerUpController : MonoBehaviour {
 		// Clicks are ignored while pieces move, while another power-up is in progress, when the
 		// slot is empty, and in solve mode.
 		if(GameState.CurrentMovementSituation != GameState.MovementSituation.None &&
-		   GameState.ConsumePowerUp == DataContracts.ConsumePowerUpState.Complete &&
+		   GameState.ConsumePowerUp == ConsumePowerUpState.Complete &&
 		   _HUDPowerUps[0].Consumable != null &&
 		   !GameState.GameSolveMode)
 		{
@@ -72,7 +71,7 @@ public class HUDPowerUpController : MonoBehaviour {
 	public void Powerup2_Click()
 	{
 		if(GameState.CurrentMovementSituation != GameState.MovementSituation.None &&
-		   GameState.ConsumePowerUp == DataContracts.ConsumePowerUpState.Complete &&
+		   GameState.ConsumePowerUp == ConsumePowerUpState.Complete &&
 		   _HUDPowerUps[1].Consumable != null &&
 		   !GameState.GameSolveMode)
 		{
@@ -84,7 +83,7 @@ public class HUDPowerUpController : MonoBehaviour {
 	public void Powerup3_Click()
 	{
 		if(GameState.CurrentMovementSituation != GameState.MovementSituation.None &&
-		   GameState.ConsumePowerUp == DataContracts.ConsumePowerUpState.Complete &&
+		   GameState.ConsumePowerUp == ConsumePowerUpState.Complete &&
 		   _HUDPowerUps[2].Consumable != null &&
 		   !GameState.GameSolveMode)
 		{
@@ -115,16 +114,16 @@ public class HUDPowerUpController : MonoBehaviour {
 
 		_HUDPowerUps.Clear();
 		GameState.SelectedConsumableItems.Clear();
-		GameState.ConsumePowerUp = DataContracts.ConsumePowerUpState.Waiting;
+		GameState.ConsumePowerUp = ConsumePowerUpState.Waiting;
 	}
 	
 	private void ClearPowerUpSpots()
 	{
-		foreach(var gm in powerUpSpots)
+		foreach(var spot in powerUpSpots)
 		{
 			// GetComponentsInChildren includes the holder's own transform, so the holder is
 			// skipped by name and only its children are destroyed.
-			var transformList = gm.transform.FindChild("Powerup Holder").GetComponentsInChildren<Transform>();
+			var transformList = spot.transform.FindChild("Powerup Holder").GetComponentsInChildren<Transform>();
 			
 			foreach(Transform t in transformList)
 			{
@@ -148,7 +147,7 @@ public class HUDPowerUpController : MonoBehaviour {
 		// least that many elements; items fill from slot 0 and any later slots stay empty.
 		for (int i = 0; i < GameState.MaxPowerUpCount; i++)
 		{
-			DataContracts.HUDPowerUp hudPowerUp = new DataContracts.HUDPowerUp();
+			HUDPowerUp hudPowerUp = new HUDPowerUp();
 			hudPowerUp.PowerUpSpot = powerUpSpots[i].transform;
 			hudPowerUp.PowerUpBlock = powerUpSpots[i].transform.FindChild("Powerup Holder");
 			hudPowerUp.AtSpot = true;
@@ -169,16 +168,16 @@ public class HUDPowerUpController : MonoBehaviour {
 		{
 			if (hudPowerUp.Consumable != null)
 			{
-				var powerUpPiece = new DataContracts.PowerUpPiece();
+				var powerUpPiece = new PowerUpPiece();
 				
-				foreach (var pp in powerUpPrefabs)
+				foreach (var prefab in powerUpPrefabs)
 				{
 					// Prefabs are matched to the item by exact name; if several share a name, the
 					// last match is kept.
-					if (pp.name == hudPowerUp.Consumable.Name)
+					if (prefab.name == hudPowerUp.Consumable.Name)
 					{
-						powerUpPiece.transform = pp.transform;
-						powerUpPiece.name = pp.name;
+						powerUpPiece.transform = prefab.transform;
+						powerUpPiece.name = prefab.name;
 					}
 				}
 				
@@ -203,16 +202,16 @@ public class HUDPowerUpController : MonoBehaviour {
 			}
 		}
 
-		GameState.ConsumePowerUp = DataContracts.ConsumePowerUpState.Complete;
+		GameState.ConsumePowerUp = ConsumePowerUpState.Complete;
 	}
 
 	void ExecutePowerUp(HUDPowerUp hudPowerUp)
 	{
-		if (GameState.ConsumePowerUp == DataContracts.ConsumePowerUpState.Complete)
+		if (GameState.ConsumePowerUp == ConsumePowerUpState.Complete)
 		{
 			// Setting Waiting blocks further clicks until ConsumePowerUp finishes. A name not
 			// listed below starts no effect and leaves the state Waiting until the timeout.
-			GameState.ConsumePowerUp = DataContracts.ConsumePowerUpState.Waiting;
+			GameState.ConsumePowerUp = ConsumePowerUpState.Waiting;
 
 			switch (hudPowerUp.Consumable.Name)
 			{
@@ -249,11 +248,11 @@ public class HUDPowerUpController : MonoBehaviour {
 		}
 	}
 
-	IEnumerator ConsumePowerUp(DataContracts.HUDPowerUp hudPowerUp)
+	IEnumerator ConsumePowerUp(HUDPowerUp hudPowerUp)
 	{		
 		var startTime = Time.time;
 		
-		while (GameState.ConsumePowerUp == DataContracts.ConsumePowerUpState.Waiting)
+		while (GameState.ConsumePowerUp == ConsumePowerUpState.Waiting)
 		{
 			yield return null;
 
@@ -261,11 +260,11 @@ public class HUDPowerUpController : MonoBehaviour {
 			// skips the removal below.
 			if((Time.time - startTime) > 10)
 			{
-				GameState.ConsumePowerUp = DataContracts.ConsumePowerUpState.Cancel;
+				GameState.ConsumePowerUp = ConsumePowerUpState.Cancel;
 			}
 		}
 		
-		if (GameState.ConsumePowerUp == DataContracts.ConsumePowerUpState.Consume)
+		if (GameState.ConsumePowerUp == ConsumePowerUpState.Consume)
 		{
 			GameState.SelectedConsumableItems.Remove(hudPowerUp.Consumable);
 			hudPowerUp.Consumable = null;
@@ -342,7 +341,7 @@ public class HUDPowerUpController : MonoBehaviour {
 			}
 		}
 		
-		GameState.ConsumePowerUp = DataContracts.ConsumePowerUpState.Complete;
+		GameState.ConsumePowerUp = ConsumePowerUpState.Complete;
 	}
 
 	#endregion

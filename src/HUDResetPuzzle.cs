@@ -47,8 +47,8 @@ public class HUDResetPuzzle : MonoBehaviour
         {
 
             //Destroy the chain currently in play.
-            RunGameBoardUserFunctions rb = GameObject.Find("Game Board").GetComponent<RunGameBoardUserFunctions>();
-            rb.DestroyChain(false, true);
+            RunGameBoardUserFunctions runGameBoardUserFunctions = GameObject.Find("Game Board").GetComponent<RunGameBoardUserFunctions>();
+            runGameBoardUserFunctions.DestroyChain(false, true);
             //We need to make the splash screen move to the correct place.
 
             GameObject splash = GameObject.Find("Panel (Parent)/Panel (Splash 2)");

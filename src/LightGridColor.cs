@@ -14,8 +14,6 @@ public class LightGridColor : MonoBehaviour {
 	public Material			lightGridRed;
 	public Material			lightGridPurple;
 	
-	private static Dictionary<string, int> 	hp;
-	
 	// Use this for initialization
 	public void Start () {
 

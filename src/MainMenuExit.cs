@@ -39,7 +39,7 @@ public class MainMenuExit : MonoBehaviour {
 		// handled.
 		if (!PopupCheck.CheckForSplashScreen() && !_fakePressIsRunning) {
 			_fakePressIsRunning = true;
-			Transform ancestor = null;
+			Transform pressedButton = null;
 			if (PopupCheck.CurrentActivePopup == PopupCheck.ActivePopup.None) {
 				foreach (Transform child in transform) {
 					// A panel whose local position is zero is taken as the one on screen.
@@ -47,21 +47,21 @@ public class MainMenuExit : MonoBehaviour {
 						if (child.name == "Panel (Main Menu)") {
 							Application.Quit();
 						} else {
-							ancestor = child.Find("Button (Back)");
-							if (ancestor != null) {
-								ancestor.gameObject.SendMessage("OnClick");
+							pressedButton = child.Find("Button (Back)");
+							if (pressedButton != null) {
+								pressedButton.gameObject.SendMessage("OnClick");
 							} else {
-								ancestor = child.Find("Button (Play Again)");
-								if (ancestor != null) {
-									ancestor.gameObject.SendMessage("OnClick");
+								pressedButton = child.Find("Button (Play Again)");
+								if (pressedButton != null) {
+									pressedButton.gameObject.SendMessage("OnClick");
 								} else {
-									ancestor = child.Find("Button (Pause)");
-									if (ancestor != null) {
-										ancestor.gameObject.SendMessage("OnClick");
+									pressedButton = child.Find("Button (Pause)");
+									if (pressedButton != null) {
+										pressedButton.gameObject.SendMessage("OnClick");
 									} else {
-										ancestor = child.Find("Button (Resume)");
-										if (ancestor != null) {
-											ancestor.gameObject.SendMessage("OnClick");
+										pressedButton = child.Find("Button (Resume)");
+										if (pressedButton != null) {
+											pressedButton.gameObject.SendMessage("OnClick");
 										}
 									}
 								}
@@ -72,12 +72,12 @@ public class MainMenuExit : MonoBehaviour {
 			} else {
 				UITooltip.ShowText(null);
 				PopupCheck.CurrentActivePopup = PopupCheck.ActivePopup.None;
-				ancestor = transform;
+				pressedButton = transform;
 			}
 
 			// Keeps the running flag set for 0.1 s to absorb repeated presses, except after the
 			// Pause button.
-			if (ancestor != null && ancestor.name != "Button (Pause)") {
+			if (pressedButton != null && pressedButton.name != "Button (Pause)") {
 				yield return new WaitForSeconds(0.1f);
 			}
 			_fakePressIsRunning = false;

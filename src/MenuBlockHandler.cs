@@ -20,8 +20,8 @@ public class MenuBlockHandler : MonoBehaviour {
 		
 		// GetComponentsInChildren also returns this object's own transform, so everything starts
 		// on layer 9, the outside-band state.
-		Transform[] transform = GetComponentsInChildren<Transform>();
-		foreach (Transform trans in transform) {
+		Transform[] children = GetComponentsInChildren<Transform>();
+		foreach (Transform trans in children) {
 			trans.gameObject.layer = 9;
 		}
 		gameObject.layer = 9;
@@ -44,9 +44,9 @@ public class MenuBlockHandler : MonoBehaviour {
 						
 						panelVisible=true;
 						
-						Transform[] transform = GetComponentsInChildren<Transform>();
-						if(transform!=null){
-							foreach (Transform trans in transform) {
+						Transform[] children = GetComponentsInChildren<Transform>();
+						if(children!=null){
+							foreach (Transform trans in children) {
 								trans.gameObject.layer = 8;
 								
 							}
@@ -58,9 +58,9 @@ public class MenuBlockHandler : MonoBehaviour {
 					
 						panelVisible=false;
 						
-						Transform[] transform = GetComponentsInChildren<Transform>();
-						if(transform!=null){
-							foreach (Transform trans in transform) {
+						Transform[] children = GetComponentsInChildren<Transform>();
+						if(children!=null){
+							foreach (Transform trans in children) {
 								trans.gameObject.layer = 9;
 							}
 							gameObject.layer = 9;
@@ -72,9 +72,9 @@ public class MenuBlockHandler : MonoBehaviour {
 					
 					panelVisible=false;
 					
-					Transform[] transform = GetComponentsInChildren<Transform>();
-					if(transform!=null){
-						foreach (Transform trans in transform) {
+					Transform[] children = GetComponentsInChildren<Transform>();
+					if(children!=null){
+						foreach (Transform trans in children) {
 							trans.gameObject.layer = 9;
 						}
 						gameObject.layer = 9;

@@ -60,7 +60,7 @@ public class MenuFpsCounter : MonoBehaviour
         frames++; 
      
         // Interval ended - store the average and start new interval 
-        if ((double) timeleft <= 0) 
+        if (timeleft <= 0) 
         { 
             // The average of per-frame rates: frames of 0.02 s and 0.04 s give (50+25)/2 = 37.5.
             fps = (accum/frames); 
@@ -75,7 +75,7 @@ public class MenuFpsCounter : MonoBehaviour
         frames2++; 
      
         // Interval ended - store the average and start new interval 
-        if ((double) timeleft2 <= 0)
+        if (timeleft2 <= 0)
         {     
             fps = (accum2/frames2);
             timeleft2 = this.updateInterval; 

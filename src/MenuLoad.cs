@@ -12,7 +12,7 @@ using System.Collections;
 
 public class MenuLoad : MonoBehaviour {
 	
-	public UnityEngine.GameObject spashScreen;
+	public GameObject spashScreen;
 	
 	/// <summary>
 	/// Material put on every object named "Background Panel" when TransMenu is "N".
@@ -98,7 +98,7 @@ public class MenuLoad : MonoBehaviour {
 		 
 		
 		//save home position since tween will remove it
-		Vector3 splashHomePosition = new Vector3(spashScreen.transform.position.x,spashScreen.transform.position.y,spashScreen.transform.position.z);
+		Vector3 splashHomePosition = spashScreen.transform.position;
 		
 		if(initialLoad){
 			
@@ -261,11 +261,11 @@ public class MenuLoad : MonoBehaviour {
 			
 			
 				//all scenes - runs first on load
-				Transform[] bgPanel = GetComponentsInChildren<Transform>();
+				Transform[] descendants = GetComponentsInChildren<Transform>();
 				// Searches this object's hierarchy, "Panel (HUD)" and the Label Vex Holder panel.
 				// The two named objects must exist, because GameObject.Find returns null when
 				// nothing matches.
-				foreach (Transform trans in bgPanel) {
+				foreach (Transform trans in descendants) {
 					//found the background render panel so change the material
 					if( trans.name == "Background Panel"){
 						trans.gameObject.renderer.material = menuBGSimple;
@@ -273,8 +273,8 @@ public class MenuLoad : MonoBehaviour {
 				}
 	
 				//all scenes
-				bgPanel = GameObject.Find("Panel (HUD)").GetComponentsInChildren<Transform>();
-				foreach (Transform trans in bgPanel) {
+				descendants = GameObject.Find("Panel (HUD)").GetComponentsInChildren<Transform>();
+				foreach (Transform trans in descendants) {
 					//found the background render panel so change the material
 					if( trans.name == "Background Panel"){
 						trans.gameObject.renderer.material = menuBGSimple;
@@ -282,8 +282,8 @@ public class MenuLoad : MonoBehaviour {
 				}
 				
 				//main and puzzle select
-				bgPanel = GameObject.Find("Label Vex Holder/Label Offset/Panel").GetComponentsInChildren<Transform>();
-				foreach (Transform trans in bgPanel) {
+				descendants = GameObject.Find("Label Vex Holder/Label Offset/Panel").GetComponentsInChildren<Transform>();
+				foreach (Transform trans in descendants) {
 					//found the background render panel so change the material
 					if( trans.name == "Background Panel"){
 						trans.gameObject.renderer.material = menuBGSimple;
