@@ -56,7 +56,7 @@ public partial class PopulatePuzzlePack : MonoBehaviour
 		var pack = puzzlePacks.Find(p => p.PackNumber == packNumber);
 		// Adds one to the stored count, for example 4 becomes 5. The full list is then saved
 		// again.
-		pack.TotalCompleted = ++pack.TotalCompleted;
+		pack.TotalCompleted++;
 		PlayerPrefs.SetString("PuzzlePacks", JsonSerializer.SerializeToString(puzzlePacks));
 	}
 	
@@ -81,10 +81,10 @@ public partial class PopulatePuzzlePack : MonoBehaviour
 			
 			// Created at the list's world position, then reparented and placed by local position
 			// below.
-			GameObject b = ObjectPoolManager.CreatePooled(puzzlePackListObject, position, Quaternion.identity);
-			b.name = "Item";
+			GameObject listItem = ObjectPoolManager.CreatePooled(puzzlePackListObject, position, Quaternion.identity);
+			listItem.name = "Item";
 			
-			Transform[] childTransform = b.GetComponentsInChildren<Transform>();
+			Transform[] childTransform = listItem.GetComponentsInChildren<Transform>();
 			foreach (Transform child in childTransform) {
 				if(child.name == "Button (Play)"){
 					if(puzzlePack.Purchased) {
@@ -148,9 +148,9 @@ public partial class PopulatePuzzlePack : MonoBehaviour
 				}
 			}
 			
-			b.transform.parent = puzzleList.transform;
-			b.transform.localScale = new Vector3(1f, 1f, 1f);
-			b.transform.localPosition = localPosition;
+			listItem.transform.parent = puzzleList.transform;
+			listItem.transform.localScale = new Vector3(1f, 1f, 1f);
+			listItem.transform.localPosition = localPosition;
 			// Rows are stacked 45 units apart downward: 0, -45, -90 and so on.
 			localPosition.y -= 45f;
 		}

@@ -65,15 +65,15 @@ public class PowerUpBlackHole : MonoBehaviour
         List<GamePiece> blackHoleGamePieces2 = new List<GamePiece>();
         List<GamePiece> blackHoleGamePieces3 = new List<GamePiece>();
 
-        ComplexPuzzleSetup ps = RunGameBoardPuzzle.PuzzleSetupGameObject.GetComponentInChildren<ComplexPuzzleSetup>();
+        ComplexPuzzleSetup puzzleSetup = RunGameBoardPuzzle.PuzzleSetupGameObject.GetComponentInChildren<ComplexPuzzleSetup>();
         float approxMiddleRow = 0;
         float approxMiddleCol = 0;
 
-        if (ps != null)
+        if (puzzleSetup != null)
         {
 
-            approxMiddleRow = ps.rows/2f;
-            approxMiddleCol = ps.columns / 2f;
+            approxMiddleRow = puzzleSetup.rows/2f;
+            approxMiddleCol = puzzleSetup.columns / 2f;
         }
         else
         {
@@ -88,7 +88,7 @@ public class PowerUpBlackHole : MonoBehaviour
         {
             //we just hit the middle
             int midSmall = (int)approxMiddleRow;
-            int midLarge = (int)midSmall + 1;
+            int midLarge = midSmall + 1;
 
             _midPoint.y = RunGameBoardObjects.SnappingBoxColliders.Find
             (delegate(SnappingBoxCollider s) { return (s.Column == 1 && s.Row == midSmall); }).Position.y +
@@ -108,7 +108,7 @@ public class PowerUpBlackHole : MonoBehaviour
         {
             //we just hit the middle
             int midSmall = (int)approxMiddleCol;
-            int midLarge = (int)midSmall + 1;
+            int midLarge = midSmall + 1;
 
             _midPoint.x = RunGameBoardObjects.SnappingBoxColliders.Find
             (delegate(SnappingBoxCollider g) { return (g.Column == midSmall && g.Row == 1); }).Position.x +
@@ -171,14 +171,13 @@ public class PowerUpBlackHole : MonoBehaviour
 
         /////Show Black Hole Animation
         blackHolePrefab.SetActiveRecursively(true);
-	Vector3 blackHoleHiddenPosition = new Vector3(blackHolePosition.x, blackHolePosition.y, blackHolePosition.z);
 		
 		////Go through each list of game pieces, sorted by length from center
         foreach (GamePiece g in blackHoleGamePieces1)
         {
             g.InChain = true;					/////Set Each Item as part of the Exploding Chain
             g.StartPosition = new Vector3(g.Piece.position.x, g.Piece.position.y, g.Piece.position.z);
-            g.RandomizePowerupPosition = blackHoleHiddenPosition;
+            g.RandomizePowerupPosition = blackHolePosition;
             g.RandomizePowerupPositionReached = false;
         }
 
@@ -186,7 +185,7 @@ public class PowerUpBlackHole : MonoBehaviour
         {
             g.InChain = true;					/////Set Each Item as part of the Exploding Chain
             g.StartPosition = new Vector3(g.Piece.position.x, g.Piece.position.y, g.Piece.position.z);
-            g.RandomizePowerupPosition = blackHoleHiddenPosition;
+            g.RandomizePowerupPosition = blackHolePosition;
             g.RandomizePowerupPositionReached = false;
         }
 
@@ -194,7 +193,7 @@ public class PowerUpBlackHole : MonoBehaviour
         {
             g.InChain = true;					/////Set Each Item as part of the Exploding Chain
             g.StartPosition = new Vector3(g.Piece.position.x, g.Piece.position.y, g.Piece.position.z);
-            g.RandomizePowerupPosition = blackHoleHiddenPosition;
+            g.RandomizePowerupPosition = blackHolePosition;
             g.RandomizePowerupPositionReached = false;
         }
 		
@@ -243,15 +242,15 @@ public class PowerUpBlackHole : MonoBehaviour
         float originalTime = time;
 
         g.Piece.rigidbody.constraints = RigidbodyConstraints.None;
-        int i = Random.Range(0, 4);
+        int pointIndex = Random.Range(0, 4);
         Vector3 direction = (_blackHolePHome.position - g.Piece.position) * -1;
 
         while (g.RandomizePowerupPositionReached == false)
         {
             g.Piece.rotation = Quaternion.Slerp(g.Piece.rotation, Quaternion.LookRotation(direction, g.Piece.up), 1f * Time.deltaTime);
-            if ((_blackHolePoints[i].position.z - g.Piece.position.z) > .2)
+            if ((_blackHolePoints[pointIndex].position.z - g.Piece.position.z) > .2)
             {
-                g.Piece.position = Vector3.Lerp(_blackHolePoints[i].position, g.StartPosition, (time / originalTime));
+                g.Piece.position = Vector3.Lerp(_blackHolePoints[pointIndex].position, g.StartPosition, (time / originalTime));
             }
             else
             {

@@ -82,8 +82,8 @@ public class PowerUpBombBlock : MonoBehaviour
 			GameState.ExplosionOccuring = true;
 			GameState.ExplosionTimer = 1f;
 
-			GameObject bb = ObjectPoolManager.CreatePooled(RunGameBoardObjects.bombBlockExplosionPrefab, gamePiece.SnappingBox.Position, Quaternion.identity);
-			bb.GetComponent<ForceApplication>().Explode();
+			GameObject explosion = ObjectPoolManager.CreatePooled(RunGameBoardObjects.bombBlockExplosionPrefab, gamePiece.SnappingBox.Position, Quaternion.identity);
+			explosion.GetComponent<ForceApplication>().Explode();
 			_soundController.SoundBombExplode();
 			_runGameBoardUserFunctions.DestroyChain(true, false, true);
 		}

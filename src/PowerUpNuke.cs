@@ -35,7 +35,7 @@ public class PowerUpNuke : MonoBehaviour
 			yield return null;
 
 		GameState.CurrentMovementSituation = GameState.MovementSituation.None;
-		GameState.ConsumePowerUp = DataContracts.ConsumePowerUpState.Consume;
+		GameState.ConsumePowerUp = ConsumePowerUpState.Consume;
 
 		List<GamePiece> nukeGamePieces1 = new List<GamePiece>();
 		List<GamePiece> nukeGamePieces2 = new List<GamePiece>();

@@ -41,8 +41,8 @@ public class PreSpawnObjects : MonoBehaviour
 		}
 
 		// create real time score HUD Pop
-		GameObject x = ObjectPoolManager.CreatePooled(powerUpScoreMultiplierHUDPopPrefab, position, Quaternion.identity);
-		x.transform.parent = transform;
+		GameObject hudPop = ObjectPoolManager.CreatePooled(powerUpScoreMultiplierHUDPopPrefab, position, Quaternion.identity);
+		hudPop.transform.parent = transform;
 	}
 
 	#endregion

@@ -39,7 +39,7 @@ public class PuzzleMapGame : MonoBehaviour
 		GlassBlock,
 	}
 	
-	public UnityEngine.Transform[] BlockPrefabs;
+	public Transform[] BlockPrefabs;
 	
 	public static PuzzleBlocks puzzleBlock;
 	

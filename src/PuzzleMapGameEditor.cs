@@ -81,7 +81,7 @@ public class PuzzleMapGameEditor : MonoBehaviour
             for (int j = 0; j <= map.Rows; j++)
             {
                
-                GameObject tileContainer = GameObject.Find(Convert.ToString(string.Format("Tile_{0}_{1}", i, j)));
+                GameObject tileContainer = GameObject.Find(string.Format("Tile_{0}_{1}", i, j));
                 if (tileContainer != null)
                 {
                     if (tileContainer.transform.parent == map.transform)
@@ -114,7 +114,7 @@ public class PuzzleMapGameEditor : MonoBehaviour
         }
 
         lastTilePos = tilePos;
-        GameObject tileContainer = GameObject.Find(Convert.ToString(string.Format("Tile_{0}_{1}", tilePos.x, tilePos.y)));
+        GameObject tileContainer = GameObject.Find(string.Format("Tile_{0}_{1}", tilePos.x, tilePos.y));
         if (tileContainer != null)
         {
             if (tileContainer.transform.parent != map.transform)
@@ -138,7 +138,7 @@ public class PuzzleMapGameEditor : MonoBehaviour
             tileContainer.transform.localScale = new Vector3(map.TileWidth, map.TileHeight, 1);
 
             tileContainer.transform.parent = map.transform;
-            tileContainer.name = Convert.ToString(string.Format("Tile_{0}_{1}", tilePos.x, tilePos.y));
+            tileContainer.name = string.Format("Tile_{0}_{1}", tilePos.x, tilePos.y);
         }
         else
         {
@@ -150,7 +150,7 @@ public class PuzzleMapGameEditor : MonoBehaviour
     {
         drawDelayed = true;
         Vector3 tilePosition = GetTilePositionFromMouseLocation();
-        GameObject tileContainer = GameObject.Find(Convert.ToString(string.Format("Tile_{0}_{1}", tilePosition.x, tilePosition.y)));
+        GameObject tileContainer = GameObject.Find(string.Format("Tile_{0}_{1}", tilePosition.x, tilePosition.y));
         if (tileContainer != null)
         {
             if (tileContainer.transform.parent == map.transform)
@@ -194,20 +194,20 @@ public class PuzzleMapGameEditor : MonoBehaviour
     {
         Vector3 tilePosition = GetTilePositionFromMouseLocation();
         var markerPos = new Vector3(tilePosition.x * map.TileWidth, tilePosition.y * map.TileHeight, 0);
-        map.MarkerPosition = map.transform.position + new Vector3(markerPos.x, markerPos.y, 0);
+        map.MarkerPosition = map.transform.position + markerPos;
     }
 
     private bool UpdateHitPosition()
     {
-        Vector3 _mousePos = Input.mousePosition;
-        _mousePos.z = 14;
+        Vector3 screenPos = Input.mousePosition;
+        screenPos.z = 14;
 
         if (_buildPuzzleCamera == null)
         {
             _buildPuzzleCamera = GameObject.Find("Build Puzzle Camera").GetComponent<Camera>();
         }
 
-        mousePos = _buildPuzzleCamera.ScreenToWorldPoint(_mousePos);
+        mousePos = _buildPuzzleCamera.ScreenToWorldPoint(screenPos);
         if (mousePos != mouseHitPos)
         {
             mouseHitPos = mousePos;

@@ -69,9 +69,9 @@ public class PuzzleMenuEvents : MonoBehaviour {
     {
         if (_map != null)
         {
-            string val = GameObject.Find("Popup List (Block)").GetComponent<UIPopupList>().selection;
-            val = val.Replace(" ", string.Empty);
-            PuzzleMapGame.puzzleBlock = (PuzzleMapGame.PuzzleBlocks)Enum.Parse(typeof(PuzzleMapGame.PuzzleBlocks), val);
+            string blockName = GameObject.Find("Popup List (Block)").GetComponent<UIPopupList>().selection;
+            blockName = blockName.Replace(" ", string.Empty);
+            PuzzleMapGame.puzzleBlock = (PuzzleMapGame.PuzzleBlocks)Enum.Parse(typeof(PuzzleMapGame.PuzzleBlocks), blockName);
         }
     }
 
@@ -184,23 +184,23 @@ public class PuzzleMenuEvents : MonoBehaviour {
         switch (GameState.ConsumePowerUp)
         {
             case DataContracts.ConsumePowerUpState.Consume:
-                var r = new DataContracts.RecorderPiece();
+                var recorderPiece = new DataContracts.RecorderPiece();
                 switch (powerUp)
                 {
                     case "C Clear":
-                        r.Column = GameState.ConsumePowerUpSelectedBlock.SnappingBox.Column;
-                        r.Row = GameState.ConsumePowerUpSelectedBlock.SnappingBox.Row;
-                        PuzzleRecorder.AddPowerup(PuzzleRecorder.Powerups.ClearColor, r);
+                        recorderPiece.Column = GameState.ConsumePowerUpSelectedBlock.SnappingBox.Column;
+                        recorderPiece.Row = GameState.ConsumePowerUpSelectedBlock.SnappingBox.Row;
+                        PuzzleRecorder.AddPowerup(PuzzleRecorder.Powerups.ClearColor, recorderPiece);
                         break;
                     case "X Block":
-                        r.Column = GameState.ConsumePowerUpSelectedBlock.SnappingBox.Column;
-                        r.Row = GameState.ConsumePowerUpSelectedBlock.SnappingBox.Row;
-                        PuzzleRecorder.AddPowerup(PuzzleRecorder.Powerups.Xblock, r);
+                        recorderPiece.Column = GameState.ConsumePowerUpSelectedBlock.SnappingBox.Column;
+                        recorderPiece.Row = GameState.ConsumePowerUpSelectedBlock.SnappingBox.Row;
+                        PuzzleRecorder.AddPowerup(PuzzleRecorder.Powerups.Xblock, recorderPiece);
                         break;
                     case "Bomb":
-                        r.Column = GameState.ConsumePowerUpSelectedBlock.SnappingBox.Column;
-                        r.Row = GameState.ConsumePowerUpSelectedBlock.SnappingBox.Row;
-                        PuzzleRecorder.AddPowerup(PuzzleRecorder.Powerups.Bomb, r);
+                        recorderPiece.Column = GameState.ConsumePowerUpSelectedBlock.SnappingBox.Column;
+                        recorderPiece.Row = GameState.ConsumePowerUpSelectedBlock.SnappingBox.Row;
+                        PuzzleRecorder.AddPowerup(PuzzleRecorder.Powerups.Bomb, recorderPiece);
                         break;
                     case "B Hole":
                         PuzzleRecorder.AddPowerup(PuzzleRecorder.Powerups.BlackHole);

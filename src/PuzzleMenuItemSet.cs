@@ -47,16 +47,16 @@ public class PuzzleMenuItemSet : MonoBehaviour
         _popupLists = new List<Transform>();
         _labels = new List<Transform>();
 
-        Transform[] array = _panel.GetComponentsInChildren<Transform>();
+        Transform[] children = _panel.GetComponentsInChildren<Transform>();
 
-        foreach (Transform go in array)
+        foreach (Transform child in children)
         {
-            if (go.name.StartsWith("Button"))
-                _buttons.Add(go);
-            else if (go.name.StartsWith("Label"))
-                _labels.Add(go);
-            else if (go.name.StartsWith("Popup"))
-                _popupLists.Add(go);
+            if (child.name.StartsWith("Button"))
+                _buttons.Add(child);
+            else if (child.name.StartsWith("Label"))
+                _labels.Add(child);
+            else if (child.name.StartsWith("Popup"))
+                _popupLists.Add(child);
         }
     }
 
@@ -64,10 +64,10 @@ public class PuzzleMenuItemSet : MonoBehaviour
     {
         _labels.Find(b => b.name == "Label (Rotate)").gameObject.SetActiveRecursively(false);
 
-        List<Transform> _list = _buttons.FindAll(b => b.name.Contains("Rotate"));
+        List<Transform> rotateButtons = _buttons.FindAll(b => b.name.Contains("Rotate"));
 
-        foreach (Transform go in _list)
-            go.gameObject.SetActiveRecursively(false);
+        foreach (Transform button in rotateButtons)
+            button.gameObject.SetActiveRecursively(false);
 
         _buttons.Find(b => b.name == "Button (Reset)").gameObject.SetActiveRecursively(false);
 
@@ -169,8 +169,8 @@ public class PuzzleMenuItemSet : MonoBehaviour
         _instance._buttons.Find(b => b.name == "Button (Explode)").gameObject.SetActiveRecursively(true);
         _instance._buttons.Find(b => b.name == "Button (Explode Bomb Blocks)").gameObject.SetActiveRecursively(true);
 
-        foreach (Transform go in _instance._popupLists)
-            go.gameObject.SetActiveRecursively(false);
+        foreach (Transform popupList in _instance._popupLists)
+            popupList.gameObject.SetActiveRecursively(false);
 
         _instance._labels.Find(b => b.name == "Label (Cols Rows)").gameObject.SetActiveRecursively(false);
         _instance._labels.Find(b => b.name == "Label (Background)").gameObject.SetActiveRecursively(false);
@@ -232,8 +232,8 @@ public class PuzzleMenuItemSet : MonoBehaviour
         _instance._buttons.Find(b => b.name == "Button (Explode Bomb Blocks)").gameObject.SetActiveRecursively(false);
         HideRotateButtons();
 
-        foreach (Transform go in _instance._popupLists)
-            go.gameObject.SetActiveRecursively(true);
+        foreach (Transform popupList in _instance._popupLists)
+            popupList.gameObject.SetActiveRecursively(true);
 
         _instance._labels.Find(b => b.name == "Label (Cols Rows)").gameObject.SetActiveRecursively(true);
         _instance._labels.Find(b => b.name == "Label (Background)").gameObject.SetActiveRecursively(true);

@@ -51,14 +51,6 @@ public class PuzzlePackSetButtons : MonoBehaviour
                                 s.GetComponent<UISprite>().fillAmount = 0;
                             }
                         }
-
-                        foreach(Transform s in t)
-                        {
-                            if(s.name.StartsWith("Sprite (star)"))
-                            {
-                                s.GetComponent<UISprite>().fillAmount = 0;
-                            }
-                        }
                     }
                 }
             }
