@@ -63,9 +63,9 @@ public class SetupPuzzlePacksGlobal : MonoBehaviour
     {
         // Waits one frame at a time while a fill is running or finished, or while a combo box is
         // filling.
-        while (SetupPuzzlePacksGlobal.LocalListStatus == SetupPuzzlePacksGlobal.FillListStatus.listFilling ||
-            SetupPuzzlePacksGlobal.LocalListStatus == SetupPuzzlePacksGlobal.FillListStatus.listFilled ||
-            SetupPuzzlePacksGlobal.LocalListStatus == SetupPuzzlePacksGlobal.FillListStatus.comboBoxFilling)
+        while (LocalListStatus == FillListStatus.listFilling ||
+            LocalListStatus == FillListStatus.listFilled ||
+            LocalListStatus == FillListStatus.comboBoxFilling)
         {
             yield return null;
         }
@@ -79,7 +79,7 @@ public class SetupPuzzlePacksGlobal : MonoBehaviour
         string puzzleName = string.Empty;
         string puzzleContent = string.Empty;
 
-        for (int i = 0; i < Enum.GetNames(typeof(PuzzlePackName)).Length; i++)
+        for (int i = 0; i < puzzlePackNames.Length; i++)
         {
             for(int j=1; j<=80; j++)
             {

@@ -19,7 +19,7 @@ public class SoundToggle : MonoBehaviour {
 	// and turns the sound on or off to match
 	void OnClick()
 	{
-        if (!base.gameObject.GetComponent<UICheckbox>().isChecked)
+        if (!gameObject.GetComponent<UICheckbox>().isChecked)
         {
             PlayerPrefs.SetInt("SoundToggle", 1);
             AudioListener.volume = 0f;
@@ -45,7 +45,7 @@ public class SoundToggle : MonoBehaviour {
 	{
 		yield return null;
 
-        if (base.gameObject != null)
+        if (gameObject != null)
         {
             if (!PlayerPrefs.HasKey("SoundToggle"))
             {
@@ -54,10 +54,10 @@ public class SoundToggle : MonoBehaviour {
 
             if (PlayerPrefs.GetInt("SoundToggle") == 0)
             {
-               base.gameObject.GetComponent<UICheckbox>().isChecked = true;
+               gameObject.GetComponent<UICheckbox>().isChecked = true;
             } else 
             {
-                base.gameObject.GetComponent<UICheckbox>().isChecked = false;
+                gameObject.GetComponent<UICheckbox>().isChecked = false;
             }
         }
 	}

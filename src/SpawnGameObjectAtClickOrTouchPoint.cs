@@ -34,10 +34,10 @@ public class SpawnGameObjectAtClickOrTouchPoint : MonoBehaviour
 
         if (!Physics.Raycast(clickRay, out clickSpot)) return;
 
-        Vector3 v = clickSpot.point;
-        Quaternion q = new Quaternion(0.0f, 0.0f, 0.0f, 1.0f);
+        Vector3 position = clickSpot.point;
+        Quaternion rotation = new Quaternion(0.0f, 0.0f, 0.0f, 1.0f);
 
-        ObjectPoolManager.CreatePooled(particlesToCreate, v, q);
+        ObjectPoolManager.CreatePooled(particlesToCreate, position, rotation);
     }
 
     

@@ -45,7 +45,6 @@ public class StartPuzzleGame : MonoBehaviour
         complexPuzzleSetup.rows = rps.rows;
         complexPuzzleSetup.columns = rps.columns;
         complexPuzzleSetup.puzzleName = rps.puzzleName;
-        complexPuzzleSetup.numberOfMoves = rps.numberOfMoves;
         complexPuzzleSetup.blocksFall = rps.blocksFall;
         complexPuzzleSetup.blocksCanBeReassigned = rps.blocksCanBeReassigned;
 

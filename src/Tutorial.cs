@@ -69,7 +69,7 @@ public class Tutorial : MonoBehaviour {
 
             // Start the demo.
             if(level != TutorialLevel.None) {
-                _instance.StartCoroutine(_instance.RunTutotial(level));
+                _instance.StartCoroutine(_instance.RunTutorial(level));
             }
         }
         
@@ -77,7 +77,7 @@ public class Tutorial : MonoBehaviour {
 
 
 
-    private IEnumerator RunTutotial(TutorialLevel level) {
+    private IEnumerator RunTutorial(TutorialLevel level) {
         Pause();
 
         // Find these only once.

@@ -32,7 +32,7 @@ public class UIButtonScaleLoop : MonoBehaviour
     /// Set in Init from parentPanel, so parentPanel must be assigned before Start runs.
     /// </summary>
     UIButtonScaleOnEnablePanel _parentUIButtonScaleOnEnablePanel;
-    bool _facebookButton = false;
+    bool _followsPanel = false;
 
     void Start()
     {
@@ -44,7 +44,7 @@ public class UIButtonScaleLoop : MonoBehaviour
 	{
 		// Only the two buttons named in Init's switch follow the panel; the others are driven by
 		// explicit ButtonEnable or ButtonDisable calls.
-		if (_facebookButton)
+		if (_followsPanel)
 		{
 			if (_parentUIButtonScaleOnEnablePanel.visible && !visible)
 			{
@@ -79,10 +79,10 @@ public class UIButtonScaleLoop : MonoBehaviour
             case "Button (Challenges)": 
                 break;
             case "Button (Facebook)":
-                _facebookButton = true;
+                _followsPanel = true;
                 break;
             case "Button (SettingsHelp)":
-                _facebookButton = true;
+                _followsPanel = true;
                 break;
         }
     }

@@ -92,7 +92,7 @@ public class UIButtonScaleOnEnablePanel : MonoBehaviour
             if (t.tag == "Menu Button")
             {
                 UIScaleButton scaleButton = new UIScaleButton();
-                scaleButton.Trans = t.transform;
+                scaleButton.Trans = t;
                 scaleButton.Scale = t.localScale;
                 scaleButton.Position = t.position;
 
