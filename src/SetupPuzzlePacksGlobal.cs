@@ -10,11 +10,9 @@ using System;
 using System.Collections.Generic;
 using System.Collections;
 using System.Xml.Serialization;
-using System.Diagnostics;
 using UnityEngine;
 using ServiceStack.Text;
 using DataContracts;
-using Debug = UnityEngine.Debug;
 
 public class SetupPuzzlePacksGlobal : MonoBehaviour
 {
